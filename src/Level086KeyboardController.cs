@@ -1,0 +1,33 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Opens the keypad on tap; OnLockOpened hides it, slides the tip away and opens the room.
+/// </summary>
+public class Level086KeyboardController : MonoBehaviour, IPointerClickHandler {
+    [SerializeField]
+    private Transform _tip;
+
+    public void OnPointerClick(PointerEventData eventData) {
+        GetComponent<LevelKeyboardController>().ShowKeyboard();
+        HelpManager.Instance.SwitchToNextFrame();
+    }
+
+    public void OnLockOpened() {
+        StartCoroutine(Open());
+    }
+
+    private IEnumerator Open() {
+        GetComponent<LevelKeyboardController>().HideKeyboard();
+        yield return new WaitForSeconds(1f);
+        AudioManager.Instance.PlaySound("Wind");
+        _tip.DOLocalMoveX(5f, 1.0f).SetEase(Ease.InBack).OnComplete(() => {
+            // The collider is disabled only after the slide, so taps during the slide can still
+            // reopen the keypad.
+            GetComponent<BoxCollider2D>().enabled = false;
+            GameManager.Instance.GetCurrentLevel().OpenRoom();
+        });
+    }
+}

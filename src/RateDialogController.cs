@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class RateDialogController : MonoBehaviour
+{
+    private void Start()
+    {
+        GameManager.Instance.ShowRateDialog();
+    }
+}
