@@ -20,7 +20,7 @@ public class LevelController : MonoBehaviour
         roomOpened = false;
     }
 
-    public void Shake(float duration, float power)
+    public void Shake(float duration = 1f, float power = 0.2f)
     {
         // Snap back to zero after the shake so the room never stays offset.
         transform.DOShakePosition(duration, power).OnComplete( ()=> { transform.localPosition = Vector3.zero; });

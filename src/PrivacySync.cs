@@ -23,7 +23,7 @@ public class PrivacySync : MonoBehaviour{
     /// <summary>Hardcoded default version date of privacy policy.</summary>
     readonly DateTime INTEGRATED_PRIVACY_DATE = new DateTime(2018, 5, 25);
     /// <summary>Source URL of version reference.</summary>
-    readonly string URL = "https://proteygames.github.io/";
+    [SerializeField] string URL = "https://proteygames.github.io/";
     /// <summary>Defines the pattern of version search. MUST define a single group.
     /// This group has to consist of three numbers - day, month, year in dd.MM.yyyy</summary>
     readonly string VERSION_PATTERN = @"<p>Last updated: (.+)</p>";
