@@ -19,7 +19,7 @@ public class ExtendedInputModule : StandaloneInputModule
 
     // The current press was filtered out, so its drags and release are dropped with it.
     private bool _dropped;
-    // The current press began at the first touch point of a drag frame.
+    // The current press began at the current frame's first touch point.
     private bool _fromFirstPoint;
 
     protected override void ProcessPress(PointerEventData e)

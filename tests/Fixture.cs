@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +64,21 @@ public abstract class Fixture
         SpriteRenderer sr = Art(name, parent, x, y, w, h);
         sr.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
         return sr.gameObject.AddComponent<T>();
+    }
+
+    // An inspector value, private [SerializeField] fields included, as the prefab's inspector holds it.
+    protected static void Set(object target, string field, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+        }
+        throw new ArgumentException("no field " + field);
     }
 
     // Loads level id as the game does and waits until it shows; closes the tutorial messages of levels 1 to 7.
