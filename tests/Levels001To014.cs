@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class Levels001To024 : Fixture
+public class Levels001To014 : Fixture
 {
     [Fact]
     public void Level001()
