@@ -3,6 +3,25 @@ using Xunit;
 
 public class Levels001To014 : Fixture
 {
+    // Presses the item (it flies to the first free cell), selects that cell and taps the target.
+    private void Use(string item, string target, int cell = 0)
+    {
+        Tap(item, 1);
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell" + cell));
+        Tap(target);
+    }
+
+    private static T Key<T>(GameObject parent, float x, float y) where T : Component
+    {
+        return Add<T>("Key", parent, x, y, 0.4f, 0.2f);
+    }
+
+    // The reused door of level 002, opened by the given item.
+    private static void Door(GameObject root, Entity key)
+    {
+        Add<Level002Door>("Exit", root, 0, -0.5f, 1, 1.5f).targetEntity = key;
+    }
+
     [Fact]
     public void Level001()
     {
@@ -10,6 +29,78 @@ public class Levels001To014 : Fixture
         Add<Level001Button>("Button", root, 1.6f, 0, 0.4f, 0.4f);
         Load(1);
         Tap("Button");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level002()
+    {
+        GameObject root = NewLevel(2, doorCollider: true);
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = Key<Entity>(root, -1.5f, -2);
+        Load(2);
+        Tap("Door");
+        AssertClosed();
+        Use("Key", "Door");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level003()
+    {
+        GameObject root = NewLevel(3);
+        Entity knife = Add<Entity>("Knife", root, 1.6f, -2, 0.6f, 0.2f);
+        Level003Box box = Add<Level003Box>("Box", root, -1.2f, -2, 1, 0.8f);
+        box.targetEntity = knife;
+        box.openedBox = Obj("Opened", root, -1.2f, -2);
+        box.openedBox.SetActive(false);
+        Door(root, Key<Entity>(box.openedBox, 0, 0));
+        Load(3);
+        Tap("Knife", 1);
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
+        Tap("Exit");
+        AssertClosed();
+        Tap("Box");
+        Use("Opened/Key", "Exit");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level004()
+    {
+        GameObject root = NewLevel(4);
+        Level004Box box = Add<Level004Box>("Box", root, -1.2f, -2, 1, 0.8f);
+        box.boxOpened = Obj("Opened", root, -1.2f, -2);
+        box.boxOpened.SetActive(false);
+        Door(root, Key<Entity>(box.boxOpened, 0, 0));
+        Load(4);
+        for (int i = 0; i < 1500 && Find("Box").activeSelf; i++)
+        {
+            float a = i * 100 * Mathf.Deg2Rad;
+            Host.Tilt(new Vector3(Mathf.Cos(a), Mathf.Sin(a), 0));
+            Host.Frame();
+        }
+        Host.Tilt(Vector3.zero);
+        Use("Opened/Key", "Exit");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level005()
+    {
+        GameObject root = NewLevel(5);
+        Level005Fridge fridge = Add<Level005Fridge>("Fridge", root, -1.5f, -1.5f, 1, 2);
+        fridge.gameObject.AddComponent<AudioSource>();
+        fridge.rightBorder = 2;
+        fridge.speed = 1;
+        GameObject button = Obj("Button", root, 1.5f, -1.5f, typeof(BoxCollider2D));
+        button.GetComponent<BoxCollider2D>().isTrigger = true;
+        fridge.buttonUp = Art("Up", button, 0, 0).gameObject;
+        fridge.buttonDown = Art("Down", button, 0, 0).gameObject;
+        fridge.buttonDown.SetActive(false);
+        Load(5);
+        Host.Tilt(Vector3.right);
+        Wait(3);
+        Host.Tilt(Vector3.zero);
         AssertOpened();
     }
 }
