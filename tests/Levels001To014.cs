@@ -103,4 +103,92 @@ public class Levels001To014 : Fixture
         Host.Tilt(Vector3.zero);
         AssertOpened();
     }
+
+    private static void Type(string keys)
+    {
+        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
+    }
+
+    [Fact]
+    public void Level006()
+    {
+        GameObject root = NewLevel(6);
+        Level006Keyboard pad = Add<Level006Keyboard>("Pad", root, 1.5f, 0, 0.6f, 0.8f);
+        LevelKeyboardController kc = pad.gameObject.AddComponent<LevelKeyboardController>();
+        kc.validPassword = "4728";
+        kc.onValidPasswordEntered = "OnLockOpened";
+        kc.onValidPasswordEnteredComponent = pad;
+        Load(6);
+        Tap("Pad", 1.2f);
+        Type("4727");
+        AssertClosed();
+        Type("4728");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level007()
+    {
+        GameObject root = NewLevel(7);
+        Level007Button[] buttons = new Level007Button[2];
+        for (int i = 0; i < 2; i++)
+        {
+            buttons[i] = Add<Level007Button>("Button" + i, root, i * 3 - 1.5f, -2, 0.6f, 0.6f);
+            buttons[i].leftButton = i == 0;
+            buttons[i].stateUp = Art("Up", buttons[i].gameObject, 0, 0).gameObject;
+            buttons[i].stateDown = Art("Down", buttons[i].gameObject, 0, 0).gameObject;
+        }
+        Level007Indicator indicator = Obj("Indicator", root, 0, 1.5f).AddComponent<Level007Indicator>();
+        indicator.buttons = buttons;
+        indicator.fill = Art("Fill", indicator.gameObject, 0, 0, 1, 0.2f).transform;
+        Load(7);
+        Host.KeyDown(KeyCode.A);
+        Wait(4);
+        AssertClosed();
+        Host.KeyDown(KeyCode.D);
+        Wait(4);
+        Host.KeyUp(KeyCode.A);
+        Host.KeyUp(KeyCode.D);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level008()
+    {
+        GameObject root = NewLevel(8);
+        Level008Button button = Add<Level008Button>("Button", root, 0, -2.5f, 0.5f, 0.5f);
+        button.cells = new SpriteRenderer[8];
+        for (int i = 0; i < 8; i++)
+        {
+            Level008Cell cell = Add<Level008Cell>("Cell" + i, root, i % 4 - 1.5f, 1 - i / 4, 0.8f, 0.8f);
+            cell.id = i;
+            cell.button = button;
+            button.cells[i] = cell.GetComponent<SpriteRenderer>();
+        }
+        Load(8);
+        Tap("Cell1", 1.5f);
+        AssertClosed();
+        foreach (int i in new[] { 0, 2, 7, 2, 3, 4, 1 }) Tap("Cell" + i, 0.4f);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level009()
+    {
+        GameObject root = NewLevel(9);
+        Level009Garbage garbage = Add<Level009Garbage>("Garbage", root, -1.5f, -2, 0.8f, 1);
+        garbage.openedGarbage = Obj("Opened", root, -1.5f, -2);
+        garbage.openedGarbage.SetActive(false);
+        Level009Glass glass = Add<Level009Glass>("Glass", root, 1.2f, 0, 1, 1);
+        glass.targetEntity = Add<Entity>("Hammer", garbage.openedGarbage, 0, 0, 0.5f, 0.3f);
+        glass.brokenSprite = Sprite();
+        Add<Level001Button>("Button", root, 1.2f, 0, 0.4f, 0.4f).transform.localPosition = new Vector3(1.2f, 0, 1);
+        Load(9);
+        Tap("Glass");
+        AssertClosed();
+        Tap("Garbage");
+        Use("Opened/Hammer", "Glass");
+        Tap("Button");
+        AssertOpened();
+    }
 }
