@@ -10,7 +10,7 @@ public class Level014Controller : MonoBehaviour {
 	/// </summary>
 	public void CheckPuzzle() {
 		for (int i = 0; i < nodes.Length; i++) {
-			if (!nodes[i].element.Equals(nodes[i].requiredElement)) {
+			if (nodes[i].element != nodes[i].requiredElement) {
 				return;
 			}
 		}

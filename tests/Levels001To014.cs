@@ -191,4 +191,79 @@ public class Levels001To014 : Fixture
         Tap("Button");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level012()
+    {
+        GameObject root = NewLevel(12);
+        Level012Controller harp = Add<Level012Controller>("Harp", root, 0, 1.5f, 1, 0.6f);
+        harp.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(harp.PlaySequence);
+        harp.onSprite = Sprite();
+        harp.offSprite = Sprite();
+        harp.strings = new Level012String[4];
+        for (int i = 0; i < 4; i++)
+        {
+            harp.strings[i] = Add<Level012String>("String" + i, root, i * 0.8f - 1.2f, -1, 0.2f, 2);
+            harp.strings[i].id = i;
+            harp.strings[i].controller = harp;
+        }
+        harp.sequence = new[] { harp.strings[2], harp.strings[0], harp.strings[3], harp.strings[1] };
+        Load(12);
+        Tap("Harp", 4.5f);
+        Tap("String1", 1.5f);
+        AssertClosed();
+        foreach (int i in new[] { 2, 0, 3, 1 }) Tap("String" + i);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level013()
+    {
+        GameObject root = NewLevel(13);
+        Level013Rope rope = Add<Level013Rope>("Rope", Obj("Wall", root, 0, -2), -1.5f, 3.87f, 0.2f, 1);
+        rope.mirror = Add<BoxCollider2D>("Mirror", root, 1.4f, -1, 1.4f, 1.4f).transform;
+        rope.mirror.localPosition = new Vector3(1.4f, -1, -1);
+        Level013Safe safe = Add<Level013Safe>("Safe", root, 1.4f, -1, 1, 1);
+        safe.safeOpened = Obj("Opened", root, 1.4f, -1);
+        safe.safeOpened.SetActive(false);
+        Door(root, Key<Entity>(safe.safeOpened, 0, 0));
+        Load(13);
+        DragBy("Wall/Rope", 0, -1.5f);
+        Tap("Safe");
+        Use("Opened/Key", "Exit");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level014()
+    {
+        GameObject root = NewLevel(14);
+        Level014Controller controller = Obj("Field", root, 0, 1).AddComponent<Level014Controller>();
+        controller.field = controller.transform;
+        Level014Node[] nodes = new Level014Node[3];
+        for (int i = 0; i < 3; i++)
+        {
+            nodes[i] = Add<Level014Node>("Node" + i, controller.gameObject, i - 1, 0, 0.9f, 0.9f);
+            nodes[i].controller = controller;
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            Level014Element e = Obj("Element" + i, nodes[i].gameObject, 0, 0).AddComponent<Level014Element>();
+            e.node = nodes[i];
+            nodes[i].element = nodes[i + 1].requiredElement = e;
+        }
+        nodes[0].connections = new[] { Link(Level014Node.Direction.RIGHT, nodes[1]) };
+        nodes[1].connections = new[] { Link(Level014Node.Direction.LEFT, nodes[0]), Link(Level014Node.Direction.RIGHT, nodes[2]) };
+        nodes[2].connections = new[] { Link(Level014Node.Direction.LEFT, nodes[1]) };
+        controller.nodes = new[] { nodes[1], nodes[2] };
+        Load(14);
+        DragBy("Field/Node1", 0.5f, 0, 1);
+        DragBy("Field/Node0", 0.5f, 0, 1);
+        AssertOpened();
+    }
+
+    private static Level014Node.Connection Link(Level014Node.Direction d, Level014Node node)
+    {
+        return new Level014Node.Connection { direction = d, node = node };
+    }
 }

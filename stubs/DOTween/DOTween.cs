@@ -99,7 +99,7 @@ namespace DG.Tweening
             }
             catch (Exception e)
             {
-                Debug.LogException(e);
+                Host.Error(e);
             }
         }
 

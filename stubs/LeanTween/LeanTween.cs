@@ -63,7 +63,7 @@ public static class LeanTween
             }
             catch (Exception e)
             {
-                Debug.LogException(e);
+                Host.Error(e);
             }
         }
         active.RemoveAll(d => d.target == null);
