@@ -192,6 +192,52 @@ public class Levels001To014 : Fixture
         AssertOpened();
     }
 
+    // The ring script of level 010 is not in src: its rings get the shared drag-to-turn behaviour, made concrete here.
+    private class Ring : Extra.Behaviours.ExtraRotateBehaviour
+    {
+    }
+
+    // Turns the object by the given degrees with the pointer circling its centre (counter-clockwise when positive).
+    private void Turn(string path, float degrees)
+    {
+        Vector2 c = Host.ScreenPoint(Find(path));
+        Host.Press(c + new Vector2(40, 0));
+        for (int i = 1; i <= 10; i++)
+        {
+            float a = degrees * i / 10 * Mathf.Deg2Rad;
+            Host.Move(c + new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * 40);
+        }
+        Host.Release();
+    }
+
+    [Fact]
+    public void Level010()
+    {
+        GameObject root = NewLevel(10);
+        Level010Box box = Add<Level010Box>("Box", root, -1.2f, -2.5f, 1, 0.8f);
+        box.miniGame = Obj("Game", root, 0, 1).transform;
+        // A button of the mini game checks the rings (CheckPuzzle has no caller in src).
+        Add<UnityEngine.UI.Button>("Check", box.miniGame.gameObject, 0, 0, 0.3f, 0.3f).onClick.AddListener(box.CheckPuzzle);
+        box.miniGame.localScale = Vector3.zero;
+        box.miniGame.gameObject.SetActive(false);
+        box.ring03 = Add<Ring>("Ring03", box.miniGame.gameObject, -0.8f, 0, 1.2f, 1.2f).transform;
+        box.ring04 = Add<Ring>("Ring04", box.miniGame.gameObject, 0.8f, 0, 1.2f, 1.2f).transform;
+        box.ring03.localRotation = Quaternion.Euler(0, 0, 90);
+        box.ring04.localRotation = Quaternion.Euler(0, 0, 200);
+        box.openedBox = Obj("Opened", root, -1.2f, -2.5f);
+        box.openedBox.SetActive(false);
+        Door(root, Key<Entity>(box.openedBox, 0, 0));
+        Load(10);
+        Tap("Box", 0.6f);
+        Tap("Game/Check", 1.5f);
+        AssertClosed();
+        Turn("Game/Ring03", -90);
+        Turn("Game/Ring04", 160);
+        Tap("Game/Check", 1.5f);
+        Use("Opened/Key", "Exit");
+        AssertOpened();
+    }
+
     [Fact]
     public void Level012()
     {
