@@ -4,16 +4,16 @@ using Xunit;
 public class Levels001To014 : Fixture
 {
     // Presses the item (it flies to the first free cell), selects that cell and taps the target.
-    private void Use(string item, string target, int cell = 0)
+    private void Use(string item, string target)
     {
         Tap(item, 1);
-        Host.Tap(GameObject.Find("/Interface/Inventory/Cell" + cell));
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
         Tap(target);
     }
 
-    private static T Key<T>(GameObject parent, float x, float y) where T : Component
+    private static Entity Key(GameObject parent, float x, float y)
     {
-        return Add<T>("Key", parent, x, y, 0.4f, 0.2f);
+        return Add<Entity>("Key", parent, x, y, 0.4f, 0.2f);
     }
 
     // The reused door of level 002, opened by the given item.
@@ -36,7 +36,7 @@ public class Levels001To014 : Fixture
     public void Level002()
     {
         GameObject root = NewLevel(2, doorCollider: true);
-        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = Key<Entity>(root, -1.5f, -2);
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = Key(root, -1.5f, -2);
         Load(2);
         Tap("Door");
         AssertClosed();
@@ -53,7 +53,7 @@ public class Levels001To014 : Fixture
         box.targetEntity = knife;
         box.openedBox = Obj("Opened", root, -1.2f, -2);
         box.openedBox.SetActive(false);
-        Door(root, Key<Entity>(box.openedBox, 0, 0));
+        Door(root, Key(box.openedBox, 0, 0));
         Load(3);
         Tap("Knife", 1);
         Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
@@ -71,7 +71,7 @@ public class Levels001To014 : Fixture
         Level004Box box = Add<Level004Box>("Box", root, -1.2f, -2, 1, 0.8f);
         box.boxOpened = Obj("Opened", root, -1.2f, -2);
         box.boxOpened.SetActive(false);
-        Door(root, Key<Entity>(box.boxOpened, 0, 0));
+        Door(root, Key(box.boxOpened, 0, 0));
         Load(4);
         for (int i = 0; i < 1500 && Find("Box").activeSelf; i++)
         {
@@ -226,7 +226,7 @@ public class Levels001To014 : Fixture
         box.ring04.localRotation = Quaternion.Euler(0, 0, 200);
         box.openedBox = Obj("Opened", root, -1.2f, -2.5f);
         box.openedBox.SetActive(false);
-        Door(root, Key<Entity>(box.openedBox, 0, 0));
+        Door(root, Key(box.openedBox, 0, 0));
         Load(10);
         Tap("Box", 0.6f);
         Tap("Game/Check", 1.5f);
@@ -272,7 +272,7 @@ public class Levels001To014 : Fixture
         Level013Safe safe = Add<Level013Safe>("Safe", root, 1.4f, -1, 1, 1);
         safe.safeOpened = Obj("Opened", root, 1.4f, -1);
         safe.safeOpened.SetActive(false);
-        Door(root, Key<Entity>(safe.safeOpened, 0, 0));
+        Door(root, Key(safe.safeOpened, 0, 0));
         Load(13);
         DragBy("Wall/Rope", 0, -1.5f);
         Tap("Safe");
