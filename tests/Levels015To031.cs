@@ -22,6 +22,25 @@ public class Levels015To031 : Fixture
         Wait(0.2f);
     }
 
+    // Taps Prefix0..PrefixN, counts[i] times each, one round of taps at a time.
+    private void TapRounds(string prefix, int[] counts, float wait)
+    {
+        for (int r = 1; r <= 3; r++)
+        {
+            for (int i = 0; i < counts.Length; i++)
+            {
+                if (counts[i] >= r) Tap(prefix + i);
+            }
+            Wait(wait);
+        }
+    }
+
+    private static void Type(string keys)
+    {
+        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
+        Wait(0.2f);
+    }
+
     [Fact]
     public void Level015()
     {
@@ -89,6 +108,134 @@ public class Levels015To031 : Fixture
             if (i == 0) AssertClosed();
         }
         Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level019()
+    {
+        GameObject root = NewLevel(19);
+        Level019Controller lc = Obj("Lock", root, 0, 0, typeof(Level019Controller)).GetComponent<Level019Controller>();
+        lc.controller = root.GetComponent<LevelController>();
+        lc.sections = new Level019Section[3];
+        for (int i = 0; i < 3; i++)
+        {
+            lc.sections[i] = Add<Level019Section>("S" + i, lc.gameObject, -1.2f + 1.2f * i, 0);
+            lc.sections[i].rotationIndex = i + 1;
+            lc.sections[i].controller = lc;
+        }
+        Load(19);
+        TapRounds("Lock/S", new[] { 3, 2, 1 }, 0.5f);
+        Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level020()
+    {
+        GameObject root = NewLevel(20);
+        GameObject grid = Obj("Grid", root, 0, 0, typeof(Level020Controller));
+        Sprite[] balls = { Sprite(), Sprite(), Sprite(), Sprite(), Sprite() };
+        for (int i = 0; i < 25; i++)
+        {
+            Level020Cell cell = Add<Level020Cell>("C" + i, grid, -1.6f + 0.8f * (i % 5), 1.6f - 0.8f * (i / 5), 0.7f, 0.7f);
+            cell.controller = grid.GetComponent<Level020Controller>();
+            Art("Ball", cell.gameObject, 0, 0, 0.5f, 0.5f).sprite = balls[(i % 5 + i / 5 + (i < 2 ? 1 - 2 * i : 0) + 5) % 5];
+            Obj("Ok", cell.gameObject, 0, 0).SetActive(false);
+        }
+        Load(20);
+        Tap("Grid/C0", 0.6f);
+        Tap("Grid/C1", 0.6f);
+        Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level021()
+    {
+        GameObject root = NewLevel(21);
+        GameObject closed = Art("ClosedBox", root, 1.2f, -2, 1.2f, 1).gameObject;
+        Entity a = Add<Entity>("A", closed, -0.3f, 0, 0.4f, 0.4f);
+        Entity b = Add<Entity>("B", closed, 0.3f, 0, 0.4f, 0.4f);
+        closed.SetActive(false);
+        Add<Level021Box>("Box", root, 1.2f, -2, 1.2f, 1).closedBox = closed;
+        Level021Wall wall = Add<Level021Wall>("Wall", root, -1, 1, 2, 1);
+        wall.sequence = new[] { a, b, a };
+        wall.highlight = Art("Highlight", root, -1.98f, 1.6f, 0.2f, 0.2f).transform;
+        Load(21);
+        Tap("Box");
+        Tap("ClosedBox/A");
+        Tap("ClosedBox/B", 1);
+        TapCell(1);
+        Tap("Wall");
+        AssertClosed();
+        TapCell(0);
+        Tap("Wall");
+        TapCell(1);
+        Tap("Wall");
+        TapCell(0);
+        Tap("Wall");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level022()
+    {
+        GameObject root = NewLevel(22);
+        Level022Controller lc = Obj("Pad", root, 0, -1, typeof(Level022Controller)).GetComponent<Level022Controller>();
+        lc.validPassword = "312";
+        lc.currentPassword = "";
+        for (int i = 1; i <= 3; i++)
+        {
+            Level022Button button = Add<Level022Button>("K" + i, lc.gameObject, -2 + i, 0, 0.8f, 0.8f);
+            button.key = i.ToString();
+            button.controller = lc;
+        }
+        Load(22);
+        Tap("Pad/K2", 0.8f);
+        AssertClosed();
+        Tap("Pad/K3");
+        Tap("Pad/K1");
+        Tap("Pad/K2");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level023()
+    {
+        GameObject root = NewLevel(23);
+        Level023Controller lc = Obj("Arrows", root, 0, 0, typeof(Level023Controller)).GetComponent<Level023Controller>();
+        lc.arrows = new Level023Arrow[3];
+        for (int i = 0; i < 3; i++)
+        {
+            lc.arrows[i] = Add<Level023Arrow>("A" + i, lc.gameObject, -1.2f + 1.2f * i, 0);
+            lc.arrows[i].requiredIndex = 3 - i;
+            lc.arrows[i].controller = lc;
+        }
+        Load(23);
+        TapRounds("Arrows/A", new[] { 3, 2, 1 }, 1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level024()
+    {
+        GameObject root = NewLevel(24);
+        UnityEngine.UI.Button pad = Add<UnityEngine.UI.Button>("Keypad", root, 1.5f, 0, 0.6f, 0.8f);
+        LevelKeyboardController keys = pad.gameObject.AddComponent<LevelKeyboardController>();
+        pad.onClick.AddListener(keys.ShowKeyboard);
+        Level024Controller lc = Obj("Lock", root, 0, 0, typeof(Level024Controller)).GetComponent<Level024Controller>();
+        lc.controller = keys;
+        keys.validPassword = "2024";
+        keys.onValidPasswordEntered = "OnUnlocked";
+        keys.onValidPasswordEnteredComponent = lc;
+        Load(24);
+        Host.Tap(GameObject.Find("/Interface/RateDialog/LaterButton"));
+        Wait(0.6f);
+        Tap("Keypad", 1.2f);
+        Type("1111");
+        AssertClosed();
+        Type("2024");
         AssertOpened();
     }
 }
