@@ -238,4 +238,154 @@ public class Levels015To031 : Fixture
         Type("2024");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level025()
+    {
+        GameObject root = NewLevel(25);
+        Level025Controller lc = Obj("Rail", root, 0, 0, typeof(Level025Controller)).GetComponent<Level025Controller>();
+        lc.balls = new Level025Ball[2];
+        for (int i = 0; i < 2; i++)
+        {
+            lc.balls[i] = Add<Level025Ball>("B" + i, lc.gameObject, 0, i - 1, 0.5f, 0.5f);
+            lc.balls[i].leftBounce = -1.5f;
+            lc.balls[i].rightBounce = 1.5f;
+            lc.balls[i].targetPosition = 3 * i - 1.5f;
+            lc.balls[i].controller = lc;
+        }
+        Load(25);
+        DragBy("Rail/B0", -1.2f, 0);
+        AssertClosed();
+        DragBy("Rail/B1", 1.2f, 0);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level026()
+    {
+        GameObject root = NewLevel(26);
+        Level026Controller lc = Obj("Cards", root, 0, 0, typeof(Level026Controller)).GetComponent<Level026Controller>();
+        Sprite[] faces = { Sprite(), Sprite() };
+        for (int i = 0; i < 4; i++)
+        {
+            Level026Cell cell = Add<Level026Cell>("C" + i, lc.gameObject, -1.5f + i, 0, 0.8f, 0.8f);
+            cell.controller = lc;
+            Art("Face", cell.gameObject, 0, 0, 0.6f, 0.6f).sprite = faces[i % 2];
+            cell.transform.GetChild(0).gameObject.SetActive(false);
+        }
+        Load(26);
+        Tap("Cards/C0");
+        Tap("Cards/C1", 1);
+        AssertClosed();
+        Tap("Cards/C0");
+        Tap("Cards/C2", 0.6f);
+        Tap("Cards/C1");
+        Tap("Cards/C3", 1.6f);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level028()
+    {
+        GameObject root = NewLevel(28);
+        GameObject pad = Obj("Pad", root, 0, 0, typeof(Level028Controller));
+        for (int i = 0; i < 8; i++)
+        {
+            Level028Button button = Add<Level028Button>("B" + i, pad, -1.5f + i % 4, 1 - i / 4, 0.8f, 0.8f);
+            button.key = "PASSWORD".Substring(i, 1);
+            button.controller = pad.GetComponent<Level028Controller>();
+            Obj("Letter", button.gameObject, 0, 0).SetActive(false);
+        }
+        Load(28);
+        Tap("Pad/B1", 1);
+        AssertClosed();
+        for (int i = 0; i < 8; i++) Tap("Pad/B" + i);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level029()
+    {
+        GameObject root = NewLevel(29, true);
+        Level029Cleaner cleaner = Add<Level029Cleaner>("Cleaner", root, 1, -2.5f, 0.8f, 0.4f);
+        cleaner.enabled = false;
+        cleaner.bounceLeft = -1.5f;
+        cleaner.bounceRight = 2;
+        cleaner.key = Add<Entity>("Key", root, 0, 0, 0.4f, 0.2f).gameObject;
+        cleaner.key.SetActive(false);
+        Level029Key falling = Add<Level029Key>("Falling", root, -1.5f, 1.8f, 0.4f, 0.2f);
+        falling.cleaner = cleaner;
+        cleaner.keyInHole = falling.gameObject;
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = cleaner.key.GetComponent<Entity>();
+        Load(29);
+        Tap("Falling", 1);
+        Host.Tilt(new Vector3(-1, 0, 0));
+        Wait(3);
+        Host.Tilt(Vector3.zero);
+        Tap("Cleaner");
+        Host.Tilt(new Vector3(1, 0, 0));
+        Wait(2);
+        Host.Tilt(Vector3.zero);
+        Tap("Cleaner", 0.6f);
+        Tap("Key", 1);
+        TapCell(0);
+        Tap("Door");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level030()
+    {
+        GameObject root = NewLevel(30);
+        GameObject field = Obj("Field", root, 0, 0, typeof(Level030Controller));
+        for (int i = 0; i < 4; i++)
+        {
+            Level030Cell cell = Add<Level030Cell>("C" + i, field, -0.5f + i % 2, 0.5f - i / 2, 0.9f, 0.9f);
+            cell.required = i != 1;
+            cell.controller = field.GetComponent<Level030Controller>();
+        }
+        field.transform.localScale = Vector3.zero;
+        field.SetActive(false);
+        Add<Level030Pult>("Pult", root, 1.5f, -2.5f, 0.6f, 0.6f).field = field.transform;
+        Load(30);
+        Tap("Pult", 0.6f);
+        Tap("Field/C0");
+        Tap("Field/C2");
+        Tap("Field/C3");
+        Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level031()
+    {
+        GameObject root = NewLevel(31, true);
+        Level031Pot pot = Add<Level031Pot>("Pot", root, 0, -2, 1, 1);
+        pot.shovel = Add<Entity>("Shovel", root, -1.8f, -2.5f, 0.4f, 0.4f);
+        pot.seed = Add<Entity>("Seed", root, -1.2f, -2.5f, 0.4f, 0.4f);
+        pot.water = Add<Entity>("Water", root, 1.5f, -2.5f, 0.4f, 0.4f);
+        pot.ground = Art("Ground", pot.gameObject, 0, 0.4f, 1, 0.2f);
+        pot.plant = Art("Plant", root, 0, -1, 0.6f, 1);
+        pot.key = Add<Entity>("Key", root, 0.2f, -1, 0.4f, 0.2f).GetComponent<SpriteRenderer>();
+        pot.plant.gameObject.SetActive(false);
+        pot.key.gameObject.SetActive(false);
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = pot.key.GetComponent<Entity>();
+        Load(31);
+        Tap("Shovel");
+        Tap("Seed");
+        Tap("Water", 1);
+        TapCell(1);
+        Tap("Pot");
+        AssertClosed();
+        TapCell(0);
+        Tap("Pot", 1.2f);
+        TapCell(1);
+        Tap("Pot");
+        TapCell(2);
+        Tap("Pot", 1.2f);
+        Tap("Key", 1);
+        TapCell(0);
+        Tap("Door");
+        AssertOpened();
+    }
 }
