@@ -45,7 +45,7 @@ public class Levels015To031 : Fixture
     public void Level015()
     {
         GameObject root = NewLevel(15);
-        Transform piano = Art("Piano", Obj("Floor", root, 1, -3), 0, -1.29f, 1.5f, 1).transform;
+        Transform piano = Art("Piano", Obj("Floor", root, 1, -2.5f), 0, -1.29f, 1.5f, 1).transform;
         Level015Valve valve = Add<Level015Valve>("Valve", root, -1.2f, -1.5f);
         valve.piano = piano;
         valve.shadow = Obj("Shadow", root, -1.2f, -1.6f).transform;
@@ -223,6 +223,7 @@ public class Levels015To031 : Fixture
         GameObject root = NewLevel(24);
         UnityEngine.UI.Button pad = Add<UnityEngine.UI.Button>("Keypad", root, 1.5f, 0, 0.6f, 0.8f);
         LevelKeyboardController keys = pad.gameObject.AddComponent<LevelKeyboardController>();
+        // No level-24 script opens the keyboard: the keypad's Button does.
         pad.onClick.AddListener(keys.ShowKeyboard);
         Level024Controller lc = Obj("Lock", root, 0, 0, typeof(Level024Controller)).GetComponent<Level024Controller>();
         lc.controller = keys;
@@ -230,6 +231,7 @@ public class Levels015To031 : Fixture
         keys.onValidPasswordEntered = "OnUnlocked";
         keys.onValidPasswordEnteredComponent = lc;
         Load(24);
+        // The rate dialog comes up at level 24.
         Host.Tap(GameObject.Find("/Interface/RateDialog/LaterButton"));
         Wait(0.6f);
         Tap("Keypad", 1.2f);
