@@ -367,11 +367,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs once the menu overlay is fully black; it tears down the level before revealing the
-    /// menu.
+    /// Runs once the menu overlay is fully black; it tears down the level and refreshes the labels
+    /// (NewGame becomes Continue once level 2 is reached) before revealing the menu.
     /// </summary>
     public void OnShowMenuHideComplete()
     {
+        OnChangeLanguage(LanguageManager.Instance);
+
         if (currentLevel != null)
         {
             Destroy(currentLevel.gameObject);
@@ -464,14 +466,14 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the highest index from 0 to 99 whose stored state is above 0.
+    /// Picks the highest index from 0 to TOTAL_LEVELS whose stored state is above 0.
     /// </summary>
     public void ContinueGame()
     {
         AudioManager.Instance.PlaySound("Tap");
 
         int lastLevel = 0;
-        for (int i = 0; i < 100; ++i)
+        for (int i = 0; i <= TOTAL_LEVELS; ++i)
         {
             if (PlayerPrefs.GetInt(
                     string.Format("LEVEL{0:D3}_STATE", i)) > 0)
