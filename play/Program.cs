@@ -24,7 +24,6 @@ static class Program
     static void Main(string[] args)
     {
         MainScene.Start(args.Length > 0 ? args[0] : null);
-        RegisterRooms();
         Report();
         string line;
         while (Host.Running && (line = Console.ReadLine()) != null)
@@ -48,41 +47,6 @@ static class Program
             }
             Report();
         }
-    }
-
-    // Level scenes are not written: levels 2 to 100 are stand-in rooms, level 1's door and Button (it opens any room),
-    // plus the script that shows the tutorial of levels 2 to 7, and on level 100 a Ball whose tap shows its help.
-    static void RegisterRooms()
-    {
-        var level1 = (GameObject)Resources.Load("Levels/Level001");
-        Type[] tutorials = { typeof(Level002Door), typeof(Level003Box), typeof(Level004Box), typeof(Level005Fridge), typeof(Level006Keyboard), typeof(Level007Button) };
-        for (int id = 2; id <= 100; id++)
-        {
-            var room = Host.Prefab(string.Format("Level{0:D3}", id));
-            var lc = room.AddComponent<LevelController>();
-            lc.door = Part(room, level1.transform.Find("Door"), "Door").GetComponent<SpriteRenderer>();
-            Part(room, level1.transform.Find("Button"), "Button").AddComponent<Level001Button>();
-            if (id <= 7)
-            {
-                new GameObject("Tutorial", tutorials[id - 2], typeof(AudioSource)).transform.SetParent(room.transform, false);
-            }
-            if (id == 100)
-            {
-                Part(room, level1.transform.Find("Button"), "Ball").AddComponent<LastLevel>().transform.localPosition = new Vector3(-1.6f, 0, -1);
-            }
-            Host.RegisterAsset(string.Format("Levels/Level{0:D3}", id), room);
-        }
-    }
-
-    // A sprite with a box collider, placed and sized as level 1's part.
-    static GameObject Part(GameObject room, Transform like, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(room.transform, false);
-        go.transform.localPosition = like.localPosition;
-        go.AddComponent<SpriteRenderer>().sprite = like.GetComponent<SpriteRenderer>().sprite;
-        go.AddComponent<BoxCollider2D>().size = like.GetComponent<BoxCollider2D>().size;
-        return go;
     }
 
     static bool Run(string[] a)
