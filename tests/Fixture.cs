@@ -13,11 +13,12 @@ public abstract class Fixture
     protected GameObject Prefab;
     protected LevelController Level;
 
-    // A clean world with the main scene, the privacy policy accepted: the main menu shows.
+    // A clean world with the main scene, the privacy policy accepted (once asked): the main menu shows.
     protected GameManager Boot(string prefsFolder = null)
     {
         Game = MainScene.Start(prefsFolder, "http://127.0.0.1:9/");
-        Host.Tap(GameObject.Find("/Interface/Privacy/Dialog/AcceptButton"));
+        GameObject accept = GameObject.Find("/Interface/Privacy/Dialog/AcceptButton");
+        if (accept != null) Host.Tap(accept);
         return Game;
     }
 
