@@ -54,9 +54,9 @@ public class Level050Cell : MonoBehaviour, IPointerClickHandler
             transform.eulerAngles = new Vector3(0 , 0, rotationIndex * 90);
             targetCell.transform.eulerAngles = new Vector3(0, 0, targetCell.rotationIndex * 90);
 
-            // Both Deselects finish by calling Check and clearing the lock, so the puzzle is
-            // checked twice per swap.
-            targetCell.Deselect();
+            // Both Deselects clear the lock, but only this tile's checks the puzzle, so it is
+            // checked once per swap.
+            targetCell.Deselect(false);
             Deselect();
         });
     }
@@ -70,13 +70,13 @@ public class Level050Cell : MonoBehaviour, IPointerClickHandler
         });
     }
 
-    public void Deselect()
+    public void Deselect(bool check = true)
     {
         // This is where the puzzle gets checked after any action, so the lock is released only
         // after the 0.7 s scale-up.
         transform.DOScale(1, 0.7f).OnComplete(() =>
         {
-            controller.Check();
+            if (check) controller.Check();
             controller.locked = false;
         });
     }
