@@ -29,4 +29,80 @@ public class Levels050To064 : Fixture
         AssertOpened();
         Assert.Equal(1, Played("Success"));
     }
+
+    [Fact]
+    public void Level051()
+    {
+        GameObject root = NewLevel(51);
+        Level051Controller c = Obj("Flags", root, 0, 0, typeof(Level051Controller)).GetComponent<Level051Controller>();
+        c.flags = new Level051Flag[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Level051Flag f = c.flags[i] = Add<Level051Flag>("F" + i, root, i - 0.5f, 0);
+            f.renderer = f.GetComponent<SpriteRenderer>();
+            f.sprites = new[] { Sprite(), Sprite() };
+            f.sprites[0].name = "Down";
+            f.sprites[1].name = f.requiredName = "Up";
+            f.currentIndex = i;
+            f.controller = c;
+        }
+        Load(51);
+        Tap("F1", 0.5f);
+        Tap("F1", 0.5f);
+        AssertClosed();
+        Tap("F0", 0.5f);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level052()
+    {
+        GameObject rack = Obj("Rack", NewLevel(52), 0, -3, typeof(Level052Controller));
+        Level052Controller c = rack.GetComponent<Level052Controller>();
+        c.weights = new[] { Add<Level052Weight>("W0", rack, -1, 4), Add<Level052Weight>("W1", rack, 1, 4) };
+        c.weights[0].requiredIndex = 2;
+        c.weights[0].controller = c.weights[1].controller = c;
+        Load(52);
+        Tap("Rack/W0", 0.6f);
+        AssertClosed();
+        Tap("Rack/W0", 0.6f);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level053()
+    {
+        GameObject root = NewLevel(53);
+        Entity tool = Add<Entity>("Tool", root, -1.5f, -2);
+        Level053Controller c = Obj("Lights", root, 0, 0, typeof(Level053Controller)).GetComponent<Level053Controller>();
+        Level053Latice lat = Add<Level053Latice>("Latice", root, 0, 1.5f, 2, 1);
+        lat.renderer = lat.GetComponent<SpriteRenderer>();
+        lat.collider = c.laticeCollider = lat.GetComponent<Collider2D>();
+        lat.collider.enabled = false;
+        Animator fire = Obj("Fire", root, 0, 0, typeof(Animator)).GetComponent<Animator>();
+        c.lights = lat.lights = new Level053Light[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Level053Light l = c.lights[i] = Add<Level053Light>("L" + i, root, i - 0.5f, -0.5f, 0.8f, 0.8f);
+            l.renderer = l.GetComponent<SpriteRenderer>();
+            l.renderer.color = new Color(1, 1, 1, 0);
+            l.collider = l.GetComponent<Collider2D>();
+            l.autogenAnimator = fire;
+            l.controller = c;
+            l.targetEntity = tool;
+        }
+        Load(53);
+        Tap("Tool", 0.5f);
+        Pick(0);
+        Tap("L0", 2.6f);
+        Tap("L1", 2.6f);
+        Tap("Latice", 1.2f);
+        AssertOpened();
+    }
+
+    static void Pick(int cell)
+    {
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell" + cell));
+        Wait(0.2f);
+    }
 }
