@@ -100,6 +100,41 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level054()
+    {
+        GameObject field = Obj("Field", NewLevel(54), 0, 0, typeof(Level054Field));
+        Level054Field f = field.GetComponent<Level054Field>();
+        f.buttons = new Level054Button[3];
+        f.jumpers = new Level054Jumper[2];
+        for (int i = 0; i < 3; i++)
+        {
+            f.buttons[i] = Add<Level054Button>("B" + i, field, 1.5f * i - 1.5f, 0, 0.6f, 0.6f);
+            f.buttons[i].field = f;
+            if (i < 2) f.jumpers[i] = Art("J" + i, field, 1.5f * i - 0.75f, 0).gameObject.AddComponent<Level054Jumper>();
+        }
+        Link(f, 0, 1, 0);
+        Link(f, 1, 2, 1);
+        Load(54);
+        Tap("Field/B1");
+        Tap("Field/B0", 1.1f);
+        AssertClosed();
+        Tap("Field/B0");
+        Tap("Field/B1");
+        Tap("Field/B2");
+        AssertOpened();
+    }
+
+    static void Link(Level054Field f, int a, int b, int j)
+    {
+        foreach (int[] p in new[] { new[] { a, b }, new[] { b, a } })
+        {
+            Level054Button.Link l = new Level054Button.Link { linkedButton = f.buttons[p[1]], jumper = f.jumpers[j] };
+            Level054Button from = f.buttons[p[0]];
+            from.links = (from.links ?? new Level054Button.Link[0]).Append(l).ToArray();
+        }
+    }
+
     static void Pick(int cell)
     {
         Host.Tap(GameObject.Find("/Interface/Inventory/Cell" + cell));

@@ -236,7 +236,8 @@ namespace UnityEngine
                     return ev.CloneRemapped(map);
             }
             Type type = value.GetType();
-            if (type.IsValueType || !type.IsSerializable || type.IsGenericType) return value;
+            // A [Serializable] struct of the scripts is copied field by field, as a class is: its references are remapped too.
+            if (type.IsEnum || type.IsValueType && type.Assembly == typeof(int).Assembly || !type.IsSerializable || type.IsGenericType) return value;
             object copy = RuntimeHelpers.GetUninitializedObject(type);
             CopyFields(value, copy, map);
             return copy;
