@@ -125,6 +125,39 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level055()
+    {
+        GameObject root = NewLevel(55);
+        Entity crank = Add<Entity>("Crank", root, -1.5f, -2, 0.5f, 0.5f);
+        Level055Hole hole = Add<Level055Hole>("Hole", root, 0, 0.5f, 0.5f, 0.5f);
+        Level055Handle handle = Add<Level055Handle>("Handle", root, 1.2f, -1.5f);
+        Level055Door gate = Add<Level055Door>("Gate", root, -1.2f, 1);
+        Level055Picture picture = Art("Picture", root, 0, 0.5f).gameObject.AddComponent<Level055Picture>();
+        picture.speed = 40;
+        picture.holeCollider = hole.GetComponent<Collider2D>();
+        hole.targetEntity = crank;
+        hole.handleRenderer = handle.GetComponent<SpriteRenderer>();
+        hole.handleRenderer.color = new Color(1, 1, 1, 0);
+        hole.handleCollider = gate.handleCollider = handle.GetComponent<Collider2D>();
+        handle.rollet = Art("Shutter", root, 0, 0.271f).transform;
+        handle.doorCollider = gate.GetComponent<Collider2D>();
+        hole.handleCollider.enabled = handle.doorCollider.enabled = picture.holeCollider.enabled = false;
+        Load(55);
+        Host.Tilt(Vector3.up);
+        Wait(0.7f);
+        Tap("Crank", 0.5f);
+        Pick(0);
+        Tap("Hole", 0.6f);
+        Vector2 c = Host.ScreenPoint(Find("Handle"));
+        Host.Press(c + new Vector2(40, 0));
+        for (int i = 1; i <= 60; i++) Host.Move(c + new Vector2(Mathf.Cos(i * Mathf.PI / 6), Mathf.Sin(i * Mathf.PI / 6)) * 40);
+        Host.Release();
+        Wait(0.5f);
+        Tap("Gate");
+        AssertOpened();
+    }
+
     static void Link(Level054Field f, int a, int b, int j)
     {
         foreach (int[] p in new[] { new[] { a, b }, new[] { b, a } })
