@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class Levels050To064 : Fixture
@@ -156,6 +157,51 @@ public class Levels050To064 : Fixture
         Wait(0.5f);
         Tap("Gate");
         AssertOpened();
+    }
+
+    [Fact]
+    public void Level056()
+    {
+        GameObject root = NewLevel(56);
+        Add<Level056Table>("Table", root, 0, -2.5f, 2, 1).xLimits = new Vector2(-1.5f, 0);
+        Level056Box box = Add<Level056Box>("Box", root, 0.7f, -2.5f, 0.8f, 0.8f);
+        box.targetPosition = new Vector3(1.7f, -2.5f, 0);
+        box.remoteCollider = Add<Entity>("Remote", root, 0.7f, -2.5f, 0.5f, 0.5f).GetComponent<Collider2D>();
+        Level056Tip tip = Add<Level056Tip>("Tip", root, 1.5f, 1.5f);
+        tip.renderer = tip.GetComponent<SpriteRenderer>();
+        tip.renderer.color = new Color(1, 1, 1, 0);
+        tip.collider = tip.GetComponent<Collider2D>();
+        tip.collider.enabled = box.remoteCollider.enabled = false;
+        tip.sprites = new[] { Sprite(), Sprite(), Sprite() };
+        tip.targetEntity = box.remoteCollider.GetComponent<Entity>();
+        Level056Wall wall = Add<Level056Wall>("Wall", root, -1.5f, 1.5f, 0.8f, 0.8f);
+        wall.wire = Art("Wire", root, 0, 1.5f).gameObject;
+        wall.wire.SetActive(false);
+        wall.tip = tip;
+        GameObject keypad = Add<Button>("Keypad", root, 1.5f, -0.5f).gameObject;
+        LevelKeyboardController kc = keypad.AddComponent<LevelKeyboardController>();
+        keypad.GetComponent<Button>().onClick.AddListener(kc.ShowKeyboard);
+        kc.validPassword = "2580";
+        kc.onValidPasswordEntered = "OnUnlocked";
+        kc.onValidPasswordEnteredComponent = keypad.AddComponent<Level056Keyboard>();
+        keypad.GetComponent<Level056Keyboard>().controller = kc;
+        Load(56);
+        DragBy("Table", -2, 0);
+        Tap("Wall", 0.6f);
+        Tap("Box", 0.6f);
+        Tap("Remote", 0.5f);
+        Pick(0);
+        Tap("Tip", 1.1f);
+        Tap("Keypad", 1.1f);
+        Type("0000");
+        AssertClosed();
+        Type("2580");
+        AssertOpened();
+    }
+
+    static void Type(string code)
+    {
+        foreach (char ch in code) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + ch));
     }
 
     static void Link(Level054Field f, int a, int b, int j)
