@@ -39,9 +39,9 @@ public class Level057Field : MonoBehaviour
             for (int i = 0; i < cells.Length; i++)
             {
                 cells[i].Deactivate();
-                // Inside the loop, so the error sound plays once for each cell.
-                AudioManager.Instance.PlaySound("Error");
             }
+            // After the loop, so the error sound plays once per wrong press.
+            AudioManager.Instance.PlaySound("Error");
         }
     }
 }

@@ -199,6 +199,34 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level057()
+    {
+        GameObject root = NewLevel(57);
+        Level057Field field = Obj("Field", root, 0, 5, typeof(Level057Field)).GetComponent<Level057Field>();
+        Level057Keyboard keyboard = Add<Level057Keyboard>("Keyboard", root, 0, -2);
+        keyboard.field = field.transform;
+        keyboard.shadow = field.shadow = Art("Shadow", root, 0, 0, 4, 4);
+        field.cells = new Level057Cell[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Level057Cell cell = field.cells[(i + 1) % 3] = Add<Level057Cell>("C" + i, field.gameObject, i - 1, 0, 0.8f, 0.8f);
+            cell.renderer = cell.GetComponent<SpriteRenderer>();
+            cell.renderer.color = new Color(1, 1, 1, 0);
+            cell.collider = cell.GetComponent<Collider2D>();
+            cell.fieldController = field;
+        }
+        Load(57);
+        Tap("Keyboard", 0.9f);
+        Tap("Field/C0", 0.7f);
+        AssertClosed();
+        Assert.Equal(1, Played("Error"));
+        Tap("Field/C2", 0.4f);
+        Tap("Field/C0", 0.4f);
+        Tap("Field/C1", 1);
+        AssertOpened();
+    }
+
     static void Type(string code)
     {
         foreach (char ch in code) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + ch));
