@@ -227,6 +227,50 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level058()
+    {
+        GameObject root = NewLevel(58);
+        Level058Box box = Add<Level058Box>("Box", root, 0, -2.5f, 1.2f, 1);
+        box.transform.localPosition += Vector3.back;
+        box.xLimits = new Vector2(0, 1.5f);
+        box.openedSprite = Sprite(1.2f, 1);
+        box.iso = Add<Entity>("Iso", box.gameObject, 0, 0, 0.4f, 0.4f).gameObject;
+        box.iso.SetActive(false);
+        Level058Wire wire = Add<Level058Wire>("Wire", root, -1.2f, 0.5f);
+        wire.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+        wire.GetComponent<Collider2D>().enabled = false;
+        wire.targetEntity = wire.wireEntity = Add<Entity>("WireItem", root, 0, -2.5f, 0.4f, 0.4f);
+        Level058PowerBox power = Add<Level058PowerBox>("Power", root, 1.2f, 0.2f);
+        power.openedBox = Obj("Open", power.gameObject, 0, 0);
+        power.openedBox.SetActive(false);
+        Add<Level058Handler>("Handler", power.openedBox, 0, 0, 0.4f, 0.6f).yLimits = new Vector2(0, -1);
+        power.isoLeft = Add<Level058Iso>("IsoL", root, -1.5f, 1.8f, 0.5f, 0.5f);
+        power.isoRight = Add<Level058Iso>("IsoR", root, 1.5f, 1.8f, 0.5f, 0.5f);
+        foreach (Level058Iso iso in new[] { power.isoLeft, power.isoRight })
+        {
+            iso.renderer = iso.GetComponent<SpriteRenderer>();
+            iso.renderer.color = new Color(1, 1, 1, 0);
+            iso.targetEntity = box.iso.GetComponent<Entity>();
+            iso.GetComponent<Collider2D>().enabled = false;
+        }
+        wire.isoLeftCollider = power.isoLeft.GetComponent<Collider2D>();
+        wire.isoRightCollider = power.isoRight.GetComponent<Collider2D>();
+        Load(58);
+        Tap("Box");
+        Tap("Box/Iso", 0.5f);
+        DragBy("Box", 1.5f, 0);
+        Tap("WireItem", 0.5f);
+        Pick(1);
+        Tap("Wire", 0.6f);
+        Pick(0);
+        Tap("IsoL", 0.6f);
+        Tap("IsoR", 0.6f);
+        Tap("Power");
+        DragBy("Power/Open/Handler", 0, -1.5f);
+        AssertOpened();
+    }
+
     static void Type(string code)
     {
         foreach (char ch in code) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + ch));
