@@ -114,7 +114,7 @@ public class Level059Minigame : MonoBehaviour, IPointerDownHandler, IDragHandler
 
     public void CheckPuzzle()
     {
-        // Every dart must have a bullseye. A dart picked back up keeps its last flag.
+        // Every dart must have a bullseye. A dart picked back up has its flag cleared in PickupDart.
         for (int i = 0; i < darts.Length; i++)
         {
             if (!darts[i].hitInTheTarget)
@@ -135,6 +135,7 @@ public class Level059Minigame : MonoBehaviour, IPointerDownHandler, IDragHandler
 
     public void PickupDart(Level059Dart dart)
     {
+        dart.hitInTheTarget = false;
         _availableDarts.Push(dart);
         UpdateDartsIcons();
     }

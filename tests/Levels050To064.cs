@@ -271,6 +271,47 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level059()
+    {
+        GameObject root = NewLevel(59, doorCollider: true);
+        Level059Minigame mg = Add<Level059Minigame>("Board", root, 0, 0.5f, 4.4f, 3);
+        mg.transform.localPosition += Vector3.back;
+        mg.crosshair = Art("Cross", Obj("Aim", root, 0, -1), 0, 0, 0.2f, 0.2f).transform;
+        mg.crosshair.gameObject.SetActive(false);
+        mg.dartsIcons = new GameObject[0];
+        mg.targets = new CircleCollider2D[4];
+        for (int i = 0; i < 4; i++)
+        {
+            mg.targets[i] = Art("T" + i, root, i - 1.5f, 1.2f, 0.8f, 0.8f).gameObject.AddComponent<CircleCollider2D>();
+            mg.targets[i].radius = 0.4f;
+        }
+        mg.darts = new[] { Add<Level059Dart>("D0", root, -4, 0, 0.2f, 0.2f), Add<Level059Dart>("D1", root, -4, 0, 0.2f, 0.2f) };
+        mg.darts[0].minigame = mg.darts[1].minigame = mg;
+        Entity key = Add<Entity>("Key", root, 1.5f, 1.2f, 0.3f, 0.3f);
+        key.transform.localPosition += Vector3.forward;
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = key;
+        Load(59);
+        Throw("T0", 0);
+        Throw("T1", 0.25f);
+        Tap("T0/D1");
+        Tap("T1/D0");
+        Throw("T1", 0);
+        Assert.Equal(0, Played("HitBox"));
+        Throw("T2", 0);
+        Tap("Key", 0.5f);
+        Pick(0);
+        Tap("Door");
+        AssertOpened();
+    }
+
+    // A throw: the crosshair shows half a unit above the finger.
+    void Throw(string target, float dx)
+    {
+        Host.Tap(Host.ScreenPoint(Find(target)) + new Vector2(dx * 100, -50));
+        Wait(1);
+    }
+
     static void Type(string code)
     {
         foreach (char ch in code) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + ch));
