@@ -305,6 +305,42 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level060()
+    {
+        GameObject root = NewLevel(60);
+        Level060Bucket bucket = Add<Level060Bucket>("Bucket", root, 1.5f, -2.5f);
+        bucket.targetEntity = Add<Entity>("Rag", root, -1.5f, -2.5f, 0.5f, 0.5f);
+        SpriteRenderer wet = Art("Wet", root, 1.5f, -2.5f, 0.5f, 0.5f);
+        wet.enabled = false;
+        bucket.wet = wet.gameObject.AddComponent<Entity>();
+        Level060Dirt dirt = Add<Level060Dirt>("Dirt", root, 0, 0.8f, 2, 1.6f);
+        dirt.renderer = dirt.GetComponent<SpriteRenderer>();
+        dirt.targetEntity = bucket.wet;
+        Texture2D tex = dirt.renderer.sprite.texture;
+        tex.SetPixels32(Enumerable.Repeat(new Color32(90, 60, 30, 255), tex.width * tex.height).ToArray());
+        Keypad(root, 1.5f, -0.8f, "4711");
+        Load(60);
+        Tap("Rag", 0.5f);
+        Pick(0);
+        Tap("Bucket", 0.5f);
+        Pick(0);
+        DragBy("Dirt", 0.8f, 0.5f);
+        Assert.Equal(0f, Get<SpriteRenderer>("Dirt").sprite.texture.GetPixel(10, 10).a);
+        Tap("Keypad", 1.1f);
+        Type("4711");
+        AssertOpened();
+    }
+
+    // The keyboard opener the game's prefabs reuse: a tap shows the keyboard, the code opens the room.
+    static void Keypad(GameObject root, float x, float y, string code)
+    {
+        LevelKeyboardController kc = Add<Level006Keyboard>("Keypad", root, x, y).gameObject.AddComponent<LevelKeyboardController>();
+        kc.validPassword = code;
+        kc.onValidPasswordEntered = "OnLockOpened";
+        kc.onValidPasswordEnteredComponent = kc.GetComponent<Level006Keyboard>();
+    }
+
     // A throw: the crosshair shows half a unit above the finger.
     void Throw(string target, float dx)
     {
