@@ -332,6 +332,44 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level061()
+    {
+        GameObject root = NewLevel(61);
+        Level061Box box = Add<Level061Box>("Box", root, -1.5f, -2.5f);
+        box.ball = Art("Ball", root, -10, 0, 0.3f, 0.3f).transform;
+        box.places = new[] { Add<Level061Place>("P0", root, 0, 1.5f, 0.6f, 0.6f), Add<Level061Place>("P1", root, 1.2f, 1.5f, 0.6f, 0.6f) };
+        foreach (Level061Place p in box.places) p.GetComponent<SpriteRenderer>().enabled = false;
+        Level061Button b = Add<Level061Button>("Button", root, 1.5f, -1);
+        b.spriteUp = b.spriteDown = Sprite();
+        b.combinations = new[] { Combo(box.places, true, false), Combo(box.places, false, true) };
+        Transform tri = Art("Triangle", root, -1.8f, 1.8f, 0.2f, 0.2f).transform;
+        Set(b, "_triangleTransform", tri);
+        Set(b, "_trianglePoints", new[] { Obj("K0", root, -1.8f, 1.8f).transform, Obj("K1", root, -1.4f, 1.8f).transform });
+        Load(61);
+        Light("P1");
+        Tap("Button");
+        AssertClosed();
+        Tap("P1");
+        Light("P0");
+        Tap("Button");
+        Light("P1");
+        Tap("Button");
+        AssertOpened();
+    }
+
+    static Level061Button.Combination Combo(Level061Place[] places, params bool[] on)
+    {
+        return new Level061Button.Combination { items = places.Select((p, i) => new Level061Button.CombinationItem { place = p, targetState = on[i] }).ToArray() };
+    }
+
+    // A drag from the box that releases the ball, a unit above the finger, over the place.
+    void Light(string place)
+    {
+        Vector3 d = Find(place).transform.position - Find("Box").transform.position;
+        DragBy("Box", d.x, d.y - 1);
+    }
+
     // The keyboard opener the game's prefabs reuse: a tap shows the keyboard, the code opens the room.
     static void Keypad(GameObject root, float x, float y, string code)
     {
