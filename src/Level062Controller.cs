@@ -15,7 +15,7 @@ public class Level062Controller : MonoBehaviour {
     }
 
     public void Unlock() {
-        locked = false;
+        if (currentStringIndex < validPicturesSequence.Length) locked = false;
     }
 
     public bool Locked() {
@@ -27,8 +27,8 @@ public class Level062Controller : MonoBehaviour {
         // still counts as step one.
         if (validPicturesSequence[currentStringIndex] == id) {
             currentStringIndex++;
-            // Locking here keeps it locked for good, since the picture's fade callback unlocks
-            // later.
+            // Locking here keeps it locked for good: the picture's fade callback calls Unlock,
+            // which leaves it locked once the sequence is done.
             if (currentStringIndex == validPicturesSequence.Length) {
                 locked = true;
                 GameManager.Instance.GetCurrentLevel().OpenRoom();

@@ -358,6 +358,26 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level062()
+    {
+        GameObject root = NewLevel(62);
+        Level062Controller c = Obj("Pictures", root, 0, 0, typeof(Level062Controller)).GetComponent<Level062Controller>();
+        for (int i = 0; i < 4; i++)
+        {
+            Level062Picture p = Add<Level062Picture>("P" + i, root, i - 1.5f, 1.5f, 0.8f, 0.8f);
+            p.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+            p.id = i;
+            p.controller = c;
+        }
+        Load(62);
+        Tap("P1", 1.1f);
+        AssertClosed();
+        for (int i = 0; i < 4; i++) Tap("P" + i, 0.5f);
+        Tap("P0");
+        AssertOpened();
+    }
+
     static Level061Button.Combination Combo(Level061Place[] places, params bool[] on)
     {
         return new Level061Button.Combination { items = places.Select((p, i) => new Level061Button.CombinationItem { place = p, targetState = on[i] }).ToArray() };
