@@ -14,10 +14,11 @@ public class Level063Controller : MonoBehaviour
     
     public void EnterPassword(string symb)
     {
+        if (_currentPassword == validPassword) return;
         _currentPassword += symb;
 
-        // The prefix check runs only while the input is not yet complete, so Substring never
-        // exceeds the valid length.
+        // The prefix check runs only while the input is not yet complete, and no input is taken
+        // once it is right, so Substring never exceeds the valid length.
         if (_currentPassword.Length == validPassword.Length && _currentPassword.Equals(validPassword))
         {
             AudioManager.Instance.PlaySound("Success");

@@ -378,6 +378,28 @@ public class Levels050To064 : Fixture
         AssertOpened();
     }
 
+    [Fact]
+    public void Level063()
+    {
+        GameObject root = NewLevel(63);
+        Level063Controller c = Obj("Lock", root, 0, 0, typeof(Level063Controller)).GetComponent<Level063Controller>();
+        c.validPassword = "312";
+        for (int i = 1; i <= 3; i++)
+        {
+            Level063Button b = Add<Level063Button>("B" + i, root, i - 2, -1.5f, 0.8f, 0.8f);
+            b.symb = i.ToString();
+            b.controller = c;
+        }
+        Load(63);
+        Tap("B2");
+        AssertClosed();
+        Tap("B3");
+        Tap("B1");
+        Tap("B2");
+        Tap("B1");
+        AssertOpened();
+    }
+
     static Level061Button.Combination Combo(Level061Place[] places, params bool[] on)
     {
         return new Level061Button.Combination { items = places.Select((p, i) => new Level061Button.CombinationItem { place = p, targetState = on[i] }).ToArray() };
