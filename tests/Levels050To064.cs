@@ -85,8 +85,7 @@ public class Levels050To064 : Fixture
         for (int i = 0; i < 2; i++)
         {
             Level053Light l = c.lights[i] = Add<Level053Light>("L" + i, root, i - 0.5f, -0.5f, 0.8f, 0.8f);
-            l.renderer = l.GetComponent<SpriteRenderer>();
-            l.renderer.color = new Color(1, 1, 1, 0);
+            l.renderer = Hidden(l);
             l.collider = l.GetComponent<Collider2D>();
             l.autogenAnimator = fire;
             l.controller = c;
@@ -138,8 +137,7 @@ public class Levels050To064 : Fixture
         picture.speed = 40;
         picture.holeCollider = hole.GetComponent<Collider2D>();
         hole.targetEntity = crank;
-        hole.handleRenderer = handle.GetComponent<SpriteRenderer>();
-        hole.handleRenderer.color = new Color(1, 1, 1, 0);
+        hole.handleRenderer = Hidden(handle);
         hole.handleCollider = gate.handleCollider = handle.GetComponent<Collider2D>();
         handle.rollet = Art("Shutter", root, 0, 0.271f).transform;
         handle.doorCollider = gate.GetComponent<Collider2D>();
@@ -168,8 +166,7 @@ public class Levels050To064 : Fixture
         box.targetPosition = new Vector3(1.7f, -2.5f, 0);
         box.remoteCollider = Add<Entity>("Remote", root, 0.7f, -2.5f, 0.5f, 0.5f).GetComponent<Collider2D>();
         Level056Tip tip = Add<Level056Tip>("Tip", root, 1.5f, 1.5f);
-        tip.renderer = tip.GetComponent<SpriteRenderer>();
-        tip.renderer.color = new Color(1, 1, 1, 0);
+        tip.renderer = Hidden(tip);
         tip.collider = tip.GetComponent<Collider2D>();
         tip.collider.enabled = box.remoteCollider.enabled = false;
         tip.sprites = new[] { Sprite(), Sprite(), Sprite() };
@@ -211,8 +208,7 @@ public class Levels050To064 : Fixture
         for (int i = 0; i < 3; i++)
         {
             Level057Cell cell = field.cells[(i + 1) % 3] = Add<Level057Cell>("C" + i, field.gameObject, i - 1, 0, 0.8f, 0.8f);
-            cell.renderer = cell.GetComponent<SpriteRenderer>();
-            cell.renderer.color = new Color(1, 1, 1, 0);
+            cell.renderer = Hidden(cell);
             cell.collider = cell.GetComponent<Collider2D>();
             cell.fieldController = field;
         }
@@ -238,7 +234,7 @@ public class Levels050To064 : Fixture
         box.iso = Add<Entity>("Iso", box.gameObject, 0, 0, 0.4f, 0.4f).gameObject;
         box.iso.SetActive(false);
         Level058Wire wire = Add<Level058Wire>("Wire", root, -1.2f, 0.5f);
-        wire.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+        Hidden(wire);
         wire.GetComponent<Collider2D>().enabled = false;
         wire.targetEntity = wire.wireEntity = Add<Entity>("WireItem", root, 0, -2.5f, 0.4f, 0.4f);
         Level058PowerBox power = Add<Level058PowerBox>("Power", root, 1.2f, 0.2f);
@@ -249,8 +245,7 @@ public class Levels050To064 : Fixture
         power.isoRight = Add<Level058Iso>("IsoR", root, 1.5f, 1.8f, 0.5f, 0.5f);
         foreach (Level058Iso iso in new[] { power.isoLeft, power.isoRight })
         {
-            iso.renderer = iso.GetComponent<SpriteRenderer>();
-            iso.renderer.color = new Color(1, 1, 1, 0);
+            iso.renderer = Hidden(iso);
             iso.targetEntity = box.iso.GetComponent<Entity>();
             iso.GetComponent<Collider2D>().enabled = false;
         }
@@ -366,7 +361,7 @@ public class Levels050To064 : Fixture
         for (int i = 0; i < 4; i++)
         {
             Level062Picture p = Add<Level062Picture>("P" + i, root, i - 1.5f, 1.5f, 0.8f, 0.8f);
-            p.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+            Hidden(p);
             p.id = i;
             p.controller = c;
         }
@@ -397,6 +392,21 @@ public class Levels050To064 : Fixture
         Tap("B1");
         Tap("B2");
         Tap("B1");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level064()
+    {
+        GameObject root = NewLevel(64);
+        GameObject wall = Obj("Wall", root, 0, -2);
+        Add<Level064Rope>("Rope", wall, 1.5f, 2.5f, 0.3f, 1.5f).mirror = Art("Mirror", wall, -0.5f, 2, 1.2f, 1.2f).transform;
+        Keypad(root, -1.5f, -2.5f, "1234");
+        Load(64);
+        DragBy("Wall/Rope", 0, -1);
+        Assert.Equal(0.7f, Find("Wall/Mirror").transform.localPosition.y, 3);
+        Tap("Keypad", 1.1f);
+        Type("1234");
         AssertOpened();
     }
 
@@ -441,6 +451,14 @@ public class Levels050To064 : Fixture
             Level054Button from = f.buttons[p[0]];
             from.links = (from.links ?? new Level054Button.Link[0]).Append(l).ToArray();
         }
+    }
+
+    // A sprite that starts faded out.
+    static SpriteRenderer Hidden(Component c)
+    {
+        SpriteRenderer r = c.GetComponent<SpriteRenderer>();
+        r.color = new Color(1, 1, 1, 0);
+        return r;
     }
 
     static void Pick(int cell)
