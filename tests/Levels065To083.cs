@@ -3,6 +3,94 @@ using Xunit;
 
 public class Levels065To083 : Fixture
 {
+    // Presses the item (it flies to the first free cell), selects that cell and taps the target.
+    private void Use(string item, string target, int cell = 0)
+    {
+        Tap(item, 1);
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell" + cell));
+        Tap(target);
+    }
+
+    private static T Item<T>(string name, GameObject parent, float x, float y) where T : Component
+    {
+        return Add<T>(name, parent, x, y, 0.4f, 0.3f);
+    }
+
+    // Books in front of the item at x, dragged sideways.
+    private static T Books<T>(GameObject root, float x) where T : DragBehaviour
+    {
+        T b = Add<T>("Books", root, x, -2, 1.2f, 1);
+        b.transform.localPosition += Vector3.back;
+        b.dragTarget = b.transform;
+        b.dragDirection = DragBehaviour.Direction.Horizontal;
+        b.horizontalLimits = new Vector2(-2, 2);
+        b.onDragSound = "";
+        return b;
+    }
+
+    [Fact]
+    public void Level065()
+    {
+        GameObject root = NewLevel(65);
+        Books<Level065Books>(root, 1.5f);
+        Level065Table table = Add<Level065Table>("Table", root, -1.5f, -2, 1, 0.8f);
+        table.targetEntity = Item<Entity>("Disk", root, 1.5f, -2);
+        table.openedTable = Obj("Opened", root, -1.5f, -2);
+        table.openedTable.SetActive(false);
+        Level065Monitor monitor = Add<Level065Monitor>("Monitor", root, -1, 1, 1, 0.8f);
+        monitor.targetEntity = Item<Entity>("Card", table.openedTable, 0, 0.2f);
+        monitor.monitorLight = Art("Light", root, -1, 1);
+        monitor.lightDot = Art("Dot", root, -1.4f, 1, 0.1f, 0.1f);
+        monitor.keySymbol = Art("KeySymbol", root, -1, 1, 0.3f, 0.3f);
+        monitor.printSymbol = Art("PrintSymbol", root, -1, 1, 0.3f, 0.3f);
+        monitor.printerLightDot = Art("PrinterDot", root, 1.4f, 1, 0.1f, 0.1f);
+        Level065Printer printer = Add<Level065Printer>("Printer", root, 1, 1, 1, 0.6f);
+        monitor.printerCollider = printer.GetComponent<Collider2D>();
+        monitor.printerCollider.enabled = false;
+        printer.openedPrinter = Obj("Printed", root, 1, 0.5f);
+        printer.openedPrinter.SetActive(false);
+        Add<Level002Door>("Exit", root, 0, -0.5f, 1, 1.5f).targetEntity = Item<Entity>("Key", printer.openedPrinter, 0, 0);
+        Load(65);
+        DragBy("Books", -2, 0);
+        Use("Disk", "Table");
+        Use("Opened/Card", "Monitor");
+        Tap("Printer");
+        Assert.False(Find("Printed").activeSelf);
+        Wait(5.5f);
+        Tap("Printer");
+        Use("Printed/Key", "Exit");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level068()
+    {
+        GameObject root = NewLevel(68);
+        Books<Level068Books>(root, -1.5f);
+        Level068Box box = Add<Level068Box>("Box", root, 1.5f, -2, 1, 0.8f);
+        box.targetEntity = Item<Entity>("Key", root, -1.5f, -2);
+        Level068Controller c = Obj("Controller", root, 0, 0).AddComponent<Level068Controller>();
+        c.parts = new Level068PuzzlePart[3];
+        box.objectsToOpen = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            c.parts[i] = Add<Level068PuzzlePart>("Part" + i, root, i - 1, -1, 0.5f, 0.5f);
+            c.parts[i].controller = c;
+            c.parts[i].destinationPosition = new Vector3(i * 0.5f - 0.5f, 1, 0);
+            c.parts[i].destinationRotation = new Vector3(0, 0, 90 * i);
+            box.objectsToOpen[i] = c.parts[i].gameObject;
+            box.objectsToOpen[i].SetActive(false);
+        }
+        Load(68);
+        DragBy("Books", 2, 0);
+        Use("Key", "Box");
+        Tap("Part0");
+        Tap("Part1");
+        Wait(1);
+        AssertClosed();
+        Tap("Part2", 1.2f);
+        AssertOpened();
+    }
     [Fact]
     public void Level066()
     {
@@ -63,6 +151,44 @@ public class Levels065To083 : Fixture
         Tap("Picture0", 0.6f);
         AssertClosed();
         foreach (string p in new[] { "Picture2", "Picture1", "Picture0" }) Tap(p, 0.6f);
+        AssertOpened();
+    }
+
+    // One press over the objects in turn, released at the last.
+    private void Stroke(params string[] path)
+    {
+        Host.Press(Host.ScreenPoint(Find(path[0])));
+        foreach (string p in path) Host.Move(Host.ScreenPoint(Find(p)));
+        Host.Release();
+        Wait(0.2f);
+    }
+
+    [Fact]
+    public void Level070()
+    {
+        GameObject root = NewLevel(70);
+        GameObject board = Obj("Puzzle", root, 0, 0);
+        Level070Minigame m = Obj("Board", board, 0, 0, typeof(AudioSource)).AddComponent<Level070Minigame>();
+        m.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 4);
+        m.beepSound = m.GetComponent<AudioSource>();
+        m.shadow = Art("Shadow", root, 0, 0, 4, 4);
+        m.dynamicLine = Obj("Line", m.gameObject, 0, 0).transform;
+        string[] names = { "A", "B", "C", "D" };
+        float[] xy = { -1, 1, 1, 1, 0, 0, 0, -1.5f };
+        m.dots = new Level070Dot[4];
+        for (int i = 0; i < 4; i++) m.dots[i] = Add<Level070Dot>(names[i], m.gameObject, xy[2 * i], xy[2 * i + 1], 0.3f, 0.3f);
+        int[] edges = { 0, 1, 1, 2, 2, 0, 2, 3 };
+        m.links = new Level070Minigame.Link[4];
+        for (int i = 0; i < 4; i++)
+        {
+            m.links[i] = new Level070Minigame.Link { dotFrom = m.dots[edges[2 * i]], dotTo = m.dots[edges[2 * i + 1]] };
+            m.links[i].link = Art("Link" + i, m.gameObject, 0, 0);
+        }
+        Load(70);
+        Stroke("Puzzle/Board/A", "Puzzle/Board/B", "Puzzle/Board/C", "Puzzle/Board/D");
+        AssertClosed();
+        Stroke("Puzzle/Board/C", "Puzzle/Board/A", "Puzzle/Board/B", "Puzzle/Board/C", "Puzzle/Board/D");
+        Wait(1);
         AssertOpened();
     }
 }
