@@ -1,3 +1,4 @@
+using Extra.Behaviours;
 using UnityEngine;
 using Xunit;
 
@@ -189,6 +190,34 @@ public class Levels065To083 : Fixture
         AssertClosed();
         Stroke("Puzzle/Board/C", "Puzzle/Board/A", "Puzzle/Board/B", "Puzzle/Board/C", "Puzzle/Board/D");
         Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level071()
+    {
+        GameObject root = NewLevel(71);
+        Level071Field f = Obj("Field", root, 0, 0).AddComponent<Level071Field>();
+        f.shadowRenderer = Art("Shadow", root, 0, 0, 3, 3);
+        f.blocks = new Level071Block[2];
+        f.blocksColliders = new Collider2D[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Level071Block b = f.blocks[i] = Add<Level071Block>(i == 0 ? "Gold" : "Block", f.gameObject, 0, 0, 0.5f, 0.5f);
+            b.dragTarget = b.transform;
+            b.dragDirection = i == 0 ? ExtraDragBehaviour.Direction.Horizontal : ExtraDragBehaviour.Direction.Vertical;
+            b.size = 2;
+            b.cellID = i == 0 ? 12 : 9;
+            b.field = f;
+            f.blocksColliders[i] = b.GetComponent<Collider2D>();
+        }
+        f.goldenBlock = f.blocks[0];
+        Load(71);
+        DragBy("Field/Gold", 2.5f, 0);
+        AssertClosed();
+        DragBy("Field/Block", 0, 1.02f);
+        DragBy("Field/Gold", 2.5f, 0);
+        Wait(2);
         AssertOpened();
     }
 }
