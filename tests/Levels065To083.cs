@@ -17,10 +17,10 @@ public class Levels065To083 : Fixture
         return Add<T>(name, parent, x, y, 0.4f, 0.3f);
     }
 
-    // Books in front of the item at x, dragged sideways.
-    private static T Books<T>(GameObject root, float x) where T : DragBehaviour
+    // A cover in front of the item at x, dragged sideways.
+    private static T Cover<T>(string name, GameObject root, float x) where T : DragBehaviour
     {
-        T b = Add<T>("Books", root, x, -2, 1.2f, 1);
+        T b = Add<T>(name, root, x, -2, 1.2f, 1);
         b.transform.localPosition += Vector3.back;
         b.dragTarget = b.transform;
         b.dragDirection = DragBehaviour.Direction.Horizontal;
@@ -29,11 +29,25 @@ public class Levels065To083 : Fixture
         return b;
     }
 
+    // Presses at r units right of the object's centre and circles it by the given degrees.
+    private void Turn(string path, float degrees, float r = 0.4f)
+    {
+        Vector2 c = Host.ScreenPoint(Find(path));
+        Host.Press(c + new Vector2(r * 100, 0));
+        for (int i = 1; i <= 12; i++)
+        {
+            float a = degrees * i / 12 * Mathf.Deg2Rad;
+            Host.Move(c + new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * r * 100);
+        }
+        Host.Release();
+        Wait(0.7f);
+    }
+
     [Fact]
     public void Level065()
     {
         GameObject root = NewLevel(65);
-        Books<Level065Books>(root, 1.5f);
+        Cover<Level065Books>("Books", root, 1.5f);
         Level065Table table = Add<Level065Table>("Table", root, -1.5f, -2, 1, 0.8f);
         table.targetEntity = Item<Entity>("Disk", root, 1.5f, -2);
         table.openedTable = Obj("Opened", root, -1.5f, -2);
@@ -67,7 +81,7 @@ public class Levels065To083 : Fixture
     public void Level068()
     {
         GameObject root = NewLevel(68);
-        Books<Level068Books>(root, -1.5f);
+        Cover<Level068Books>("Books", root, -1.5f);
         Level068Box box = Add<Level068Box>("Box", root, 1.5f, -2, 1, 0.8f);
         box.targetEntity = Item<Entity>("Key", root, -1.5f, -2);
         Level068Controller c = Obj("Controller", root, 0, 0).AddComponent<Level068Controller>();
@@ -218,6 +232,46 @@ public class Levels065To083 : Fixture
         DragBy("Field/Block", 0, 1.02f);
         DragBy("Field/Gold", 2.5f, 0);
         Wait(2);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level072()
+    {
+        GameObject root = NewLevel(72);
+        Cover<DragBehaviour>("Cover", root, 0).horizontalLimits = new Vector2(-1.5f, 1.5f);
+        Entity key = Item<Entity>("Key", root, 0, -2);
+        key.gameObject.AddComponent<Level072Key>().entity = key;
+        key.GetComponent<Level072Key>().dragBehaviour = root.transform.Find("Cover").GetComponent<DragBehaviour>();
+        Level072Chest chest = Add<Level072Chest>("Chest", root, 1.5f, -0.5f, 1, 0.8f);
+        chest.targetEntity = key;
+        chest.collider2d = chest.GetComponent<Collider2D>();
+        chest.openedChest = Obj("Opened", root, 1.5f, -0.5f);
+        chest.openedChest.SetActive(false);
+        Level072Controller c = Obj("Puzzle", root, 0, 6).AddComponent<Level072Controller>();
+        c.gameObject.SetActive(false);
+        c.circles = new Level072Circle[2];
+        for (int i = 0; i < 3; i++)
+        {
+            Level072Part part = Add<Level072Part>("Part" + i, chest.openedChest, i * 0.3f - 0.3f, 0, 0.25f, 0.25f);
+            part.collider2d = part.GetComponent<Collider2D>();
+            part.renderer2d = part.GetComponent<SpriteRenderer>();
+            part.targetPosition = new Vector3(-1.5f + i * 0.3f, 2, 0);
+            part.controller = c;
+            if (i == 2) break;
+            c.circles[i] = Add<Level072Circle>("Circle" + i, c.gameObject, 2 * i - 1, 0, 1.2f, 1.2f);
+            c.circles[i].controller = c;
+            c.circles[i].transform.localRotation = Quaternion.Euler(0, 0, 90 + 110 * i);
+        }
+        Load(72);
+        DragBy("Cover", 1.5f, 0);
+        Use("Key", "Chest");
+        for (int i = 0; i < 3; i++) Tap("Opened/Part" + i);
+        Wait(1);
+        Turn("Puzzle/Circle0", -85);
+        AssertClosed();
+        Turn("Puzzle/Circle1", 165);
+        Wait(1);
         AssertOpened();
     }
 }
