@@ -43,6 +43,13 @@ public class Levels065To083 : Fixture
         Wait(0.7f);
     }
 
+    // A button of the prefab whose inspector call passes a value: wired on the loaded copy, then tapped.
+    private void Press(string path, UnityEngine.Events.UnityAction call, float wait = 0.5f)
+    {
+        Find(path).AddComponent<UnityEngine.UI.Button>().onClick.AddListener(call);
+        Tap(path, wait);
+    }
+
     [Fact]
     public void Level065()
     {
@@ -272,6 +279,61 @@ public class Levels065To083 : Fixture
         AssertClosed();
         Turn("Puzzle/Circle1", 165);
         Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level074()
+    {
+        GameObject root = NewLevel(74);
+        Level074Controller c = Obj("Rings", root, 0, 0).AddComponent<Level074Controller>();
+        c.circles = new Level074Controller.Circle[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Add<BoxCollider2D>("Turn" + i, root, i - 1, -2, 0.8f, 0.5f);
+            c.circles[i].positions = new Level074Position[3];
+            for (int j = 0; j < 3; j++)
+            {
+                Level074Position p = c.circles[i].positions[j] = Obj("Slot" + i + j, c.gameObject, i - 1, j * 0.5f).AddComponent<Level074Position>();
+                p.currentType = p.requiredType = j == 0 ? Level074Controller.Type.RED : Level074Controller.Type.GREEN;
+                p.figure = Art("Figure", p.gameObject, 0, 0, 0.4f, 0.4f).transform;
+            }
+        }
+        Load(74);
+        Level074Controller rings = Get<Level074Controller>("Rings");
+        Press("Turn0", () => rings.RotateCircle(0));
+        Press("Turn2", () => rings.RotateCircle(2));
+        AssertClosed();
+        Press("Turn2", () => rings.RotateCircle(2));
+        Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level075()
+    {
+        GameObject root = NewLevel(75);
+        Level075Controller c = Obj("Board", root, 0, 0).AddComponent<Level075Controller>();
+        c.shadow = Art("Shadow", root, 0, 0, 3, 3);
+        c.circles = new Level075Controller.Circle[9];
+        for (int i = 0; i < 9; i++)
+        {
+            int n = i == 1 || i == 5 ? 2 : 1;
+            c.circles[i] = new Level075Controller.Circle { cells = new Level075Cell[n] };
+            for (int j = 0; j < n; j++)
+            {
+                Level075Cell cell = c.circles[i].cells[j] = Obj("Cell" + i + j, c.gameObject, i * 0.4f - 1.6f, j * 0.5f).AddComponent<Level075Cell>();
+                cell.digitValue = cell.requiredValue = j;
+                cell.digit = Art("Digit", cell.gameObject, 0, 0, 0.3f, 0.3f).transform;
+            }
+            Level075Button b = Add<Level075Button>("Button" + i, c.gameObject, i * 0.4f - 1.6f, -1, 0.35f, 0.35f);
+            b.circleId = i;
+            b.controller = c;
+        }
+        Load(75);
+        Tap("Board/Button1", 0.5f);
+        AssertClosed();
+        Tap("Board/Button5", 2);
         AssertOpened();
     }
 }
