@@ -336,4 +336,27 @@ public class Levels065To083 : Fixture
         Tap("Board/Button5", 2);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level076()
+    {
+        GameObject root = NewLevel(76);
+        Level076Field f = Obj("Field", root, 0, 0, typeof(BoxCollider2D)).AddComponent<Level076Field>();
+        f.GetComponent<BoxCollider2D>().size = new Vector2(3, 4);
+        f.cells = new Level076Cell[35];
+        for (int i = 0; i < 35; i++)
+        {
+            f.cells[i] = Obj("Cell" + i, f.gameObject, i % 5 * 0.57f - 1.16f, i / 5 * 0.57f - 1.6f).AddComponent<Level076Cell>();
+            f.cells[i].type = i == 2 ? Level076Cell.Type.HoleRed : i == 6 ? Level076Cell.Type.HoleGreen : i == 7 ? Level076Cell.Type.Wall : Level076Cell.Type.Normal;
+        }
+        f.cellBlockRed = f.cells[0];
+        f.cellBlockGreen = f.cells[5];
+        f.cellBlockRed.block = Art("Red", f.cells[0].gameObject, 0, 0, 0.5f, 0.5f).transform;
+        f.cellBlockGreen.block = Art("Green", f.cells[5].gameObject, 0, 0, 0.5f, 0.5f).transform;
+        Load(76);
+        DragBy("Field", 1, 0, 0.5f);
+        AssertClosed();
+        DragBy("Field", 1, 0, 1.2f);
+        AssertOpened();
+    }
 }
