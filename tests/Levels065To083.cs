@@ -359,4 +359,50 @@ public class Levels065To083 : Fixture
         DragBy("Field", 1, 0, 1.2f);
         AssertOpened();
     }
+
+    private static void Type(string keys)
+    {
+        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
+    }
+
+    [Fact]
+    public void Level077()
+    {
+        GameObject root = NewLevel(77);
+        Level006Keyboard pad = Add<Level006Keyboard>("Pad", root, 1.5f, -3, 0.6f, 0.6f);
+        LevelKeyboardController kc = pad.gameObject.AddComponent<LevelKeyboardController>();
+        kc.validPassword = "3142";
+        kc.onValidPasswordEntered = "OnLockOpened";
+        kc.onValidPasswordEnteredComponent = pad;
+        Level077Controller c = Obj("Puzzle", root, 5, 0).AddComponent<Level077Controller>();
+        c.gameObject.SetActive(false);
+        c.keyboardCollider = pad.GetComponent<Collider2D>();
+        c.keyboardCollider.enabled = false;
+        c.frameCollider = Add<UnityEngine.UI.Button>("Frame", root, 0, 1, 1, 1).GetComponent<Collider2D>();
+        c.frameCollider.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(c.Show);
+        c.partsDelta = new[] { Vector3.zero, Vector3.right };
+        c.groups = new Level077Group[2];
+        Level077Part[] parts = new Level077Part[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Level077Group g = c.groups[i] = Obj("Group" + i, c.gameObject, 2 * i - 1, -1.5f * i).AddComponent<Level077Group>();
+            g.dragTarget = g.transform;
+            g.dragDirection = ExtraDragBehaviour.Direction.Both;
+            g.horizontalLimits = new Vector2(-2, 2);
+            g.verticalLimits = new Vector2(-3, 2);
+            g.controller = c;
+            parts[i] = Add<Level077Part>("Part", g.gameObject, 0, 0, 0.8f, 0.8f);
+            parts[i].id = i;
+            parts[i].group = g;
+            g.parts = new System.Collections.Generic.List<Level077Part> { parts[i] };
+        }
+        parts[1].links = new[] { new Level077Part.Link { position = ExtraDragBehaviour.Position.Right, part = parts[0] } };
+        parts[0].links = new Level077Part.Link[0];
+        Load(77);
+        Tap("Frame", 1.2f);
+        DragBy("Puzzle/Group1", -0.5f, 1.5f, 1.2f);
+        Tap("Pad", 1.2f);
+        Type("3142");
+        AssertOpened();
+    }
 }
