@@ -1,5 +1,7 @@
 using Extra.Behaviours;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 using Xunit;
 
 public class Levels065To083 : Fixture
@@ -44,9 +46,9 @@ public class Levels065To083 : Fixture
     }
 
     // A button of the prefab whose inspector call passes a value: wired on the loaded copy, then tapped.
-    private void Press(string path, UnityEngine.Events.UnityAction call, float wait = 0.5f)
+    private void Press(string path, UnityAction call, float wait = 0.5f)
     {
-        Find(path).AddComponent<UnityEngine.UI.Button>().onClick.AddListener(call);
+        Find(path).AddComponent<Button>().onClick.AddListener(call);
         Tap(path, wait);
     }
 
@@ -378,8 +380,8 @@ public class Levels065To083 : Fixture
         c.gameObject.SetActive(false);
         c.keyboardCollider = pad.GetComponent<Collider2D>();
         c.keyboardCollider.enabled = false;
-        c.frameCollider = Add<UnityEngine.UI.Button>("Frame", root, 0, 1, 1, 1).GetComponent<Collider2D>();
-        c.frameCollider.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(c.Show);
+        c.frameCollider = Add<Button>("Frame", root, 0, 1, 1, 1).GetComponent<Collider2D>();
+        c.frameCollider.GetComponent<Button>().onClick.AddListener(c.Show);
         c.partsDelta = new[] { Vector3.zero, Vector3.right };
         c.groups = new Level077Group[2];
         Level077Part[] parts = new Level077Part[2];
@@ -404,5 +406,57 @@ public class Levels065To083 : Fixture
         Tap("Pad", 1.2f);
         Type("3142");
         AssertOpened();
+    }
+
+    [Fact]
+    public void Level079()
+    {
+        GameObject root = NewLevel(79);
+        Level079Controller c = Obj("Puzzle", root, 5, 0).AddComponent<Level079Controller>();
+        c.gameObject.SetActive(false);
+        c._collider2d = Add<Button>("Frame", root, 0, 1, 1, 1).GetComponent<Collider2D>();
+        c._collider2d.GetComponent<Button>().onClick.AddListener(c.Show);
+        c.cellsHandlerTransform = Obj("Cells", c.gameObject, 0, 0).transform;
+        Level079Cell[] cells = new Level079Cell[3];
+        for (int i = 0; i < 3; i++)
+        {
+            cells[i] = Add<Level079Cell>("Cell" + i, c.cellsHandlerTransform.gameObject, i == 1 ? 0.8f : 0, i == 2 ? 0.8f : 0, 0.7f, 0.7f);
+            cells[i].controller = c;
+        }
+        cells[0].links = new[] { Link(Level079Cell.Direction.Right, cells[1]), Link(Level079Cell.Direction.Top, cells[2]) };
+        cells[1].links = new[] { Link(Level079Cell.Direction.Left, cells[0]) };
+        cells[2].links = new[] { Link(Level079Cell.Direction.Bottom, cells[0]) };
+        c.navigation = Obj("Navigation", c.gameObject, 0, 0).AddComponent<Level079Navigation>();
+        c.navigationTransform = c.navigation.transform;
+        c.navigation.gameObject.SetActive(false);
+        c.navigation.arrows = new Level079Navigation.Arrow[4];
+        UnityAction[] calls = { c.ActivateLeft, c.ActivateTop, c.ActivateRight, c.ActivateBottom };
+        for (int i = 0; i < 4; i++)
+        {
+            Button b = Add<Button>("Arrow" + (Level079Cell.Direction)i, c.navigation.gameObject, (i - 1) % 2 * 0.5f, (2 - i) % 2 * 0.5f, 0.3f, 0.3f);
+            b.transform.localPosition += Vector3.back;
+            b.onClick.AddListener(calls[i]);
+            c.navigation.arrows[i] = new Level079Navigation.Arrow { direction = (Level079Cell.Direction)i, arrow = b.gameObject };
+        }
+        Load(79);
+        Tap("Frame", 2.2f);
+        Tap("Puzzle/Cells/Cell0");
+        Arrow("ArrowRight", 0.8f);
+        AssertClosed();
+        Tap("Puzzle/Cells/Cell1");
+        Arrow("ArrowLeft");
+        Arrow("ArrowTop", 2);
+        AssertOpened();
+    }
+
+    private static Level079Cell.Link Link(Level079Cell.Direction d, Level079Cell cell)
+    {
+        return new Level079Cell.Link { direction = d, cell = cell };
+    }
+
+    private static void Arrow(string name, float wait = 0.3f)
+    {
+        Host.Tap(GameObject.Find(name));
+        Wait(wait);
     }
 }
