@@ -459,4 +459,42 @@ public class Levels065To083 : Fixture
         Host.Tap(GameObject.Find(name));
         Wait(wait);
     }
+
+    [Fact]
+    public void Level080()
+    {
+        GameObject root = NewLevel(80);
+        Level080Controller c = Obj("Altar", root, 0, 0).AddComponent<Level080Controller>();
+        c.colors = new Level080Controller.ColorInfo[0];
+        c.gems = new[] { Art("Gem0", root, -0.3f, 1.5f, 0.3f, 0.3f), Art("Gem1", root, 0.3f, 1.5f, 0.3f, 0.3f) };
+        c.indicators = new[] { Art("Step0", root, -0.3f, 2, 0.2f, 0.2f), Art("Step1", root, 0.3f, 2, 0.2f, 0.2f) };
+        c.puzzleSteps = new[]
+        {
+            new Level080Controller.StepData { gems = new[] { Gem(c, 0, Level080Controller.PuzzleColor.Red), Gem(c, 1, Level080Controller.PuzzleColor.Blue) }, requirements = new[] { 1, 0, 1 } },
+            new Level080Controller.StepData { gems = new[] { Gem(c, 0, Level080Controller.PuzzleColor.Yellow) }, requirements = new[] { 0, 2, 0 } }
+        };
+        for (int i = 0; i < 3; i++)
+        {
+            Level080StoneButton stone = Add<Level080StoneButton>("Stone" + i, root, i - 1, -1, 0.8f, 0.8f);
+            stone.color = (Level080Controller.PuzzleColor)i;
+            stone.controller = c;
+            stone.downObject = Art("Down", stone.gameObject, 0, 0).gameObject;
+            stone.downObject.SetActive(false);
+        }
+        Level080Chain chain = Add<Level080Chain>("Chain", root, 1.5f, 0.5f, 0.3f, 1.2f);
+        chain.controller = c;
+        chain.activeGameObject = Art("Pulled", chain.gameObject, 0, -0.2f, 0.3f, 1.2f).gameObject;
+        c.chainCollider = chain.GetComponent<Collider2D>();
+        Load(80);
+        Tap("Stone0");
+        Tap("Chain", 1.2f);
+        AssertClosed();
+        foreach (string p in new[] { "Stone0", "Stone2", "Chain", "Stone1", "Stone1", "Chain" }) Tap(p);
+        AssertOpened();
+    }
+
+    private static Level080Controller.GemData Gem(Level080Controller c, int i, Level080Controller.PuzzleColor color)
+    {
+        return new Level080Controller.GemData { gem = c.gems[i], color = color };
+    }
 }
