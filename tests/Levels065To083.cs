@@ -497,4 +497,24 @@ public class Levels065To083 : Fixture
     {
         return new Level080Controller.GemData { gem = c.gems[i], color = color };
     }
+
+    [Fact]
+    public void Level081()
+    {
+        GameObject root = NewLevel(81);
+        Level081Toy toy = Add<Level081Toy>("Toy", root, 0, -1.5f, 2.4f, 1);
+        toy.frames = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            toy.frames[i] = Art("Frame" + i, toy.gameObject, 0, 0).gameObject;
+            toy.frames[i].SetActive(i == 0);
+        }
+        Add<Level002Door>("Exit", root, 0, 1, 1, 1.5f).targetEntity = Item<Entity>("Key", toy.frames[2], 0.5f, 0);
+        Load(81);
+        DragBy("Toy", 0.5f, 0);
+        Assert.True(Find("Toy/Frame0").activeSelf);
+        DragBy("Toy", 1.1f, 0, 0.5f);
+        Use("Toy/Frame2/Key", "Exit");
+        AssertOpened();
+    }
 }
