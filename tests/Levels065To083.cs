@@ -517,4 +517,31 @@ public class Levels065To083 : Fixture
         Use("Toy/Frame2/Key", "Exit");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level082()
+    {
+        GameObject root = NewLevel(82);
+        Level082Keyboard k = Add<Level082Keyboard>("Keyboard", root, 0, 0, 2, 1);
+        k.dragTarget = k.transform;
+        k.verticalLimits = new Vector2(-0.6f, 0);
+        k.onDragSound = "";
+        Level082Controller c = Obj("Rings", root, 0, 1.5f).AddComponent<Level082Controller>();
+        k.frames = new[] { c.gameObject };
+        c.gameObject.SetActive(false);
+        c.circles = new Level082Circle[2];
+        for (int i = 0; i < 2; i++)
+        {
+            c.circles[i] = Add<Level082Circle>("Ring" + i, c.gameObject, i * 1.2f - 0.6f, 0, 0.8f, 0.8f);
+            c.circles[i].controller = c;
+            c.circles[i].currentIndex = 6 + i;
+        }
+        Load(82);
+        DragBy("Keyboard", 0, -0.5f);
+        Tap("Rings/Ring0", 0.4f);
+        Tap("Rings/Ring1", 0.4f);
+        AssertClosed();
+        Tap("Rings/Ring0", 1.6f);
+        AssertOpened();
+    }
 }
