@@ -544,4 +544,34 @@ public class Levels065To083 : Fixture
         Tap("Rings/Ring0", 1.6f);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level083()
+    {
+        GameObject root = NewLevel(83);
+        Level083Controller c = Obj("Board", root, 5, 0).AddComponent<Level083Controller>();
+        c.gameObject.SetActive(false);
+        c.buttonCollider = Add<Button>("Frame", root, 0, 1, 1, 1).GetComponent<Collider2D>();
+        c.buttonCollider.GetComponent<Button>().onClick.AddListener(c.Show);
+        Level083Cell.Direction[] lb = { Level083Cell.Direction.Left, Level083Cell.Direction.Bottom };
+        Level083Cell.Direction[] tr = { Level083Cell.Direction.Top, Level083Cell.Direction.Right };
+        c.cells = new Level083Cell[16];
+        for (int i = 0; i < 16; i++)
+        {
+            c.cells[i] = Add<Level083Cell>("Tile" + i, c.gameObject, i % 4 * 0.6f - 0.9f, i / 4 * 0.6f - 0.9f, 0.55f, 0.55f);
+            c.cells[i].controller = c;
+            c.cells[i].Empty = i == 0;
+            c.cells[i].openedDirections = i == 8 || i == 5 || i == 2 ? lb : i == 4 || i == 1 ? tr : new Level083Cell.Direction[0];
+        }
+        Load(83);
+        Tap("Frame", 1.2f);
+        foreach (int k in new[] { 2, 1, 0 })
+        {
+            AssertClosed();
+            Host.Tap(Camera.main.WorldToScreenPoint(new Vector3(k % 4 * 0.6f - 0.9f, k / 4 * 0.6f + 0.1f, 0)));
+            Wait(0.4f);
+        }
+        Wait(1);
+        AssertOpened();
+    }
 }
