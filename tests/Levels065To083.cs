@@ -7,10 +7,10 @@ using Xunit;
 public class Levels065To083 : Fixture
 {
     // Presses the item (it flies to the first free cell), selects that cell and taps the target.
-    private void Use(string item, string target, int cell = 0)
+    private void Use(string item, string target)
     {
         Tap(item, 1);
-        Host.Tap(GameObject.Find("/Interface/Inventory/Cell" + cell));
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
         Tap(target);
     }
 
@@ -45,11 +45,35 @@ public class Levels065To083 : Fixture
         Wait(0.7f);
     }
 
-    // A button of the prefab whose inspector call passes a value: wired on the loaded copy, then tapped.
-    private void Press(string path, UnityAction call, float wait = 0.5f)
+    // One press over the objects in turn, released at the last.
+    private void Stroke(params string[] path)
     {
-        Find(path).AddComponent<Button>().onClick.AddListener(call);
-        Tap(path, wait);
+        Host.Press(Host.ScreenPoint(Find(path[0])));
+        foreach (string p in path) Host.Move(Host.ScreenPoint(Find(p)));
+        Host.Release();
+        Wait(0.2f);
+    }
+
+    private static void Type(string keys)
+    {
+        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
+    }
+
+    private static Level079Cell.Link Link(Level079Cell.Direction d, Level079Cell cell)
+    {
+        return new Level079Cell.Link { direction = d, cell = cell };
+    }
+
+    // A navigation arrow of level 079, by its name: the arrows move under the lit cell.
+    private static void Arrow(string name, float wait = 0.3f)
+    {
+        Host.Tap(GameObject.Find(name));
+        Wait(wait);
+    }
+
+    private static Level080Controller.GemData Gem(Level080Controller c, int i, Level080Controller.PuzzleColor color)
+    {
+        return new Level080Controller.GemData { gem = c.gems[i], color = color };
     }
 
     [Fact]
@@ -87,6 +111,27 @@ public class Levels065To083 : Fixture
     }
 
     [Fact]
+    public void Level066()
+    {
+        GameObject root = NewLevel(66);
+        Level066Controller c = Obj("Controller", root, 0, 0).AddComponent<Level066Controller>();
+        Sprite[] sprites = { Sprite(), Sprite(), Sprite() };
+        c.buttons = new Level066PictureButton[2];
+        for (int i = 0; i < 2; i++)
+        {
+            c.buttons[i] = Add<Level066PictureButton>("Button" + i, root, i - 0.5f, 0);
+            c.buttons[i].sprites = sprites;
+            c.buttons[i].targetSprite = sprites[i + 1];
+            c.buttons[i].controller = c;
+        }
+        Load(66);
+        Tap("Button0");
+        Tap("Button1");
+        Tap("Button1");
+        AssertOpened();
+    }
+
+    [Fact]
     public void Level068()
     {
         GameObject root = NewLevel(68);
@@ -114,77 +159,6 @@ public class Levels065To083 : Fixture
         AssertClosed();
         Tap("Part2", 1.2f);
         AssertOpened();
-    }
-    [Fact]
-    public void Level066()
-    {
-        GameObject root = NewLevel(66);
-        Level066Controller c = Obj("Controller", root, 0, 0).AddComponent<Level066Controller>();
-        Sprite[] sprites = { Sprite(), Sprite(), Sprite() };
-        c.buttons = new Level066PictureButton[2];
-        for (int i = 0; i < 2; i++)
-        {
-            c.buttons[i] = Add<Level066PictureButton>("Button" + i, root, i - 0.5f, 0);
-            c.buttons[i].sprites = sprites;
-            c.buttons[i].targetSprite = sprites[i + 1];
-            c.buttons[i].controller = c;
-        }
-        Load(66);
-        Tap("Button0");
-        Tap("Button1");
-        Tap("Button1");
-        AssertOpened();
-    }
-
-    [Fact]
-    public void Level073()
-    {
-        GameObject root = NewLevel(73);
-        Level073Minigame m = Obj("Board", root, 0, 0).AddComponent<Level073Minigame>();
-        m.activeSprite = Sprite();
-        m.disabledSprite = Sprite();
-        m.cells = new Level073Cell[3];
-        for (int i = 0; i < 3; i++)
-        {
-            m.cells[i] = Add<Level073Cell>("Cell" + i, m.gameObject, i - 1, 0, 0.9f, 0.9f);
-            m.cells[i].controller = m;
-            m.cells[i].required = i != 1;
-        }
-        Load(73);
-        Tap("Board/Cell0");
-        Tap("Board/Cell1");
-        Tap("Board/Cell2");
-        AssertClosed();
-        Tap("Board/Cell1");
-        AssertOpened();
-    }
-
-    [Fact]
-    public void Level078()
-    {
-        GameObject root = NewLevel(78);
-        Level078Controller c = Obj("Controller", root, 0, 0).AddComponent<Level078Controller>();
-        c.levelTransform = root.transform;
-        c.password = new Level078Picture[3];
-        for (int i = 0; i < 3; i++)
-        {
-            c.password[2 - i] = Add<Level078Picture>("Picture" + i, root, i - 1, 1);
-            c.password[2 - i].controller = c;
-        }
-        Load(78);
-        Tap("Picture0", 0.6f);
-        AssertClosed();
-        foreach (string p in new[] { "Picture2", "Picture1", "Picture0" }) Tap(p, 0.6f);
-        AssertOpened();
-    }
-
-    // One press over the objects in turn, released at the last.
-    private void Stroke(params string[] path)
-    {
-        Host.Press(Host.ScreenPoint(Find(path[0])));
-        foreach (string p in path) Host.Move(Host.ScreenPoint(Find(p)));
-        Host.Release();
-        Wait(0.2f);
     }
 
     [Fact]
@@ -248,10 +222,11 @@ public class Levels065To083 : Fixture
     public void Level072()
     {
         GameObject root = NewLevel(72);
-        Cover<DragBehaviour>("Cover", root, 0).horizontalLimits = new Vector2(-1.5f, 1.5f);
         Entity key = Item<Entity>("Key", root, 0, -2);
-        key.gameObject.AddComponent<Level072Key>().entity = key;
-        key.GetComponent<Level072Key>().dragBehaviour = root.transform.Find("Cover").GetComponent<DragBehaviour>();
+        Level072Key k = key.gameObject.AddComponent<Level072Key>();
+        k.entity = key;
+        k.dragBehaviour = Cover<DragBehaviour>("Cover", root, 0);
+        k.dragBehaviour.horizontalLimits = new Vector2(-1.5f, 1.5f);
         Level072Chest chest = Add<Level072Chest>("Chest", root, 1.5f, -0.5f, 1, 0.8f);
         chest.targetEntity = key;
         chest.collider2d = chest.GetComponent<Collider2D>();
@@ -285,6 +260,29 @@ public class Levels065To083 : Fixture
     }
 
     [Fact]
+    public void Level073()
+    {
+        GameObject root = NewLevel(73);
+        Level073Minigame m = Obj("Board", root, 0, 0).AddComponent<Level073Minigame>();
+        m.activeSprite = Sprite();
+        m.disabledSprite = Sprite();
+        m.cells = new Level073Cell[3];
+        for (int i = 0; i < 3; i++)
+        {
+            m.cells[i] = Add<Level073Cell>("Cell" + i, m.gameObject, i - 1, 0, 0.9f, 0.9f);
+            m.cells[i].controller = m;
+            m.cells[i].required = i != 1;
+        }
+        Load(73);
+        Tap("Board/Cell0");
+        Tap("Board/Cell1");
+        Tap("Board/Cell2");
+        AssertClosed();
+        Tap("Board/Cell1");
+        AssertOpened();
+    }
+
+    [Fact]
     public void Level074()
     {
         GameObject root = NewLevel(74);
@@ -292,7 +290,7 @@ public class Levels065To083 : Fixture
         c.circles = new Level074Controller.Circle[3];
         for (int i = 0; i < 3; i++)
         {
-            Add<BoxCollider2D>("Turn" + i, root, i - 1, -2, 0.8f, 0.5f);
+            Add<Button>("Turn" + i, root, i - 1, -2, 0.8f, 0.5f);
             c.circles[i].positions = new Level074Position[3];
             for (int j = 0; j < 3; j++)
             {
@@ -303,10 +301,16 @@ public class Levels065To083 : Fixture
         }
         Load(74);
         Level074Controller rings = Get<Level074Controller>("Rings");
-        Press("Turn0", () => rings.RotateCircle(0));
-        Press("Turn2", () => rings.RotateCircle(2));
+        for (int i = 0; i < 3; i++)
+        {
+            // The buttons' inspector call passes the ring id: added to the loaded copy's buttons.
+            int id = i;
+            Get<Button>("Turn" + i).onClick.AddListener(() => rings.RotateCircle(id));
+        }
+        Tap("Turn0", 0.5f);
+        Tap("Turn2", 0.5f);
         AssertClosed();
-        Press("Turn2", () => rings.RotateCircle(2));
+        Tap("Turn2", 0.5f);
         Wait(1);
         AssertOpened();
     }
@@ -362,11 +366,6 @@ public class Levels065To083 : Fixture
         AssertOpened();
     }
 
-    private static void Type(string keys)
-    {
-        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
-    }
-
     [Fact]
     public void Level077()
     {
@@ -405,6 +404,25 @@ public class Levels065To083 : Fixture
         DragBy("Puzzle/Group1", -0.5f, 1.5f, 1.2f);
         Tap("Pad", 1.2f);
         Type("3142");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level078()
+    {
+        GameObject root = NewLevel(78);
+        Level078Controller c = Obj("Controller", root, 0, 0).AddComponent<Level078Controller>();
+        c.levelTransform = root.transform;
+        c.password = new Level078Picture[3];
+        for (int i = 0; i < 3; i++)
+        {
+            c.password[2 - i] = Add<Level078Picture>("Picture" + i, root, i - 1, 1);
+            c.password[2 - i].controller = c;
+        }
+        Load(78);
+        Tap("Picture0", 0.6f);
+        AssertClosed();
+        foreach (string p in new[] { "Picture2", "Picture1", "Picture0" }) Tap(p, 0.6f);
         AssertOpened();
     }
 
@@ -449,17 +467,6 @@ public class Levels065To083 : Fixture
         AssertOpened();
     }
 
-    private static Level079Cell.Link Link(Level079Cell.Direction d, Level079Cell cell)
-    {
-        return new Level079Cell.Link { direction = d, cell = cell };
-    }
-
-    private static void Arrow(string name, float wait = 0.3f)
-    {
-        Host.Tap(GameObject.Find(name));
-        Wait(wait);
-    }
-
     [Fact]
     public void Level080()
     {
@@ -491,11 +498,6 @@ public class Levels065To083 : Fixture
         AssertClosed();
         foreach (string p in new[] { "Stone0", "Stone2", "Chain", "Stone1", "Stone1", "Chain" }) Tap(p);
         AssertOpened();
-    }
-
-    private static Level080Controller.GemData Gem(Level080Controller c, int i, Level080Controller.PuzzleColor color)
-    {
-        return new Level080Controller.GemData { gem = c.gems[i], color = color };
     }
 
     [Fact]
