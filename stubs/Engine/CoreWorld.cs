@@ -236,7 +236,7 @@ namespace UnityEngine
                     return ev.CloneRemapped(map);
             }
             Type type = value.GetType();
-            if (type.IsValueType || !type.IsSerializable || type.IsGenericType) return value;
+            if (type.IsValueType && (type.IsEnum || type.Assembly == typeof(object).Assembly) || !type.IsSerializable || type.IsGenericType) return value;
             object copy = RuntimeHelpers.GetUninitializedObject(type);
             CopyFields(value, copy, map);
             return copy;
