@@ -48,4 +48,34 @@ public class Levels084To100 : Fixture
         Wait(2);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level085()
+    {
+        GameObject root = NewLevel(85);
+        Level085Controller c = Obj("Panel", root, 0, 0).AddComponent<Level085Controller>();
+        var d = new List<Level085Cell.Direction> { Level085Cell.Direction.Top, Level085Cell.Direction.Bottom };
+        var none = new List<Level085Cell.Direction>();
+        for (int i = 0; i < 36; i++)
+        {
+            Level085Cell cell = Add<Level085Cell>("C" + i, c.gameObject, i % 6 * 0.6f - 1.5f, i / 6 * 0.6f - 1.5f, 0.5f, 0.5f);
+            cell.controller = c;
+            cell.configurations = new List<Level085Cell.Configuration> { new Level085Cell.Configuration { openedDirections = i % 6 == 0 && i < 12 ? d : none }, new Level085Cell.Configuration { openedDirections = none } };
+            cell.configurationViews = new List<GameObject> { Obj("V0", cell.gameObject, 0, 0), Obj("V1", cell.gameObject, 0, 0) };
+            cell.configurationViews[1].SetActive(false);
+        }
+        c.energyCell = c.transform.GetChild(0).GetComponent<Level085Cell>();
+        c.lampCells = new[] { c.transform.GetChild(6).GetComponent<Level085Cell>() };
+        c.lamps = new[] { Obj("Lamp", root, 0, 2) };
+        c.lamps[0].SetActive(false);
+        c.buttonCollider = Wire(root, 0, -2.5f, c.Show);
+        Load(85);
+        Tap("Button", 1);
+        if (!Find("Panel/C6/V1").activeSelf) Tap("Panel/C6", 0.6f);
+        if (Find("Panel/C0/V1").activeSelf) Tap("Panel/C0", 0.6f);
+        AssertClosed();
+        Tap("Panel/C6", 0.6f);
+        Wait(1);
+        AssertOpened();
+    }
 }
