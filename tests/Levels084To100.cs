@@ -14,6 +14,11 @@ public class Levels084To100 : Fixture
         return b.GetComponent<Collider2D>();
     }
 
+    private static void Type(string keys)
+    {
+        foreach (char k in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + k));
+    }
+
     [Fact]
     public void Level084()
     {
@@ -76,6 +81,25 @@ public class Levels084To100 : Fixture
         AssertClosed();
         Tap("Panel/C6", 0.6f);
         Wait(1);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level086()
+    {
+        GameObject root = NewLevel(86);
+        Level086KeyboardController k = Add<Level086KeyboardController>("Lock", root, 0, 0, 1, 1);
+        Set(k, "_tip", Art("Tip", root, 0, 1).transform);
+        LevelKeyboardController lk = k.gameObject.AddComponent<LevelKeyboardController>();
+        lk.validPassword = "2468";
+        lk.onValidPasswordEntered = "OnLockOpened";
+        lk.onValidPasswordEnteredComponent = k;
+        Load(86);
+        Tap("Lock", 1);
+        Type("1357");
+        AssertClosed();
+        Type("2468");
+        Wait(2);
         AssertOpened();
     }
 }
