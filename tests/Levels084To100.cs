@@ -102,4 +102,43 @@ public class Levels084To100 : Fixture
         Wait(2);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level087()
+    {
+        GameObject root = NewLevel(87, true);
+        Level087Controller c = Obj("Panel", root, 0, 0).AddComponent<Level087Controller>();
+        Transform pot = Obj("Pot", c.gameObject, 0, 1).transform;
+        var e = new Level087Element[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Level087Cell cell = i < 2 ? Add<Level087Cell>("C" + i, c.gameObject, i * 2 - 1, 0) : Obj("C2", c.gameObject, 0, -1).AddComponent<Level087Cell>();
+            Set(cell, "_controller", c);
+            e[i] = (i < 2 ? Art("E" + i, pot.gameObject, 0, 0) : Add<SpriteRenderer>("Key", pot.gameObject, 0, 0)).gameObject.AddComponent<Level087Element>();
+            Set(e[i], "_cell", cell);
+            Set(e[i], "_pickupOnStart", i < 2);
+        }
+        var combo = new Level087Controller.Combination();
+        object boxed = combo;
+        Set(boxed, "elementAlpha", e[0]);
+        Set(boxed, "elementBeta", e[1]);
+        Set(boxed, "result", e[2]);
+        Set(c, "_combinations", new[] { (Level087Controller.Combination)boxed });
+        Set(c, "_initialElementParent", pot);
+        Set(c, "_cellSelections", new[] { Obj("S0", root, 0, 0).transform, Obj("S1", root, 0, 0).transform });
+        Set(c, "_combineAnimator", c.gameObject.AddComponent<Animator>());
+        Set(c, "_combineButtonCollider", Wire(root, 0, -2.5f, c.Combine));
+        Set(c, "_key", e[2].gameObject.AddComponent<Entity>());
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level087Door>().targetEntity = e[2].GetComponent<Entity>();
+        Load(87);
+        Tap("Panel/C0");
+        Tap("Button");
+        AssertClosed();
+        Tap("Panel/C1");
+        Tap("Button", 2.5f);
+        Tap("Panel/C2/Key", 1.5f);
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
+        Tap("Door");
+        AssertOpened();
+    }
 }
