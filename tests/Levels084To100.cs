@@ -141,4 +141,33 @@ public class Levels084To100 : Fixture
         Tap("Door");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level088()
+    {
+        GameObject root = NewLevel(88);
+        Level088Controller c = Obj("Panel", root, 0, 0).AddComponent<Level088Controller>();
+        var b = new Level088Block[3];
+        for (int i = 0; i < 3; i++)
+        {
+            b[i] = Add<Level088Block>("B" + i, c.gameObject, i - 1, 0, 0.8f, 0.8f);
+            Set(b[i], "_controller", c);
+            Set(b[i], "_element", Art("E", b[i].gameObject, 0, 0, 0.5f, 0.2f).transform);
+        }
+        Collider2D button = Wire(root, 0, -2.5f, c.Show);
+        Set(c, "_blockPositions", new[] { 0, 0.1f, 0.2f, 0.3f });
+        Set(c, "_validCombination", new[] { 1, 2, 3 });
+        Set(c, "_blocks", b);
+        Set(c, "_bodyTransform", Art("Body", c.gameObject, 0, 1.5f).transform);
+        Set(c, "_coverTransform", Art("Cover", c.gameObject, 0, 1.5f).transform);
+        Set(c, "_buttonRenderer", button.GetComponent<SpriteRenderer>());
+        Set(c, "_buttonOn", Sprite());
+        Set(c, "_buttonCollider", button);
+        Load(88);
+        Tap("Button", 1);
+        foreach (int i in new[] { 0, 1, 1, 2, 2 }) Tap("Panel/B" + i, 0.4f);
+        AssertClosed();
+        Tap("Panel/B2", 3.5f);
+        AssertOpened();
+    }
 }
