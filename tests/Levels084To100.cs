@@ -170,4 +170,52 @@ public class Levels084To100 : Fixture
         Tap("Panel/B2", 3.5f);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level089()
+    {
+        GameObject root = NewLevel(89);
+        Level089Field f = Obj("Panel", root, 0, 0).AddComponent<Level089Field>();
+        var cells = new Level089Cell[2];
+        for (int i = 0; i < 2; i++)
+        {
+            cells[i] = Add<Level089Cell>("C" + i, f.gameObject, i - 0.5f, 0, 0.8f, 0.8f);
+            Set(cells[i], "_field", f);
+            Set(cells[i], "_requiredIndex", i + 1);
+        }
+        Collider2D button = Wire(root, 0, -2.5f, f.Show);
+        Set(f, "_icons", new[] { Sprite(), Sprite(), Sprite() });
+        Set(f, "_cells", cells);
+        Set(f, "_buttonCollider", button);
+        Set(f, "_buttonRenderer", button.GetComponent<SpriteRenderer>());
+        Load(89);
+        Tap("Button", 1);
+        Tap("Panel/C0");
+        Tap("Panel/C1");
+        AssertClosed();
+        Tap("Panel/C1", 2);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level090()
+    {
+        GameObject root = NewLevel(90);
+        Level090Controller c = Obj("Panel", root, 0, 0).AddComponent<Level090Controller>();
+        var m = new Level090Mechanism[2];
+        for (int i = 0; i < 2; i++)
+        {
+            m[i] = Add<Level090Mechanism>("M" + i, c.gameObject, i - 0.5f, 0, 0.8f, 0.8f);
+            Set(m[i], "_handle", Art("H", m[i].gameObject, 0, 0).transform);
+            Set(m[i], "_ball", Art("B", m[i].gameObject, 0, 0).transform);
+            Set(m[i], "_requiredIndex", i * 2 + 1);
+            Set(m[i], "_controller", c);
+        }
+        Set(c, "_mechanisms", m);
+        Load(90);
+        foreach (int i in new[] { 0, 1, 1 }) Tap("Panel/M" + i, 0.6f);
+        AssertClosed();
+        Tap("Panel/M1", 0.6f);
+        AssertOpened();
+    }
 }
