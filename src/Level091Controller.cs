@@ -48,7 +48,7 @@ public class Level091Controller : MonoBehaviour
     public void HidePaper()
     {
         _paperCloseButtonTransform.DOPunchScale(new Vector3(-0.2f, -0.2f, -0.2f), 0.5f, 10);
-        _paperPopupTransform.DOLocalMoveY(5f, 0.5f).SetEase(Ease.InBack).OnComplete(() => {});
+        _paperPopupTransform.DOLocalMoveY(5f, 0.5f).SetEase(Ease.InBack).OnComplete(() => _paperPopupTransform.gameObject.SetActive(false));
         AudioManager.Instance.PlaySound("Tap");
         HelpManager.Instance.SwitchToNextFrame(0.6f);
     }

@@ -7,9 +7,9 @@ using Xunit;
 public class Levels084To100 : Fixture
 {
     // A prefab button whose click calls the action (Instantiate rebinds the listener to the copy).
-    private static Collider2D Wire(GameObject root, float x, float y, UnityAction a)
+    private static Collider2D Wire(GameObject root, float x, float y, UnityAction a, string name = "Button")
     {
-        Button b = Add<Button>("Button", root, x, y, 0.4f, 0.4f);
+        Button b = Add<Button>(name, root, x, y, 0.4f, 0.4f);
         b.onClick.AddListener(a);
         return b.GetComponent<Collider2D>();
     }
@@ -216,6 +216,44 @@ public class Levels084To100 : Fixture
         foreach (int i in new[] { 0, 1, 1 }) Tap("Panel/M" + i, 0.6f);
         AssertClosed();
         Tap("Panel/M1", 0.6f);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level091()
+    {
+        GameObject root = NewLevel(91);
+        Level091Controller c = Obj("Room", root, 0, 0).AddComponent<Level091Controller>();
+        GameObject paper = Art("Paper", root, 0, 5, 3, 2).gameObject;
+        paper.SetActive(false);
+        Set(c, "_boxes", new GameObject[0]);
+        Set(c, "_paperPopupTransform", paper.transform);
+        Set(c, "_paperCloseButtonTransform", Wire(paper, 1.2f, 0.7f, c.HidePaper).transform);
+        Wire(root, -1.5f, -2.5f, c.ShowPaper, "ShowPaper");
+        Level091Field f = Obj("Field", root, 0, 0).AddComponent<Level091Field>();
+        var e = new Level091Element[2];
+        for (int i = 0; i < 2; i++)
+        {
+            e[i] = Add<Level091Element>("E" + i, f.gameObject, i - 0.5f, 0, 0.8f, 0.8f);
+            Set(e[i], "_element", Art("El", e[i].gameObject, 0, 0).transform);
+            Set(e[i], "_angles", new[] { 0f, 90, 180, 270 });
+            Set(e[i], "_requiredAngle", i + 1);
+            Set(e[i], "_controller", f);
+            Set(e[i], "_collider", e[i].GetComponent<Collider2D>());
+        }
+        Set(f, "_elements", e);
+        Set(f, "_closeButtonCollider", Wire(f.gameObject, 1.5f, 1.5f, f.Hide));
+        Set(f, "_buttonCollider", Wire(root, 1.5f, -2.5f, f.Show, "ShowField"));
+        Set(f, "_controller", c);
+        f.gameObject.SetActive(false);
+        Load(91);
+        Tap("ShowPaper", 0.6f);
+        Tap("Paper/Button", 0.6f);
+        Assert.False(Find("Paper").activeSelf);
+        Tap("ShowField", 0.6f);
+        foreach (int i in new[] { 0, 1 }) Tap("Field/E" + i, 0.6f);
+        AssertClosed();
+        Tap("Field/E1", 0.6f);
         AssertOpened();
     }
 }
