@@ -256,4 +256,37 @@ public class Levels084To100 : Fixture
         Tap("Field/E1", 0.6f);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level092()
+    {
+        GameObject root = NewLevel(92);
+        Level092Controller c = Obj("Panel", root, 0, 0).AddComponent<Level092Controller>();
+        Transform circle = Obj("Circle", root, 0, 1).transform;
+        var arrows = new Transform[3];
+        for (int i = 0; i < 3; i++) arrows[i] = Art("A" + i, circle.gameObject, i - 1, 0, 0.1f, 0.8f).transform;
+        var b = new Level092Button[2];
+        for (int i = 0; i < 2; i++)
+        {
+            b[i] = Add<Level092Button>(i == 0 ? "Spin" : "Switch", root, i * 2 - 1, -2, 0.6f, 0.6f);
+            Set(b[i], "_controller", c);
+            Set(b[i], "_swith", i == 1);
+            Set(b[i], "_sprites", new[] { Sprite(), Sprite() });
+            Set(b[i], "_renderer", b[i].GetComponent<SpriteRenderer>());
+        }
+        Set(c, "_circle", circle);
+        Set(c, "_arrows", arrows);
+        Set(c, "_buttonsColliders", new[] { b[0].GetComponent<Collider2D>(), b[1].GetComponent<Collider2D>() });
+        Load(92);
+        foreach (int frames in new[] { 52, 30, 8 })
+        {
+            if (frames == 8) AssertClosed();
+            Host.Press(Host.ScreenPoint(Find("Spin")));
+            Host.Frames(frames);
+            Host.Release();
+            Wait(2);
+            Tap("Switch");
+        }
+        AssertOpened();
+    }
 }
