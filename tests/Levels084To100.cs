@@ -289,4 +289,25 @@ public class Levels084To100 : Fixture
         }
         AssertOpened();
     }
+
+    [Fact]
+    public void Level093()
+    {
+        GameObject root = NewLevel(93);
+        Level093Picture p = Add<Level093Picture>("Picture", root, -1, 1, 1, 1);
+        Set(p, "_animator", p.gameObject.AddComponent<Animator>());
+        // The picture's hint gives the password of a reused keypad.
+        Level006Keyboard k = Add<Level006Keyboard>("Lock", root, 1, -1, 1, 1);
+        LevelKeyboardController lk = k.gameObject.AddComponent<LevelKeyboardController>();
+        lk.validPassword = "3141";
+        lk.onValidPasswordEntered = "OnLockOpened";
+        lk.onValidPasswordEnteredComponent = k;
+        Load(93);
+        Tap("Picture");
+        Tap("Lock", 1);
+        Type("3142");
+        AssertClosed();
+        Type("3141");
+        AssertOpened();
+    }
 }
