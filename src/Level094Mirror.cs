@@ -70,9 +70,8 @@ public class Level094Mirror : MonoBehaviour, IPointerDownHandler, IDragHandler, 
         transform.localPosition = position;
 
         // Snapped to the grid before tracing so the beam uses the final position.
-        _controller.Raycast();
-        
         _collider.radius = 0.28f;
+        _controller.Raycast();
         
         AudioManager.Instance.PlaySound("Dig");
         HelpManager.Instance.SwitchToNextFrame(0.3f);

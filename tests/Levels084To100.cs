@@ -114,7 +114,7 @@ public class Levels084To100 : Fixture
         {
             Level087Cell cell = i < 2 ? Add<Level087Cell>("C" + i, c.gameObject, i * 2 - 1, 0) : Obj("C2", c.gameObject, 0, -1).AddComponent<Level087Cell>();
             Set(cell, "_controller", c);
-            e[i] = (i < 2 ? Art("E" + i, pot.gameObject, 0, 0) : Add<SpriteRenderer>("Key", pot.gameObject, 0, 0)).gameObject.AddComponent<Level087Element>();
+            e[i] = i < 2 ? Art("E" + i, pot.gameObject, 0, 0).gameObject.AddComponent<Level087Element>() : Add<Level087Element>("Key", pot.gameObject, 0, 0);
             Set(e[i], "_cell", cell);
             Set(e[i], "_pickupOnStart", i < 2);
         }
@@ -308,6 +308,37 @@ public class Levels084To100 : Fixture
         Type("3142");
         AssertClosed();
         Type("3141");
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level094()
+    {
+        GameObject root = NewLevel(94);
+        Level094Controller c = Obj("Panel", root, 0, 0).AddComponent<Level094Controller>();
+        GameObject grid = Obj("Grid", c.gameObject, 0, 0);
+        Obj("P0", grid, -1, -1.5f);
+        Obj("P1", grid, 1, 0);
+        GameObject m = Obj("Mirror", c.gameObject, -1, -1.5f, typeof(CircleCollider2D));
+        m.GetComponent<CircleCollider2D>().radius = 0.28f;
+        Set(m.AddComponent<Level094Mirror>(), "_grid", grid.AddComponent<Level094Grid>());
+        Set(m.GetComponent<Level094Mirror>(), "_controller", c);
+        var s = new Level094Source[3];
+        for (int i = 0; i < 3; i++)
+        {
+            s[i] = Obj("S" + i, i == 0 ? c.gameObject : m, i == 0 ? -2 : 0, 0).AddComponent<Level094Source>();
+            Set(s[i], "_direction", new Vector2(i == 0 ? 1 : 0, i == 0 ? 0 : 3 - i * 2));
+            Set(s[i], "_source", i == 0 ? s[i].transform : m.transform);
+            Set(s[i], "_laser", Art("Laser", s[i].gameObject, 0, 0, 0.16f, 1));
+            Set(s[i], "_controller", c);
+        }
+        Set(m.AddComponent<Level094Receiver>(), "_linkedSource", new[] { s[1], s[2] });
+        Obj("ReceiverUp", c.gameObject, 1, 2, typeof(BoxCollider2D));
+        Obj("ReceiverDown", c.gameObject, 1, -2, typeof(BoxCollider2D));
+        Set(c, "_sources", s);
+        Set(c, "_initialSource", s[0]);
+        Load(94);
+        DragBy("Panel/Mirror", 2, 1.5f, 2);
         AssertOpened();
     }
 }
