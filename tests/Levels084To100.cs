@@ -341,4 +341,36 @@ public class Levels084To100 : Fixture
         DragBy("Panel/Mirror", 2, 1.5f, 2);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level095()
+    {
+        GameObject root = NewLevel(95);
+        Level095Minigame g = Obj("Panel", root, 0, 0).AddComponent<Level095Minigame>();
+        var cells = new List<Level095Cell>();
+        for (int i = 0; i < 6; i++)
+        {
+            Level095Cell cell = Add<Level095Cell>("C" + i, g.gameObject, i % 3 * 0.8f - 0.8f, i / 3 * 0.8f, 0.8f, 0.8f);
+            Set(cell.gameObject.AddComponent<Level095SwipeHandler>(), "_direction", Level095Minigame.QuattuorDirection.Any);
+            cells.Add(cell);
+            if (i > 2) continue;
+            Level095Element e = Art("E", cell.gameObject, 0, 0, 0.6f, 0.6f).gameObject.AddComponent<Level095Element>();
+            Set(e, "_type", (Level095Element.Type)i);
+            Set(e, "_ports", new byte[] { 0, (byte)(i < 2 ? 1 : 0), 0, (byte)(i > 0 ? 1 : 0) });
+            Set(e, "_lockTransition", i != 1);
+            Set(cell, "_element", e);
+        }
+        Set(g, "_rows", 2);
+        Set(g, "_columns", 3);
+        Set(g, "_cells", cells);
+        Set(g, "_shuffleSequence", new[] { new Level095Minigame.ShuffleData { id = 1, direction = Level095Minigame.QuattuorDirection.Top } });
+        Set(g, "_shadow", Art("Shadow", root, 0, 0, 4, 4));
+        Load(95);
+        DragBy("Panel/C4", 0.5f, 0, 0.5f);
+        Find("Panel/C5/E");
+        AssertClosed();
+        DragBy("Panel/C5", -0.5f, 0, 0.5f);
+        DragBy("Panel/C4", 0, -0.5f, 1.5f);
+        AssertOpened();
+    }
 }
