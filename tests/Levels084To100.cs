@@ -373,4 +373,47 @@ public class Levels084To100 : Fixture
         DragBy("Panel/C4", 0, -0.5f, 1.5f);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level096()
+    {
+        GameObject root = NewLevel(96);
+        Level096Minigame g = Obj("Panel", root, 0, 0).AddComponent<Level096Minigame>();
+        var e = new List<Level096Element>();
+        for (int i = 0; i < 2; i++)
+        {
+            e.Add(Add<Level096Element>("E" + i, g.gameObject, i - 0.5f, 0, 0.8f, 0.8f));
+            Set(e[i], "_requiredRotation", i * 2);
+            Set(e[i], "_initilRotation", 3 - i * 2);
+            Set(e[i], "_controller", g);
+        }
+        Set(g, "_elements", e);
+        Load(96);
+        Tap("Panel/E0", 0.5f);
+        AssertClosed();
+        Tap("Panel/E1", 2);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level099()
+    {
+        GameObject root = NewLevel(99);
+        Level099Minigame g = Obj("Panel", root, 0, 0).AddComponent<Level099Minigame>();
+        var e = new List<Level099Element>();
+        for (int i = 0; i < 2; i++)
+        {
+            e.Add(Add<Level099Element>("E" + i, g.gameObject, i - 0.5f, 0, 0.8f, 0.8f));
+            Set(e[i], "_degreesOfFreedom", i * 2 + 2);
+            Set(e[i], "_requiredRotation", i * 3);
+            Set(e[i], "_initilRotation", 1 - i);
+            Set(e[i], "_controller", g);
+        }
+        Set(g, "_elements", e);
+        Load(99);
+        foreach (int i in new[] { 0, 1, 1 }) Tap("Panel/E" + i, 0.5f);
+        AssertClosed();
+        Tap("Panel/E1", 2);
+        AssertOpened();
+    }
 }
