@@ -19,6 +19,16 @@ public class Levels084To100 : Fixture
         foreach (char k in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + k));
     }
 
+    // A drag around the object's centre, 40 px out, turning by the given degrees in steps of 15.
+    private void Turn(string path, float degrees)
+    {
+        Vector2 c = Host.ScreenPoint(Find(path));
+        Host.Press(c + new Vector2(40, 0));
+        for (float a = 15; a <= degrees; a += 15) Host.Move(c + new Vector2(Mathf.Cos(a * Mathf.Deg2Rad), Mathf.Sin(a * Mathf.Deg2Rad)) * 40);
+        Host.Release();
+        Wait(0.5f);
+    }
+
     [Fact]
     public void Level084()
     {
@@ -414,6 +424,32 @@ public class Levels084To100 : Fixture
         foreach (int i in new[] { 0, 1, 1 }) Tap("Panel/E" + i, 0.5f);
         AssertClosed();
         Tap("Panel/E1", 2);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level097()
+    {
+        GameObject root = NewLevel(97);
+        Level097Controller c = Obj("Panel", root, 0, 0).AddComponent<Level097Controller>();
+        var lens = new List<Level097Lens>();
+        for (int i = 0; i < 2; i++)
+        {
+            lens.Add(Add<Level097Lens>("L" + i, c.gameObject, i * 2 - 1, 0));
+            Set(lens[i], "_controller", c);
+        }
+        Level097Button b = Add<Level097Button>("Button", c.gameObject, 0, -2, 0.5f, 0.5f);
+        Set(b, "_renderer", b.GetComponent<SpriteRenderer>());
+        Set(b, "_sprites", new[] { Sprite(), Sprite() });
+        Set(b, "_controller", c);
+        Set(c, "_lens", lens);
+        Set(c, "_button", b);
+        Load(97);
+        Turn("Panel/L0", 30);
+        Tap("Panel/Button");
+        AssertClosed();
+        Turn("Panel/L1", 240);
+        Tap("Panel/Button", 1.5f);
         AssertOpened();
     }
 }
