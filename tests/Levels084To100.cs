@@ -452,4 +452,31 @@ public class Levels084To100 : Fixture
         Tap("Panel/Button", 1.5f);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level098()
+    {
+        GameObject root = NewLevel(98);
+        Level098Controller c = Obj("Panel", root, 10, 0).AddComponent<Level098Controller>();
+        Obj("Board", c.gameObject, 0, 0, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(4.4f, 4);
+        foreach (string n in new[] { "APoint", "BPoint", "YellowPoint" }) Obj(n, c.gameObject, n == "APoint" ? -1.5f : 1.5f, n[0] == 'Y' ? 1.5f : 0, typeof(BoxCollider2D));
+        // The tracked point rides on the pointer itself.
+        Level098Pointer p = Add<Level098Pointer>("Pointer", c.gameObject, -1.5f, 0, 0.3f, 0.3f);
+        p.transform.localPosition = new Vector3(-1.5f, 0, -1);
+        p.GetComponent<Collider2D>().isTrigger = true;
+        Set(p.gameObject.AddComponent<Level098Point>(), "_controller", c);
+        Set(p, "_point", p.transform);
+        Set(c, "_pointTransform", p.transform);
+        Set(c, "_pointerTransform", p.transform);
+        Set(c, "_pointer", p);
+        Wire(root, 0, -2.5f, c.Show);
+        Load(98);
+        Tap("Button", 1.2f);
+        DragBy("Panel/Pointer", 3, 0);
+        DragBy("Panel/Pointer", 0, 1.5f);
+        AssertClosed();
+        DragBy("Panel/Pointer", 3, 0);
+        DragBy("Panel/Pointer", -3, 0, 2);
+        AssertOpened();
+    }
 }
