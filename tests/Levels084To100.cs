@@ -479,4 +479,31 @@ public class Levels084To100 : Fixture
         DragBy("Panel/Pointer", -3, 0, 2);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level100()
+    {
+        GameObject root = NewLevel(100);
+        Level100Controller c = Obj("Panel", root, 0, 0).AddComponent<Level100Controller>();
+        c.rotatingPart = Add<Level100Center>("Center", c.gameObject, 0, 0, 1.2f, 1.2f);
+        c.rotatingPart.controller = c;
+        Transform p0 = Obj("P0", c.gameObject, -1.5f, 0).transform, p2 = Obj("P2", c.gameObject, 1.5f, 0).transform;
+        Transform pc = Obj("PC", c.rotatingPart.gameObject, 0, 0).transform;
+        pc.localPosition = new Vector3(0, 0, -1);
+        c.links = new[] { new Level100Controller.Link { pointLeft = p0, pointRight = pc }, new Level100Controller.Link { pointLeft = pc, pointRight = p2, dynamic = true, requiredRotation = 1 } };
+        Level100Ball ball = Add<Level100Ball>("Ball", c.gameObject, 0, 0, 0.4f, 0.4f);
+        ball.controller = c;
+        c.ball = ball.transform;
+        c.initialBallPoint = p0;
+        c.requiredBallPoint = p2;
+        c.buttonCollider = Wire(root, 0, -2.5f, c.Show);
+        Load(100);
+        Tap("Button", 1);
+        DragBy("Panel/Ball", 1, 0, 1);
+        DragBy("Panel/Center/Ball", 1, 0, 0.5f);
+        AssertClosed();
+        Host.Tap(Host.ScreenPoint(Find("Panel/Center")) + new Vector2(40, 40));
+        DragBy("Panel/Center/Ball", 1, 0, 3);
+        AssertOpened();
+    }
 }
