@@ -14,6 +14,15 @@ public class Levels084To100 : Fixture
         return b.GetComponent<Collider2D>();
     }
 
+    // A LevelKeyboardController on the lock that sends OnLockOpened for the password.
+    private static void Keypad(Component lockScript, string password)
+    {
+        LevelKeyboardController lk = lockScript.gameObject.AddComponent<LevelKeyboardController>();
+        lk.validPassword = password;
+        lk.onValidPasswordEntered = "OnLockOpened";
+        lk.onValidPasswordEnteredComponent = lockScript;
+    }
+
     private static void Type(string keys)
     {
         foreach (char k in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + k));
@@ -59,8 +68,7 @@ public class Levels084To100 : Fixture
         Tap("Button");
         Drag("Panel/N0", "Panel/N1");
         AssertClosed();
-        DragBy("Panel/N0", 2.3f, 0);
-        Wait(2);
+        DragBy("Panel/N0", 2.3f, 0, 2);
         AssertOpened();
     }
 
@@ -100,10 +108,7 @@ public class Levels084To100 : Fixture
         GameObject root = NewLevel(86);
         Level086KeyboardController k = Add<Level086KeyboardController>("Lock", root, 0, 0, 1, 1);
         Set(k, "_tip", Art("Tip", root, 0, 1).transform);
-        LevelKeyboardController lk = k.gameObject.AddComponent<LevelKeyboardController>();
-        lk.validPassword = "2468";
-        lk.onValidPasswordEntered = "OnLockOpened";
-        lk.onValidPasswordEnteredComponent = k;
+        Keypad(k, "2468");
         Load(86);
         Tap("Lock", 1);
         Type("1357");
@@ -128,8 +133,7 @@ public class Levels084To100 : Fixture
             Set(e[i], "_cell", cell);
             Set(e[i], "_pickupOnStart", i < 2);
         }
-        var combo = new Level087Controller.Combination();
-        object boxed = combo;
+        object boxed = new Level087Controller.Combination();
         Set(boxed, "elementAlpha", e[0]);
         Set(boxed, "elementBeta", e[1]);
         Set(boxed, "result", e[2]);
@@ -308,10 +312,7 @@ public class Levels084To100 : Fixture
         Set(p, "_animator", p.gameObject.AddComponent<Animator>());
         // The picture's hint gives the password of a reused keypad.
         Level006Keyboard k = Add<Level006Keyboard>("Lock", root, 1, -1, 1, 1);
-        LevelKeyboardController lk = k.gameObject.AddComponent<LevelKeyboardController>();
-        lk.validPassword = "3141";
-        lk.onValidPasswordEntered = "OnLockOpened";
-        lk.onValidPasswordEnteredComponent = k;
+        Keypad(k, "3141");
         Load(93);
         Tap("Picture");
         Tap("Lock", 1);
@@ -406,28 +407,6 @@ public class Levels084To100 : Fixture
     }
 
     [Fact]
-    public void Level099()
-    {
-        GameObject root = NewLevel(99);
-        Level099Minigame g = Obj("Panel", root, 0, 0).AddComponent<Level099Minigame>();
-        var e = new List<Level099Element>();
-        for (int i = 0; i < 2; i++)
-        {
-            e.Add(Add<Level099Element>("E" + i, g.gameObject, i - 0.5f, 0, 0.8f, 0.8f));
-            Set(e[i], "_degreesOfFreedom", i * 2 + 2);
-            Set(e[i], "_requiredRotation", i * 3);
-            Set(e[i], "_initilRotation", 1 - i);
-            Set(e[i], "_controller", g);
-        }
-        Set(g, "_elements", e);
-        Load(99);
-        foreach (int i in new[] { 0, 1, 1 }) Tap("Panel/E" + i, 0.5f);
-        AssertClosed();
-        Tap("Panel/E1", 2);
-        AssertOpened();
-    }
-
-    [Fact]
     public void Level097()
     {
         GameObject root = NewLevel(97);
@@ -460,7 +439,7 @@ public class Levels084To100 : Fixture
         Level098Controller c = Obj("Panel", root, 10, 0).AddComponent<Level098Controller>();
         Obj("Board", c.gameObject, 0, 0, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(4.4f, 4);
         foreach (string n in new[] { "APoint", "BPoint", "YellowPoint" }) Obj(n, c.gameObject, n == "APoint" ? -1.5f : 1.5f, n[0] == 'Y' ? 1.5f : 0, typeof(BoxCollider2D));
-        // The tracked point rides on the pointer itself.
+        // No script moves the tracked point after the pointer: it rides on the pointer itself.
         Level098Pointer p = Add<Level098Pointer>("Pointer", c.gameObject, -1.5f, 0, 0.3f, 0.3f);
         p.transform.localPosition = new Vector3(-1.5f, 0, -1);
         p.GetComponent<Collider2D>().isTrigger = true;
@@ -477,6 +456,28 @@ public class Levels084To100 : Fixture
         AssertClosed();
         DragBy("Panel/Pointer", 3, 0);
         DragBy("Panel/Pointer", -3, 0, 2);
+        AssertOpened();
+    }
+
+    [Fact]
+    public void Level099()
+    {
+        GameObject root = NewLevel(99);
+        Level099Minigame g = Obj("Panel", root, 0, 0).AddComponent<Level099Minigame>();
+        var e = new List<Level099Element>();
+        for (int i = 0; i < 2; i++)
+        {
+            e.Add(Add<Level099Element>("E" + i, g.gameObject, i - 0.5f, 0, 0.8f, 0.8f));
+            Set(e[i], "_degreesOfFreedom", i * 2 + 2);
+            Set(e[i], "_requiredRotation", i * 3);
+            Set(e[i], "_initilRotation", 1 - i);
+            Set(e[i], "_controller", g);
+        }
+        Set(g, "_elements", e);
+        Load(99);
+        foreach (int i in new[] { 0, 1, 1 }) Tap("Panel/E" + i, 0.5f);
+        AssertClosed();
+        Tap("Panel/E1", 2);
         AssertOpened();
     }
 
