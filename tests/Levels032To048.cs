@@ -36,4 +36,23 @@ public class Levels032To048 : Fixture
         Keys("4170");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level033()
+    {
+        GameObject root = NewLevel(33);
+        Level033Controller c = Obj("Panel", root, 0, 0).AddComponent<Level033Controller>();
+        Level033Button[] b = new Level033Button[4];
+        for (int i = 0; i < 4; i++)
+        {
+            b[i] = Add<Level033Button>("B" + i, c.gameObject, -1.5f + i, 0, 0.8f, 0.8f);
+            b[i].controller = c;
+        }
+        c.sequence = new[] { b[2], b[0], b[3], b[1] };
+        Load(33);
+        Tap("Panel/B1", 0.6f);
+        AssertClosed();
+        foreach (string n in new[] { "B2", "B0", "B3", "B1" }) Tap("Panel/" + n, 1);
+        AssertOpened();
+    }
 }
