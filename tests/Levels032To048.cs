@@ -55,4 +55,41 @@ public class Levels032To048 : Fixture
         foreach (string n in new[] { "B2", "B0", "B3", "B1" }) Tap("Panel/" + n, 1);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level034()
+    {
+        GameObject root = NewLevel(34, doorCollider: true);
+        Entity hammer = Add<Entity>("Hammer", root, 1.6f, -2.5f, 0.5f, 0.5f);
+        Entity lighter = Add<Entity>("Lighter", root, 1.6f, 1.8f, 0.5f, 0.5f);
+        Entity dynamite = Add<Entity>("Dynamite", root, -1.6f, -1.5f, 0.5f, 0.5f);
+        Level034Box box = Add<Level034Box>("Box", root, -1.6f, -2.5f, 0.8f, 0.8f);
+        box.targetEntity = hammer;
+        box.boxOpened = Obj("Opened", box.gameObject, 0, 0);
+        box.dynamite = dynamite.gameObject;
+        Level034Dynamite charge = Add<Level034Dynamite>("Charge", root, 0, 0, 0.5f, 0.5f);
+        charge.targetEntity = lighter;
+        charge.door = root.GetComponent<LevelController>().door;
+        charge.brokenSprite = Sprite(2, 3);
+        Level034Door door = charge.door.gameObject.AddComponent<Level034Door>();
+        door.targetEntity = dynamite;
+        door.dynamite = charge.gameObject;
+        box.boxOpened.SetActive(false);
+        dynamite.gameObject.SetActive(false);
+        charge.gameObject.SetActive(false);
+        Load(34);
+        Tap("Hammer", 0.5f);
+        Tap("Lighter", 0.5f);
+        Select(1);
+        Tap("Box");
+        Assert.False(Find("Dynamite").activeSelf);
+        Select(0);
+        Tap("Box");
+        Tap("Dynamite", 0.5f);
+        Select(0);
+        Tap("Door");
+        Select(1);
+        Tap("Charge", 1);
+        AssertOpened();
+    }
 }
