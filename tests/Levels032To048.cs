@@ -92,4 +92,28 @@ public class Levels032To048 : Fixture
         Tap("Charge", 1);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level035()
+    {
+        GameObject root = NewLevel(35);
+        Level035Controller c = Obj("Panel", root, 0, 0).AddComponent<Level035Controller>();
+        c.colors = new[] { Sprite(), Sprite(), Sprite(), Sprite() };
+        c.buttons = new Level035Button[3];
+        int[] taps = { 2, 3, 2 };
+        for (int i = 0; i < 3; i++)
+        {
+            Level035Button b = c.buttons[i] = Add<Level035Button>("B" + i, c.gameObject, i - 1, 0, 0.8f, 0.8f);
+            b.controller = c;
+            b.color = b.GetComponent<SpriteRenderer>();
+            b.index = i == 0 ? 0 : 1;
+            b.requiredIndex = (b.index + taps[i]) % 4;
+        }
+        Load(35);
+        for (int i = 0; i < 3; i++)
+        {
+            for (int k = 0; k < taps[i]; k++) Tap("Panel/B" + i);
+        }
+        AssertOpened();
+    }
 }
