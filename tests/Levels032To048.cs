@@ -116,4 +116,34 @@ public class Levels032To048 : Fixture
         }
         AssertOpened();
     }
+
+    [Fact]
+    public void Level036()
+    {
+        GameObject root = NewLevel(36);
+        Level036Controller c = Obj("Rings", root, 0, 0).AddComponent<Level036Controller>();
+        Transform[] t = new Transform[9];
+        float[] z = { 236, 267, 298 };
+        for (int i = 0; i < 3; i++)
+        {
+            t[i] = Obj("C" + i, c.gameObject, 0, 0).transform;
+            t[i].localRotation = Quaternion.Euler(0, 0, z[i]);
+            t[3 + i] = Obj("L", t[i].gameObject, -0.5f, 0).transform;
+            t[6 + i] = Obj("R", t[i].gameObject, 0.5f, 0).transform;
+        }
+        c.circle00 = t[0]; c.circle01 = t[1]; c.circle02 = t[2];
+        c.circle00Left = t[3]; c.circle01Left = t[4]; c.circle02Left = t[5];
+        c.circle00Right = t[6]; c.circle01Right = t[7]; c.circle02Right = t[8];
+        c.button = Add<Level036Button>("Button", root, 1.6f, -2.5f, 0.6f, 0.6f);
+        c.button.controller = c;
+        c.button.normal = Obj("Normal", c.button.gameObject, 0, 0);
+        c.button.down = Obj("Down", c.button.gameObject, 0, 0);
+        Load(36);
+        // Held 61 frames the power spins the rings 124, 93 and 62 degrees in all.
+        Host.Press(Host.ScreenPoint(Find("Button")));
+        Wait(2);
+        Host.Release();
+        Wait(3.5f);
+        AssertOpened();
+    }
 }
