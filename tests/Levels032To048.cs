@@ -146,4 +146,43 @@ public class Levels032To048 : Fixture
         Wait(3.5f);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level037()
+    {
+        GameObject root = NewLevel(37);
+        // The picture hides the handle and the mini door hides the tool.
+        Entity handle = Add<Entity>("Handle", root, 1.5f, 1.5f, 0.4f, 0.4f);
+        Entity tool = Add<Entity>("Tool", root, -1.5f, -2.5f, 0.4f, 0.4f);
+        handle.transform.localPosition += Vector3.forward;
+        tool.transform.localPosition += Vector3.forward;
+        Add<Level037Picture>("Picture", root, 1.5f, 1.5f).speed = 3;
+        Level037MiniDoor mini = Add<Level037MiniDoor>("MiniDoor", root, -1.5f, -2.5f);
+        mini.handle = handle;
+        mini.handleOnDoor = Obj("HandleOnDoor", mini.gameObject, 0, 0);
+        mini.handleOnDoor.SetActive(false);
+        mini.bottomBounce = -2.5f;
+        Level037Controller c = root.AddComponent<Level037Controller>();
+        for (int i = 0; i < 3; i++)
+        {
+            Level037Plank p = Add<Level037Plank>("P" + i, root, 0, i - 1, 1.8f, 0.4f);
+            p.controller = c;
+            p.targetEntity = tool;
+        }
+        Load(37);
+        for (int i = 0; i < 20; i++)
+        {
+            Host.Tilt(new Vector3(i % 2 - 0.5f, -1, 0));
+            Wait(0.15f);
+        }
+        Wait(1);
+        Tap("Handle", 0.5f);
+        Select(0);
+        Tap("MiniDoor");
+        DragBy("MiniDoor", 0, 1.5f);
+        Tap("Tool", 0.5f);
+        Select(0);
+        for (int i = 0; i < 3; i++) Tap("P" + i, 0.7f);
+        AssertOpened();
+    }
 }
