@@ -185,4 +185,32 @@ public class Levels032To048 : Fixture
         for (int i = 0; i < 3; i++) Tap("P" + i, 0.7f);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level038()
+    {
+        GameObject root = NewLevel(38, doorCollider: true);
+        Level038Controller c = root.AddComponent<Level038Controller>();
+        Level038Box[] b = new Level038Box[3];
+        for (int i = 0; i < 3; i++)
+        {
+            b[i] = Add<Level038Box>("B" + i, root, 1.5f * i - 1.5f, -2.5f);
+            b[i].controller = c;
+            Obj("Open", b[i].gameObject, 0, 0).SetActive(false);
+        }
+        c.sequence = new[] { b[1], b[2], b[0] };
+        Level038Door door = c.GetComponent<LevelController>().door.gameObject.AddComponent<Level038Door>();
+        door.targetEntity = Add<Entity>("Key", b[0].transform.GetChild(0).gameObject, 0, 0, 0.4f, 0.4f);
+        door.targetEntity.transform.localPosition = Vector3.back;
+        door.hint = Art("Hint", root, 1.6f, 1.8f);
+        Load(38);
+        Tap("B1");
+        Tap("B0");
+        Assert.False(Find("B1/Open").activeSelf);
+        foreach (string n in new[] { "B1", "B2", "B0" }) Tap(n);
+        Tap("B0/Open/Key", 0.5f);
+        Select(0);
+        Tap("Door");
+        AssertOpened();
+    }
 }
