@@ -213,4 +213,33 @@ public class Levels032To048 : Fixture
         Tap("Door");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level040()
+    {
+        GameObject root = NewLevel(40);
+        Level040Controller c = Obj("Field", root, 0, 0).AddComponent<Level040Controller>();
+        c.field = c.transform;
+        c.buttons = new Level040Button[4];
+        c.figures = new SpriteRenderer[4];
+        int[] at = { 6, 6, 6, 0 };
+        for (int i = 0; i < 4; i++)
+        {
+            c.buttons[i] = Add<Level040Button>("B" + i, c.gameObject, i - 1.5f, 0, 0.8f, 0.5f);
+            c.buttons[i].controller = c;
+            c.buttons[i].index = at[i];
+            c.figures[i] = Art("F" + i, c.gameObject, i - 1.5f, -3);
+        }
+        Load(40);
+        int[][] rows = { new[] { 0, 6, 6, 0 }, new[] { 1, 6, 0, 5 }, new[] { 5, 1, 0, 6 }, new[] { 4, 2, 1, 6 } };
+        foreach (int[] row in rows)
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                for (; at[i] != row[i]; at[i] = (at[i] + 1) % 7) Tap("Field/B" + i, 0.5f);
+            }
+        }
+        Wait(1);
+        AssertOpened();
+    }
 }
