@@ -242,4 +242,25 @@ public class Levels032To048 : Fixture
         Wait(1);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level041()
+    {
+        GameObject root = NewLevel(41);
+        Level041Controller c = Obj("Grid", root, 0, 0).AddComponent<Level041Controller>();
+        c.contacts = new GameObject[2];
+        for (int i = 0; i < 24; i++)
+        {
+            Level041Cell cell = Add<Level041Cell>("C" + i, c.gameObject, i % 4 * 0.6f - 0.9f, 1.5f - i / 4 * 0.6f, 0.6f, 0.6f);
+            cell.controller = c;
+            cell.renderer2d = cell.GetComponent<SpriteRenderer>();
+            cell.renderer2d.sprite.name = i == 3 ? "Key" : i == 2 ? "Element03" : i == 7 ? "Element02" : i == 6 || i == 11 ? "Lock" : "Wall";
+            if (i == 6 || i == 11) cell.contact = c.contacts[i / 11] = Obj("Contact", cell.gameObject, 0, 0);
+        }
+        Load(41);
+        Tap("Grid/C7", 0.4f);
+        Tap("Grid/C2", 0.4f);
+        Tap("Grid/C2", 1);
+        AssertOpened();
+    }
 }
