@@ -263,4 +263,34 @@ public class Levels032To048 : Fixture
         Tap("Grid/C2", 1);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level042()
+    {
+        GameObject root = NewLevel(42);
+        Level042Button b = Add<Level042Button>("Button", root, 1.6f, -2.5f, 0.6f, 0.6f);
+        b.planks = new Level042Plank[4];
+        for (int i = 0; i < 4; i++)
+        {
+            Level042Plank p = b.planks[i] = Add<Level042Plank>("P" + i, root, 0, 1.5f - 0.6f * i, 3, 0.4f);
+            p.selector = Obj("Selector", p.gameObject, -1, 0).transform;
+            p.values = new Level042Plank.Value[4];
+            for (int k = 0; k < 4; k++) p.values[k] = new Level042Plank.Value { val = k, position = Obj("M" + k, p.gameObject, 0.6f * k - 1, 0).transform };
+        }
+        b.results = new[] { Add<Level042Result>("R0", root, -1, -2.5f), Add<Level042Result>("R1", root, 0, -2.5f) };
+        b.results[0].requiredValue = 1;
+        b.results[1].requiredValue = -1;
+        b.removable = new[] { Obj("Cover", root, 0, 0).transform };
+        Load(42);
+        Tap("Button");
+        AssertClosed();
+        Tap("P0");
+        Tap("Button");
+        Tap("P2");
+        Tap("P3");
+        Tap("P3");
+        // 1 + 0 - 1 * 2
+        Tap("Button");
+        AssertOpened();
+    }
 }
