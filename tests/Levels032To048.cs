@@ -293,4 +293,48 @@ public class Levels032To048 : Fixture
         Tap("Button");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level043()
+    {
+        GameObject root = NewLevel(43);
+        Add<Level043Door>("Cab", root, -1.5f, -2.5f, 0.5f, 0.8f);
+        Entity cloth = Add<Entity>("Cloth", root, -1.5f, -2.5f, 0.4f, 0.4f);
+        cloth.transform.localPosition += Vector3.forward;
+        Level043Tv tv = Add<Level043Tv>("Tv", root, 0, 1.2f, 1.6f, 1);
+        tv.targetEntity = cloth;
+        Level043Wire wire = Add<Level043Wire>("Wire", root, 0, 1.2f, 0.4f, 0.4f);
+        wire.targetEntity = Add<Entity>("WireItem", root, 1.6f, 1.8f, 0.4f, 0.4f);
+        wire.transform.localPosition += Vector3.forward;
+        Level043TouchScreen screen = Add<Level043TouchScreen>("Screen", root, 1.5f, -2.5f, 0.6f, 0.6f);
+        screen.tapes = new Level043Tape[2];
+        Entity tape = Add<Entity>("TapeItem", root, 1.6f, -1.5f, 0.4f, 0.4f);
+        for (int i = 0; i < 2; i++)
+        {
+            Level043Tape t = screen.tapes[i] = Add<Level043Tape>("T" + i, root, i - 0.5f, 1.2f, 0.3f, 0.3f);
+            t.targetEntity = tape;
+            t.wire = wire;
+            t.transform.localPosition += Vector3.forward;
+        }
+        screen.openedBox = Obj("Box", screen.gameObject, 0, 0);
+        Add<Level043Button>("Button", screen.openedBox, 0, 0, 0.3f, 0.3f).transform.localPosition = Vector3.back;
+        screen.openedBox.SetActive(false);
+        Load(43);
+        Tap("Cab", 1);
+        Tap("Cloth");
+        Tap("WireItem");
+        Tap("TapeItem", 0.5f);
+        Select(0);
+        Vector2 a = Host.ScreenPoint(Find("Tv"));
+        Host.Drag(a - new Vector2(70, 0), a + new Vector2(70, 0), 130);
+        Wait(1.2f);
+        Select(1);
+        Tap("Wire");
+        Select(2);
+        Tap("T0");
+        Tap("T1");
+        Tap("Screen");
+        Tap("Screen/Box/Button", 1);
+        AssertOpened();
+    }
 }
