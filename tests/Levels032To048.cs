@@ -337,4 +337,25 @@ public class Levels032To048 : Fixture
         Tap("Screen/Box/Button", 1);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level044()
+    {
+        GameObject root = NewLevel(44, doorCollider: true);
+        Level044Rope rope = Add<Level044Rope>("Rope", root, 1.8f, 1, 0.3f, 1);
+        rope.panel = Art("Panel", root, 0, 1.6f, 2, 1).transform;
+        rope.panel.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 1);
+        // The panel hides the key; the key opens the door as in level 2.
+        Entity key = Add<Entity>("Key", root, 0, 1.6f, 0.4f, 0.4f);
+        key.transform.localPosition += Vector3.forward;
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = key;
+        Load(44);
+        Tap("Key");
+        Assert.Null(GameManager.Instance.GetInventoryController().cells[0].GetEntity());
+        Tap("Rope", 1.6f);
+        Tap("Key", 0.5f);
+        Select(0);
+        Tap("Door");
+        AssertOpened();
+    }
 }
