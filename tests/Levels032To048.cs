@@ -358,4 +358,30 @@ public class Levels032To048 : Fixture
         Tap("Door");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level046()
+    {
+        GameObject root = NewLevel(46);
+        Level046PathPoint[] p = new Level046PathPoint[3];
+        string[] names = { "Point00", "Point01", "Point11" };
+        for (int i = 0; i < 3; i++) p[i] = Obj(names[i], root, i == 0 ? -1.5f : 1.5f, i == 2 ? -1 : -3).AddComponent<Level046PathPoint>();
+        p[0].connections = new[] { new Level046PathPoint.Connection { point = p[1], direction = Level046PathPoint.Direction.RIGHT } };
+        p[1].connections = new[] { new Level046PathPoint.Connection { point = p[2], direction = Level046PathPoint.Direction.TOP } };
+        Level046Platform platform = Art("Platform", root, 0, 0).gameObject.AddComponent<Level046Platform>();
+        platform.currentPoint = p[0];
+        Obj("Bed", platform.gameObject, 0, 0);
+        Level046Lever[] lever = { Add<Level046Lever>("L0", root, -1.5f, 1.5f, 0.3f, 0.8f), Add<Level046Lever>("L1", root, 1.5f, 1.5f, 0.3f, 0.8f) };
+        lever[0].rightLeverDirection = Level046PathPoint.Direction.RIGHT;
+        lever[1].leftLeverDirection = Level046PathPoint.Direction.TOP;
+        lever[0].platform = lever[1].platform = platform;
+        platform.levers = new Collider2D[] { lever[0].GetComponent<Collider2D>(), lever[1].GetComponent<Collider2D>() };
+        Load(46);
+        // The drags are in pixels: 15 to the right, then 15 to the left.
+        DragBy("L0", 0.15f, 0, 1.2f);
+        DragBy("L1", -0.15f, 0, 1.2f);
+        Assert.Equal(Find("Point11").transform.position, Find("Platform").transform.position);
+        Wait(1);
+        AssertOpened();
+    }
 }

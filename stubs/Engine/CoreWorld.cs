@@ -236,7 +236,7 @@ namespace UnityEngine
                     return ev.CloneRemapped(map);
             }
             Type type = value.GetType();
-            if (type.IsValueType || !type.IsSerializable || type.IsGenericType) return value;
+            if (type.IsPrimitive || type.IsEnum || !type.IsSerializable || type.IsGenericType) return value;
             object copy = RuntimeHelpers.GetUninitializedObject(type);
             CopyFields(value, copy, map);
             return copy;
