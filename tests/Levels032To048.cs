@@ -384,4 +384,46 @@ public class Levels032To048 : Fixture
         Wait(1);
         AssertOpened();
     }
+
+    [Fact]
+    public void Level047()
+    {
+        GameObject root = NewLevel(47, doorCollider: true);
+        Level047Box table = Add<Level047Box>("Table", root, 1.5f, -2.5f, 0.8f, 0.6f);
+        table.openedState = Obj("Open", table.gameObject, 0, 0);
+        Entity craneItem = Add<Entity>("CraneItem", table.openedState, 0, 0, 0.4f, 0.4f);
+        craneItem.transform.localPosition = Vector3.back;
+        table.openedState.SetActive(false);
+        Level047Crane crane = Add<Level047Crane>("Crane", root, -1.5f, 1.5f, 0.8f, 0.8f);
+        crane.targetEntity = craneItem;
+        crane.water = Art("Water", crane.gameObject, 0, -0.3f);
+        // The water box and the frozen box wait behind the crane and the fridge.
+        crane.boxWater = Add<Entity>("BoxWater", root, -1.5f, 1.5f, 0.4f, 0.4f);
+        Level047Fridge fridge = Add<Level047Fridge>("Fridge", root, -1.5f, -2.5f, 0.8f, 1.2f);
+        fridge.targetEntity = crane.boxWater;
+        Level047FridgeIce ice = Add<Level047FridgeIce>("Ice", fridge.gameObject, 0, 0.4f, 0.5f, 0.3f);
+        ice.frozenBox = Add<Entity>("FrozenBox", root, -1.5f, -2.1f, 0.4f, 0.4f);
+        ice.enabled = false;
+        ice.transform.localPosition += Vector3.back;
+        ice.frozenBox.transform.localPosition += Vector3.forward;
+        crane.boxWater.transform.localPosition += Vector3.forward;
+        Level047Clock clock = Add<Level047Clock>("Clock", root, 1.5f, 1.5f, 0.6f, 0.6f);
+        clock.fridge = fridge;
+        clock.fridgeIce = ice;
+        root.GetComponent<LevelController>().door.gameObject.AddComponent<Level002Door>().targetEntity = ice.frozenBox;
+        Load(47);
+        Tap("Table");
+        Tap("Table/Open/CraneItem", 0.5f);
+        Select(0);
+        Tap("Crane", 0.6f);
+        Tap("Crane", 3.1f);
+        Tap("Crane", 0.5f);
+        Select(0);
+        Tap("Fridge", 0.6f);
+        Tap("Clock", 4.1f);
+        Tap("Fridge/Ice", 0.5f);
+        Select(0);
+        Tap("Door");
+        AssertOpened();
+    }
 }
