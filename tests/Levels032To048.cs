@@ -426,4 +426,30 @@ public class Levels032To048 : Fixture
         Tap("Door");
         AssertOpened();
     }
+
+    [Fact]
+    public void Level048()
+    {
+        GameObject root = NewLevel(48);
+        Level048Controller c = Obj("Board", root, 0, 0).AddComponent<Level048Controller>();
+        Level048Cell[] cell = new Level048Cell[3];
+        for (int i = 0; i < 3; i++)
+        {
+            cell[i] = Add<Level048Cell>("C" + i, c.gameObject, 1.5f * i - 1.5f, -2.5f);
+            cell[i].controller = c;
+        }
+        cell[0].links = new[] { cell[1] };
+        cell[1].links = new[] { cell[0], cell[2] };
+        cell[2].links = new[] { cell[1] };
+        cell[0].currentPoint = Art("Red", cell[0].gameObject, 0.116f, -0.058f, 0.5f, 0.5f);
+        cell[2].requiredPoint = cell[0].currentPoint.sprite;
+        c.cellsToCheck = new[] { cell[2] };
+        Load(48);
+        Tap("Board/C0");
+        Tap("Board/C2", 0.6f);
+        AssertClosed();
+        foreach (string n in new[] { "C0", "C1", "C1", "C2" }) Tap("Board/" + n, 0.6f);
+        Wait(1);
+        AssertOpened();
+    }
 }
