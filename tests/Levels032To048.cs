@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
@@ -258,6 +257,7 @@ public class Levels032To048 : Fixture
             if (i == 6 || i == 11) cell.contact = c.contacts[i / 11] = Obj("Contact", cell.gameObject, 0, 0);
         }
         Load(41);
+        // One turn of C7 and two of C2 wire the key (C3) to the locks C11 and C6.
         Tap("Grid/C7", 0.4f);
         Tap("Grid/C2", 0.4f);
         Tap("Grid/C2", 1);
@@ -325,6 +325,7 @@ public class Levels032To048 : Fixture
         Tap("WireItem");
         Tap("TapeItem", 0.5f);
         Select(0);
+        // Each drag event cleans 0.01 of the screen: 130 moves give over 101 events.
         Vector2 a = Host.ScreenPoint(Find("Tv"));
         Host.Drag(a - new Vector2(70, 0), a + new Vector2(70, 0), 130);
         Wait(1.2f);
