@@ -255,6 +255,13 @@ public static class MainScene
         button.transform.localPosition = new Vector3(1.6f, 0, -1);
         button.AddComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
         button.AddComponent<Level001Button>();
+        // Its hint (help mode): one frame, a pointer tapping the button (world (1.6, 1) is (160, 100) in the UI).
+        var help = Host.Prefab("Level001Help");
+        lc.helpController = help.AddComponent<HelpController>();
+        var frame = Ui("Frame", help.transform, 0, 0, 0, 0).gameObject.AddComponent<HelpFrame>();
+        frame.touchPoints = new Transform[] { Ui("Point", frame.transform, 160, 100, 0, 0) };
+        frame.view = (RectTransform)Img("Pointer", frame.transform, 0, 0, 40, 40, Color.white).transform;
+        frame.enableDragAnimation = true;
         Host.RegisterAsset("Levels/Level001", level);
     }
 

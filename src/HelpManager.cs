@@ -32,6 +32,8 @@ public class HelpManager : MonoBehaviour
 
     public void Clean()
     {
+        // A frame switch still waiting out its delay belongs to the help being cleaned away.
+        StopAllCoroutines();
         _controller = null;
         // Destroy is deferred to end of frame, so childCount stays stable during this loop.
         for (int i = 0; i < helpContainer.childCount; i++)
@@ -149,7 +151,7 @@ public class HelpManager : MonoBehaviour
 
     public void Hide()
     {
-        gameObject.SetActive(false);
+        helpContainer.gameObject.SetActive(false);
         // Saved so Show can restore the hint input mode; Normal is forced while hidden.
         _currentInputMode = inputModule.inputFilterMode;
         inputModule.inputFilterMode = ExtendedInputModule.Mode.Normal;
@@ -157,7 +159,7 @@ public class HelpManager : MonoBehaviour
 
     public void Show()
     {
-        gameObject.SetActive(true);
+        helpContainer.gameObject.SetActive(true);
         inputModule.inputFilterMode = _currentInputMode;
     }
 }
