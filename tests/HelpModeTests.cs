@@ -89,8 +89,7 @@ public class HelpModeTests : Fixture
 
         TapAt(new Vector2(0.2f, -1));
         Assert.True(frames[2].activeSelf && !frames[1].activeSelf);
-        Host.Drag(Camera.main.WorldToScreenPoint(new Vector2(-1.5f, -2)), Camera.main.WorldToScreenPoint(new Vector2(1.5f, -2)), 10);
-        Wait(0.1f);
+        DragAt(new Vector2(-1.5f, -2), new Vector2(1.5f, -2));
         Assert.False(frames[2].activeSelf);
         Assert.Equal(ExtendedInputModule.Mode.Normal, MainScene.InputModule.inputFilterMode);
         Tap("Button");
@@ -129,5 +128,42 @@ public class HelpModeTests : Fixture
             }
         }
         Assert.Equal(2, Game.GetCurrentLevel().id);
+    }
+
+    [Fact]
+    public void HintFilterDropsMissedDragsAndOtherCells()
+    {
+        GameObject root = NewLevel(3), help = Host.Prefab("Help");
+        root.GetComponent<LevelController>().helpController = help.AddComponent<HelpController>();
+        Frame(help, false, new Vector2(-1.5f, -2), new Vector2(1.5f, -2));
+        Frame(help, false, new Vector2(-0.55f, -3.45f));
+        Load(3);
+        WatchVideo();
+        Transform frames = GameObject.Find("/Interface/HelpContainer").transform.GetChild(0);
+        DragAt(new Vector2(-1.5f, -2), new Vector2(0, -2), new Vector2(-1.5f, -2));
+        DragAt(new Vector2(-1.5f, -1), new Vector2(1.5f, -2));
+        Assert.True(frames.GetChild(0).gameObject.activeSelf);
+        DragAt(new Vector2(-1.5f, -2), new Vector2(1.5f, -2));
+        Assert.True(frames.GetChild(1).gameObject.activeSelf);
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
+        Wait(0.1f);
+        Assert.True(frames.GetChild(1).gameObject.activeSelf);
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell1"));
+        Wait(0.1f);
+        Assert.False(frames.GetChild(1).gameObject.activeSelf);
+        Assert.Equal(ExtendedInputModule.Mode.Normal, MainScene.InputModule.inputFilterMode);
+    }
+
+    // A press at the first world point, moves through the others, a release at the last.
+    static void DragAt(params Vector2[] world)
+    {
+        Vector2[] p = world.Select(w => (Vector2)Camera.main.WorldToScreenPoint(w)).ToArray();
+        Host.Press(p[0]);
+        for (int i = 1; i < p.Length; i++)
+        {
+            for (int k = 1; k <= 5; k++) Host.Move(Vector2.Lerp(p[i - 1], p[i], k / 5f));
+        }
+        Host.Release();
+        Wait(0.1f);
     }
 }
