@@ -165,11 +165,12 @@ namespace Extra.Behaviours
 
         public override void Update() {
             if (playTickSound) {
-                // This only resets the reference angle every 20 degrees; onTickSound is not played
-                // here.
+                // A tick plays each time the rotation has moved more than 20 degrees from the last
+                // tick.
                 var lTA = Mathf.DeltaAngle(_lastTickAngle, _transform.localRotation.eulerAngles.z);
                 if (Mathf.Abs(lTA) > 20) {
                     _lastTickAngle = _transform.localRotation.eulerAngles.z;
+                    AudioManager.Instance.PlaySound(onTickSound);
                 }
             }
         }
