@@ -19,6 +19,8 @@ namespace AppodealAds.Unity.Android
         private IRewardedVideoAdListener _rewardedVideoListener;
         private int _loaded;
         private AdFrameRunner _runner;
+        // The banner's view: an object "AdBanner" in the world while the banner shows (a new world has none).
+        private GameObject _banner;
 
         public void setBannerCallbacks(IBannerAdListener listener)
         {
@@ -62,16 +64,22 @@ namespace AppodealAds.Unity.Android
         }
 
         /// <summary>
-        /// A banner stays shown; an interstitial or rewarded video reports shown now and closed on
-        /// the next frame, as if the player closed it at once.
+        /// A banner stays shown until hidden; an interstitial or rewarded video reports shown now and
+        /// closed on the next frame, as if the player closed it at once.
         /// </summary>
         public void show(int adTypes)
         {
             if (Has(adTypes, Appodeal.BANNER) || Has(adTypes, Appodeal.BANNER_BOTTOM))
             {
-                if (isLoaded(Appodeal.BANNER) && _bannerListener != null)
+                if (isLoaded(Appodeal.BANNER))
                 {
-                    _bannerListener.onBannerShown();
+                    if (_banner == null)
+                    {
+                        _banner = new GameObject("AdBanner");
+                    }
+
+                    _banner.SetActive(true);
+                    _bannerListener?.onBannerShown();
                 }
             }
             else if (Has(adTypes, Appodeal.INTERSTITIAL) && isLoaded(Appodeal.INTERSTITIAL))
@@ -91,10 +99,14 @@ namespace AppodealAds.Unity.Android
         }
 
         /// <summary>
-        /// Nothing to do: the banner has no view here and no listener hears of its hiding.
+        /// Hides the banner's view; no listener hears of it.
         /// </summary>
         public void hide(int adTypes)
         {
+            if (Has(adTypes, Appodeal.BANNER) && _banner != null)
+            {
+                _banner.SetActive(false);
+            }
         }
 
         public bool isLoaded(int adTypes)
