@@ -63,6 +63,7 @@ public class HelpModeTests : Fixture
     {
         BuildLevel();
         Load(1);
+        // The rate dialog would open on this level.
         PlayerPrefs.SetInt("RateOnLevel", 1);
         WatchVideo();
         Transform help = GameObject.Find("/Interface/HelpContainer").transform.GetChild(0);
@@ -74,7 +75,7 @@ public class HelpModeTests : Fixture
         Assert.NotEqual(view, frames[0].transform.Find("View").eulerAngles);
 
         TapAt(new Vector2(1.2f, 1));
-        Assert.False(Level.isRoomOpened());
+        Assert.False(Shows("/Corridor"));
         TapAt(new Vector2(-1, 1));
         TapAt(new Vector2(-1, 1));
         Assert.True(Find("Bin").activeSelf);

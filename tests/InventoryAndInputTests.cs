@@ -112,7 +112,7 @@ public class InventoryAndInputTests : Fixture
         Add<Level002Door>("Lock", Prefab, -1, -1, 0.6f, 0.6f).targetEntity = u;
         Load(3);
         Tap("U", 1);
-        Tap("Lock");
+        Tap("Lock", 1.1f);
         AssertClosed();
         TapCell(0);
         Tap("Lock");
@@ -148,6 +148,7 @@ public class InventoryAndInputTests : Fixture
         Assert.Equal(-5, MainScene.Keyboard.transform.localPosition.x, 3);
         Tap("Lock", 1.1f);
         Type("1111");
+        Wait(1.1f);
         Assert.Equal("ERROR", text.text);
         AssertClosed();
         Type("42");
