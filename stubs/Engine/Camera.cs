@@ -33,10 +33,7 @@ namespace UnityEngine
             get
             {
                 if (_projection.HasValue) return _projection.Value;
-                Matrix4x4 m = Matrix4x4.identity;
-                m.m00 = 1f / (orthographicSize * aspect);
-                m.m11 = 1f / orthographicSize;
-                return m;
+                return new Matrix4x4 { m00 = 1f / (orthographicSize * aspect), m11 = 1f / orthographicSize };
             }
             set { _projection = value; }
         }

@@ -39,16 +39,9 @@ namespace UnityEngine
         public override int GetHashCode() { return _id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return World.Clone(original, null, null, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return World.Clone(original, null, null, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return World.Clone(original, null, null, parent, worldPositionStays); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return World.Clone(original, position, rotation, null, false); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return World.Clone(original, position, rotation, parent, false); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)World.Clone(original, null, null, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)World.Clone(original, null, null, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)World.Clone(original, null, null, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)World.Clone(original, position, rotation, null, false); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)World.Clone(original, position, rotation, parent, false); }
+        public static Object Instantiate(Object original) { return World.Clone(original, null, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return World.Clone(original, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)World.Clone(original, null, null); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -60,17 +53,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
-
-        public static void DontDestroyOnLoad(Object target) { }
-
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return World.Objects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<T>().ToArray();
-        }
     }
 
     public sealed class GameObject : Object
@@ -148,7 +130,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -197,9 +178,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
@@ -267,26 +245,9 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in World.coroutines.Where(c => c.owner == this)) c.done = true;
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        private IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            MethodInfo m = World.FindMethod(GetType(), methodName);
-            if (m != null) World.Call(this, m, null);
         }
     }
 

@@ -31,28 +31,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public int GetSiblingIndex() { return _parent != null ? _parent.children.IndexOf(this) : World.roots.IndexOf(gameObject); }
-
-        public void SetSiblingIndex(int index)
-        {
-            List<Transform> list = _parent != null ? _parent.children : null;
-            if (list == null) return;
-            list.Remove(this);
-            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (t == other) return true;
-            }
-            return false;
-        }
-
         public Transform Find(string path)
         {
             Transform t = this;
@@ -161,27 +139,9 @@ namespace UnityEngine
             return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) _localRotation = _localRotation * q;
-            else rotation = q * rotation;
-        }
+        public void Rotate(Vector3 eulers) { _localRotation = _localRotation * Quaternion.Euler(eulers); }
 
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
         internal RectTransform BecomeRect()
         {
@@ -197,12 +157,6 @@ namespace UnityEngine
             gameObject.components[0] = r;
             return r;
         }
-    }
-
-    public enum Space
-    {
-        World,
-        Self
     }
 
     public sealed class RectTransform : Transform

@@ -70,11 +70,8 @@ namespace UnityEngine
 
         internal static bool Live(GameObject g) { return g.InWorld && g.activeInHierarchy; }
 
-        internal static int suspend;
-
         internal static void Refresh(GameObject g, Component only = null)
         {
-            if (suspend > 0) return;
             foreach (GameObject o in only != null ? new[] { g } : Tree(g).ToArray())
             {
                 foreach (Component c in only != null ? new[] { only } : o.components.ToArray())
@@ -140,8 +137,9 @@ namespace UnityEngine
 
         // Instantiate: copies the hierarchy of a GameObject (or a component's GameObject) with new component
         // instances, copying serialized fields and pointing references into the copied hierarchy at the copies.
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldStays)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CloneTree(src, map);
@@ -150,12 +148,9 @@ namespace UnityEngine
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
             }
             copy.name = src.name + "(Clone)";
-            suspend++;
-            if (parent != null) copy.transform.SetParent(parent, worldStays);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             copy.asset = false;
-            suspend--;
             Refresh(copy);
             return (Object)map[original];
         }
@@ -325,7 +320,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
     public class ResourceRequest : AsyncOperation
@@ -420,8 +414,6 @@ namespace UnityEngine.Events
         private List<UnityAction> _listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
 
         public void Invoke()
         {
@@ -435,29 +427,6 @@ namespace UnityEngine.Events
             return e;
         }
     }
-
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        private List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
-
-        public void Invoke(T0 arg)
-        {
-            foreach (UnityAction<T0> a in _listeners.ToArray()) a(arg);
-        }
-
-        internal override UnityEventBase CloneRemapped(Dictionary<object, object> map)
-        {
-            UnityEvent<T0> e = (UnityEvent<T0>)MemberwiseClone();
-            e._listeners = _listeners.Select(l => (UnityAction<T0>)Remap(l, map)).ToList();
-            return e;
-        }
-    }
-
-    public delegate void UnityAction<T0>(T0 arg0);
 }
 
 namespace UnityEngine.SceneManagement

@@ -61,8 +61,6 @@ namespace UnityEngine
             KeyUp(key);
         }
 
-        public static void KeyDown(string name) { KeyDown(Input.ToKeyCode(name)); }
-        public static void KeyUp(string name) { KeyUp(Input.ToKeyCode(name)); }
         public static void Key(string name) { Key(Input.ToKeyCode(name)); }
 
         // Input.acceleration from now on, until changed.

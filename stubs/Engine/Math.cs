@@ -197,15 +197,8 @@ namespace UnityEngine
 
     public struct Matrix4x4
     {
-        public float m00, m01, m02, m03;
-        public float m10, m11, m12, m13;
-        public float m20, m21, m22, m23;
-        public float m30, m31, m32, m33;
-
-        public static Matrix4x4 identity
-        {
-            get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; }
-        }
+        // Only the two scale entries that an orthographic projection has and the scripts read.
+        public float m00, m11;
     }
 
     public struct Color
@@ -293,7 +286,6 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }

@@ -9,7 +9,7 @@ using System.Text;
 namespace UnityEngine
 {
     // Values live in memory; Save (and Application.Quit) writes them to <folder>/PlayerPrefs.txt, one
-    // "type<TAB>key<TAB>value" line each (i int, f float, s string; tab, newline and backslash escaped).
+    // "type<TAB>key<TAB>value" line each (i int, s string; tab, newline and backslash escaped).
     public static class PlayerPrefs
     {
         private static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
@@ -33,8 +33,7 @@ namespace UnityEngine
                     continue;
                 }
                 string key = Unescape(p[1]), v = Unescape(p[2]);
-                _values[key] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture)
-                    : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+                _values[key] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
             }
         }
 
@@ -43,22 +42,13 @@ namespace UnityEngine
             return _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return _values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
 
         public static void SetInt(string key, int value) { _values[key] = value; }
-        public static void SetFloat(string key, float value) { _values[key] = value; }
         public static void SetString(string key, string value) { _values[key] = value ?? ""; }
-        public static bool HasKey(string key) { return _values.ContainsKey(key); }
-        public static void DeleteKey(string key) { _values.Remove(key); }
-        public static void DeleteAll() { _values.Clear(); }
 
         private static void Use(string folder)
         {
@@ -76,8 +66,8 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var kv in _values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string value = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "i" : "s";
+                string value = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
             File.WriteAllText(_file, sb.ToString());
@@ -182,7 +172,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
