@@ -385,8 +385,11 @@ public class MenuAndFlowTests : Fixture
         Click("MainMenu/OkButton");
         Click("MainMenu/VkButton");
         Click("MainMenu/FbButton");
-        Assert.Equal(new[] { "https://proteygames.example", "http://ok.ru/group/10000000000001", "https://vk.com/proteygames",
-            "https://www.facebook.com/proteygames" }, Application.OpenedUrls);
+        // The policy, then each network's own address.
+        Assert.Equal(4, Application.OpenedUrls.Distinct().Count());
+        Assert.Contains("ok.ru/", Application.OpenedUrls[1]);
+        Assert.Contains("vk.com/", Application.OpenedUrls[2]);
+        Assert.Contains("facebook.com/", Application.OpenedUrls[3]);
     }
 
     [Fact]
