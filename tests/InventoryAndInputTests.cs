@@ -130,6 +130,7 @@ public class InventoryAndInputTests : Fixture
         Assert.True(cell.isEmpty() && GameObject.Find("/Interface/MainMenu") != null);
     }
 
+    // Level 006 as its prefab holds it (a Level006Keyboard lock): also that level's one test.
     [Fact]
     public void PasswordKeyboardOpensTheLock()
     {

@@ -104,27 +104,7 @@ public class Levels001To014 : Fixture
         AssertOpened();
     }
 
-    private static void Type(string keys)
-    {
-        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
-    }
-
-    [Fact]
-    public void Level006()
-    {
-        GameObject root = NewLevel(6);
-        Level006Keyboard pad = Add<Level006Keyboard>("Pad", root, 1.5f, 0, 0.6f, 0.8f);
-        LevelKeyboardController kc = pad.gameObject.AddComponent<LevelKeyboardController>();
-        kc.validPassword = "4728";
-        kc.onValidPasswordEntered = "OnLockOpened";
-        kc.onValidPasswordEnteredComponent = pad;
-        Load(6);
-        Tap("Pad", 1.2f);
-        Type("4727");
-        AssertClosed();
-        Type("4728");
-        AssertOpened();
-    }
+    // Level 006 (its keypad and the shared password keyboard) is played by InventoryAndInputTests.PasswordKeyboardOpensTheLock.
 
     [Fact]
     public void Level007()
