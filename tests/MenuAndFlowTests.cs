@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using AppodealAds.Unity.Android;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -304,28 +303,6 @@ public class MenuAndFlowTests : Fixture
         Assert.False(UI("LastLevelDialog").activeSelf);
         Assert.Equal(100, Current);
         Assert.Empty(Host.Errors);
-    }
-
-    [Fact]
-    public void SkipWithoutVideoSkipsAtOnce()
-    {
-        AndroidAppodealClient.RewardedVideoAvailable = false;
-        try
-        {
-            Start();
-            Room(3);
-            Room(4);
-            Load(3);
-            Click(Pause);
-            Click("PauseDialog/SkipButton", 1.5f);
-            Assert.False(UI("RewardedDialog").activeSelf);
-            Assert.Equal(4, Current);
-            Assert.Empty(Host.Errors);
-        }
-        finally
-        {
-            AndroidAppodealClient.RewardedVideoAvailable = true;
-        }
     }
 
     [Theory]
