@@ -25,11 +25,10 @@ public class MenuAndFlowTests : Fixture
     }
 
     // A plain room: the door and an "Open" button wired to OpenRoom.
-    static GameObject Room(int id, HelpController help = null)
+    static GameObject Room(int id)
     {
         GameObject root = Host.Prefab(string.Format("Level{0:D3}", id));
         LevelController lc = root.AddComponent<LevelController>();
-        lc.helpController = help;
         lc.door = Art("Door", root, 0, 0, 2, 3);
         lc.door.transform.localPosition = new Vector3(0, 0, 5);
         Add<Button>("Open", root, 1.6f, 0, 0.4f, 0.4f).onClick.AddListener(lc.OpenRoom);
@@ -259,25 +258,18 @@ public class MenuAndFlowTests : Fixture
         Assert.False(UI("RateDialog").activeSelf);
     }
 
+    // That the dialog waits while help shows is checked in HelpModeTests.
     [Fact]
-    public void RateLaterAsksTenLevelsOnButNotOverHelp()
+    public void RateLaterAsksTenLevelsOn()
     {
         Start();
         Room(24);
-        GameObject help = Host.Prefab("Help");
-        Obj("Frame", help, 0, 0, typeof(HelpFrame)).GetComponent<HelpFrame>().touchPoints = new[] { help.transform };
-        Room(34, help.AddComponent<HelpController>());
+        Room(34);
         Load(24);
         Click("RateDialog/LaterButton");
         Assert.False(UI("RateDialog").activeSelf);
         Load(34);
         Assert.True(UI("RateDialog").activeSelf);
-        Click("RateDialog/LaterButton");
-        PlayerPrefs.SetInt("RateOnLevel", 34); // as an earlier Later left it
-        Click("Inventory/HelpButton");
-        Click("HelpDialog/Content/TabAds/WatchVideoButton", 2);
-        Assert.Equal(1, UI("HelpContainer").transform.childCount);
-        Assert.False(UI("RateDialog").activeSelf);
         Assert.Empty(Host.Errors);
     }
 
