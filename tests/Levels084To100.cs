@@ -315,6 +315,8 @@ public class Levels084To100 : Fixture
         Keypad(k, "3141");
         Load(93);
         Tap("Picture");
+        Tap("Picture");
+        Assert.Equal(new[] { "ShowHint" }, Get<Animator>("Picture").Triggers);
         Tap("Lock", 1);
         Type("3142");
         AssertClosed();
