@@ -189,6 +189,8 @@ public class Levels050To064 : Fixture
         Tap("Remote", 0.5f);
         Pick(0);
         Tap("Tip", 1.1f);
+        // The tip shows the code's next sprite; the keypad itself is open from the start.
+        Assert.Same(tip.sprites[1], Get<SpriteRenderer>("Tip").sprite);
         Tap("Keypad", 1.1f);
         Type("0000");
         AssertClosed();
