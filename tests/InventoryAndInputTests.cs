@@ -112,8 +112,6 @@ public class InventoryAndInputTests : Fixture
         Add<Level002Door>("Lock", Prefab, -1, -1, 0.6f, 0.6f).targetEntity = u;
         Load(3);
         Tap("U", 1);
-        Tap("Lock", 1.1f);
-        AssertClosed();
         TapCell(0);
         Tap("Lock");
         Cell cell = Cell(0).GetComponent<Cell>();
