@@ -99,7 +99,10 @@ public class MenuAndFlowTests : Fixture
         Start();
         Room(99);
         Room(100);
-        PlayerPrefs.SetInt("LEVEL100_STATE", LevelButton.STATE_OPENED);
+        Load(99);
+        Open();
+        Click(Pause);
+        Click("PauseDialog/MenuButton", 1);
         Click(Continue, 1.5f);
         Assert.Equal(100, Current);
         Assert.Empty(Host.Errors);
