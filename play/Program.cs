@@ -47,6 +47,11 @@ static class Program
             }
             Report();
         }
+        // As the player closes the game: the engine writes the PlayerPrefs on quit.
+        if (Host.Running)
+        {
+            Application.Quit();
+        }
     }
 
     static bool Run(string[] a)
@@ -85,7 +90,7 @@ static class Program
                 i++;
                 continue;
             }
-            var go = GameObject.Find(a[i]) ?? World.Objects().FirstOrDefault(o => o.activeInHierarchy && Path(o).EndsWith("/" + a[i].TrimStart('/')));
+            var go = GameObject.Find(a[i]) ?? Host.Objects().FirstOrDefault(o => o.activeInHierarchy && Path(o).EndsWith("/" + a[i].TrimStart('/')));
             if (go == null)
             {
                 throw new ArgumentException("no active object " + a[i]);
@@ -144,7 +149,7 @@ static class Program
         }
         // Texts newly seen or changed; many alike (the level buttons' numbers) go on one line.
         var now = new Dictionary<string, string>();
-        foreach (var go in World.Objects())
+        foreach (var go in Host.Objects())
         {
             var text = go.GetComponent<Text>();
             var mesh = go.GetComponent<TextMesh>();

@@ -4,18 +4,14 @@ namespace AppodealAds.Unity.Common
     public interface IBannerAdListener
     {
         void onBannerLoaded(bool isPrecache);
-        void onBannerFailedToLoad();
         void onBannerShown();
-        void onBannerClicked();
     }
 
     public interface IInterstitialAdListener
     {
         void onInterstitialLoaded(bool isPrecache);
-        void onInterstitialFailedToLoad();
         void onInterstitialShown();
         void onInterstitialClosed();
-        void onInterstitialClicked();
     }
 
     public interface IRewardedVideoAdListener

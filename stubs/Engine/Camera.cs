@@ -38,13 +38,13 @@ namespace UnityEngine
             set { _projection = value; }
         }
 
-        // Result z is 0 (the plane the 2D scene lives on).
+        // Result z is the camera's z plus the given distance, as in Unity.
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             Matrix4x4 m = projectionMatrix;
             Vector3 c = transform.position;
             return new Vector3(c.x + (position.x / Screen.width * 2f - 1f) / m.m00,
-                c.y + (position.y / Screen.height * 2f - 1f) / m.m11, 0f);
+                c.y + (position.y / Screen.height * 2f - 1f) / m.m11, c.z + position.z);
         }
 
         // Result z is the distance in front of the camera, as in Unity.

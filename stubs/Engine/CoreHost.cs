@@ -12,6 +12,9 @@ namespace UnityEngine
 
         public static bool Running { get { return !Application.QuitRequested; } }
 
+        // Every object in the world, in hierarchy order: what the host looks at to report what changed.
+        public static IEnumerable<GameObject> Objects() { return World.Objects(); }
+
         internal static void Error(Exception ex)
         {
             Errors.Add(ex);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour.
+// Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour, the
+// inspector attributes and the Font and TextAsset assets.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,8 +64,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -112,10 +111,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type r in new[] { req.m_Type0, req.m_Type1 })
-                {
-                    if (r != null && GetComponent(r) == null && !r.IsAbstract) AddComponent(r);
-                }
+                Type r = req.requiredType;
+                if (GetComponent(r) == null && !r.IsAbstract) AddComponent(r);
             }
             if (type == typeof(RectTransform))
             {
@@ -192,29 +189,19 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         internal override string GetName() { return gameObject.name; }
         internal override void SetName(string value) { gameObject.name = value; }
 
         public bool CompareTag(string t) { return gameObject.tag == t; }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
     {
-        private bool _enabled = true;
+        internal bool _enabled = true;
 
         public bool enabled
         {
@@ -236,7 +223,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy || !gameObject.InWorld)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                Debug.LogError("No coroutine on " + name + ": its object is not active in the world.");
                 return null;
             }
             Coroutine c = new Coroutine(this, routine);
@@ -266,10 +253,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        internal readonly Type requiredType;
 
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent) { requiredType = requiredComponent; }
     }
 
     public class Font : Object { }

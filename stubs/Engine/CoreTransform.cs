@@ -122,10 +122,6 @@ namespace UnityEngine
             set { _localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
@@ -168,7 +164,5 @@ namespace UnityEngine
             get { return new Vector2(_localPosition.x, _localPosition.y); }
             set { _localPosition = new Vector3(value.x, value.y, _localPosition.z); }
         }
-
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: the world of objects, lifecycle messages, Instantiate's deep
-// copy, deferred Destroy and coroutines, driven frame by frame by the host.
+// copy, deferred Destroy, coroutines and their yield instructions, Time, Resources, and UnityEvent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,9 +56,9 @@ namespace UnityEngine
                 object r = m.Invoke(target, args);
                 if (r is IEnumerator e && target is MonoBehaviour mb) mb.StartCoroutine(e);
             }
-            catch (TargetInvocationException ex)
+            catch (Exception ex)
             {
-                Host.Error(ex.InnerException);
+                Host.Error(ex is TargetInvocationException ? ex.InnerException : ex);
             }
         }
 
@@ -139,13 +139,15 @@ namespace UnityEngine
         // instances, copying serialized fields and pointing references into the copied hierarchy at the copies.
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (original == null) throw new ArgumentException("Instantiate was given no object.");
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CloneTree(src, map);
             foreach (KeyValuePair<object, object> pair in map.ToArray())
             {
-                if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
+                if (!(pair.Key is Component from) || from is Transform) continue;
+                CopyFields(from, pair.Value, map);
+                if (from is Behaviour b) ((Behaviour)pair.Value)._enabled = b._enabled;
             }
             copy.name = src.name + "(Clone)";
             if (position.HasValue) copy.transform.position = position.Value;
@@ -206,7 +208,7 @@ namespace UnityEngine
             if (type.IsArray) return Serializable(type.GetElementType());
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(type.GetGenericArguments()[0]);
             return type.IsPrimitive || type.IsEnum || type == typeof(string) || type.IsValueType || typeof(Object).IsAssignableFrom(type)
-                || typeof(UnityEventBase).IsAssignableFrom(type) || type.IsSerializable;
+                || typeof(UnityEventBase).IsAssignableFrom(type) || type.IsSerializable && !type.IsGenericType;
         }
 
         private static object CopyValue(object value, Dictionary<object, object> map, bool engine)
@@ -264,8 +266,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _:
                     return Time.time >= _resumeAt - 1e-4f;
-                case Coroutine c:
-                    return c.done;
                 case AsyncOperation op:
                     return op.isDone;
             }
@@ -341,7 +341,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static readonly List<ResourceRequest> requests = new List<ResourceRequest>();
-        public static string Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+        private static readonly string Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path)
         {
@@ -360,7 +360,6 @@ namespace UnityEngine
         }
 
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-        public static Object Load(string path, Type type) { Object a = Load(path); return type.IsInstanceOfType(a) ? a : null; }
 
         public static ResourceRequest LoadAsync(string path)
         {

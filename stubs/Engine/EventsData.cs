@@ -16,8 +16,6 @@ namespace UnityEngine.EventSystems
     {
         public GameObject gameObject;
         public Vector3 worldPosition;
-        public Vector2 screenPosition;
-        public float distance;
     }
 
     public class BaseEventData
@@ -27,19 +25,11 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton
-        {
-            Left,
-            Right,
-            Middle
-        }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position, pressPosition, delta;
-        public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
-        public GameObject pointerPress, rawPointerPress, pointerDrag;
-        public InputButton button;
+        public RaycastResult pointerCurrentRaycast;
+        public GameObject pointerPress, pointerDrag;
         public bool eligibleForClick, dragging;
     }
 

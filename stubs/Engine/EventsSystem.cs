@@ -78,8 +78,6 @@ namespace UnityEngine.EventSystems
             if (hit == null) return result;
             result.gameObject = hit;
             result.worldPosition = new Vector3(p.x, p.y, hit.transform.position.z);
-            result.screenPosition = screen;
-            result.distance = hit.transform.position.z - cam.transform.position.z;
             return result;
         }
     }
@@ -121,11 +119,9 @@ namespace UnityEngine.EventSystems
             e.delta = Vector2.zero;
             e.dragging = false;
             e.pressPosition = e.position;
-            e.pointerPressRaycast = e.pointerCurrentRaycast;
             GameObject over = e.pointerCurrentRaycast.gameObject;
             GameObject pressed = ExecuteEvents.ExecuteHierarchy(over, e, ExecuteEvents.pointerDownHandler);
             e.pointerPress = pressed != null ? pressed : ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
-            e.rawPointerPress = over;
             e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(over);
         }
 
@@ -145,7 +141,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
                 e.eligibleForClick = false;
                 e.pointerPress = null;
-                e.rawPointerPress = null;
             }
             ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.dragHandler);
         }
@@ -161,7 +156,6 @@ namespace UnityEngine.EventSystems
             }
             e.eligibleForClick = false;
             e.pointerPress = null;
-            e.rawPointerPress = null;
             if (e.pointerDrag != null && e.dragging) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
             e.dragging = false;
             e.pointerDrag = null;

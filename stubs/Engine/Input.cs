@@ -34,7 +34,7 @@ namespace UnityEngine
             KeyCode key;
             if (!Enum.TryParse(name, true, out key) || int.TryParse(name, out _))
             {
-                throw new ArgumentException("Input Key named: " + name + " is unknown");
+                throw new ArgumentException("No key is named " + name);
             }
             return key;
         }

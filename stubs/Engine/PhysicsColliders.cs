@@ -20,28 +20,6 @@ namespace UnityEngine
 
         internal Vector2 ToWorld(Vector2 local) { return transform.TransformPoint(local + offset); }
 
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 c;
-                float r = WorldCircle(out c);
-                Vector2 min = c - new Vector2(r, r), max = c + new Vector2(r, r);
-                if (r < 0)
-                {
-                    Vector2[] path = WorldPath();
-                    min = max = path[0];
-                    foreach (Vector2 p in path)
-                    {
-                        min = new Vector2(Math.Min(min.x, p.x), Math.Min(min.y, p.y));
-                        max = new Vector2(Math.Max(max.x, p.x), Math.Max(max.y, p.y));
-                    }
-                }
-                return new Bounds(new Vector3((min.x + max.x) / 2, (min.y + max.y) / 2, transform.position.z),
-                    new Vector3(max.x - min.x, max.y - min.y, 0f));
-            }
-        }
-
         // False when the collider is disabled or its object inactive: it is not in the physics world then.
         public bool OverlapPoint(Vector2 point) { return isActiveAndEnabled && Contains(point); }
 

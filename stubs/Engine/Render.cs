@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        ARGB32,
-        RGBA32
+        ARGB32
     }
 
     // A real pixel buffer, row by row from the bottom left as in the engine. Apply has no GPU to upload to.
@@ -161,7 +160,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool loop = true;
-        public float duration = 1f;
+        public float duration = 5f;
         public bool playOnAwake = true;
 
         private bool _playing;

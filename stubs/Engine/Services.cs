@@ -98,14 +98,10 @@ namespace UnityEngine
     public enum SystemLanguage
     {
         Belarusian,
-        Chinese,
         English,
-        French,
         German,
         Russian,
-        Spanish,
-        Ukrainian,
-        Unknown
+        Ukrainian
     }
 
     public static class Application

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
         public bool blocksRaycasts = true;
     }
 }
@@ -54,17 +53,7 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
 
-        // Its own flag and every enabled CanvasGroup above it.
-        public bool IsInteractable()
-        {
-            if (!interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup g = t.GetComponent<CanvasGroup>();
-                if (g != null && g.enabled && !g.interactable) return false;
-            }
-            return true;
-        }
+        public bool IsInteractable() { return interactable; }
 
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
