@@ -128,6 +128,36 @@ public abstract class Fixture
 
     protected static void Wait(float seconds) { Host.Seconds(seconds); }
 
+    // Picks the item up, selects it in the first cell and taps the target with it.
+    protected void Use(string item, string target)
+    {
+        Tap(item, 1);
+        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
+        Tap(target);
+    }
+
+    // A drag around the object's centre at radius r (units), by degrees (counter-clockwise when positive).
+    protected void Turn(string path, float degrees, float r = 0.4f)
+    {
+        Vector2 c = Host.ScreenPoint(Find(path));
+        int steps = (int)Math.Ceiling(Math.Abs(degrees) / 15);
+        Host.Press(c + new Vector2(r * 100, 0));
+        for (int i = 1; i <= steps; i++)
+        {
+            float a = degrees * i / steps * Mathf.Deg2Rad;
+            Host.Move(c + new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * r * 100);
+        }
+        Host.Release();
+        Wait(0.5f);
+    }
+
+    // Keys typed on the shared password keyboard.
+    protected static void Type(string keys)
+    {
+        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
+        Wait(0.2f);
+    }
+
     // The room opened, and the next level is opened in the saved states.
     protected void AssertOpened()
     {

@@ -157,11 +157,6 @@ public class InventoryAndInputTests : Fixture
         AssertOpened();
     }
 
-    static void Type(string chars)
-    {
-        foreach (char c in chars) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
-    }
-
     [Fact]
     public void DragsStayWithinTheirLimitsByAxis()
     {

@@ -4,13 +4,6 @@ using Xunit;
 public class Levels001To014 : Fixture
 {
     // Presses the item (it flies to the first free cell), selects that cell and taps the target.
-    private void Use(string item, string target)
-    {
-        Tap(item, 1);
-        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
-        Tap(target);
-    }
-
     private static Entity Key(GameObject parent, float x, float y)
     {
         return Add<Entity>("Key", parent, x, y, 0.4f, 0.2f);
@@ -178,18 +171,6 @@ public class Levels001To014 : Fixture
     }
 
     // Turns the object by the given degrees with the pointer circling its centre (counter-clockwise when positive).
-    private void Turn(string path, float degrees)
-    {
-        Vector2 c = Host.ScreenPoint(Find(path));
-        Host.Press(c + new Vector2(40, 0));
-        for (int i = 1; i <= 10; i++)
-        {
-            float a = degrees * i / 10 * Mathf.Deg2Rad;
-            Host.Move(c + new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * 40);
-        }
-        Host.Release();
-    }
-
     [Fact]
     public void Level010()
     {

@@ -10,18 +10,6 @@ public class Levels015To031 : Fixture
     }
 
     // Presses on the object's right and turns the pointer around its centre counter-clockwise.
-    private void Turn(string path, float degrees)
-    {
-        Vector2 c = Host.ScreenPoint(Find(path));
-        Host.Press(c + new Vector2(40, 0));
-        for (float a = 20; a <= degrees; a += 20)
-        {
-            Host.Move(c + 40 * new Vector2(Mathf.Cos(a * Mathf.Deg2Rad), Mathf.Sin(a * Mathf.Deg2Rad)));
-        }
-        Host.Release();
-        Wait(0.2f);
-    }
-
     // Taps Prefix0..PrefixN, counts[i] times each, one round of taps at a time.
     private void TapRounds(string prefix, int[] counts, float wait)
     {
@@ -33,12 +21,6 @@ public class Levels015To031 : Fixture
             }
             Wait(wait);
         }
-    }
-
-    private static void Type(string keys)
-    {
-        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
-        Wait(0.2f);
     }
 
     [Fact]

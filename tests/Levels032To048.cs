@@ -9,15 +9,6 @@ public class Levels032To048 : Fixture
         Host.Seconds(0.2f);
     }
 
-    private static void Keys(string s)
-    {
-        foreach (char c in s)
-        {
-            Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
-        }
-        Host.Seconds(0.2f);
-    }
-
     [Fact]
     public void Level032()
     {
@@ -30,9 +21,9 @@ public class Levels032To048 : Fixture
         kc.onValidPasswordEnteredComponent = pad;
         Load(32);
         Tap("Pad", 1.2f);
-        Keys("1234");
+        Type("1234");
         AssertClosed();
-        Keys("4170");
+        Type("4170");
         AssertOpened();
     }
 

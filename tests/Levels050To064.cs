@@ -440,11 +440,6 @@ public class Levels050To064 : Fixture
         Wait(1);
     }
 
-    static void Type(string code)
-    {
-        foreach (char ch in code) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + ch));
-    }
-
     static void Link(Level054Field f, int a, int b, int j)
     {
         foreach (int[] p in new[] { new[] { a, b }, new[] { b, a } })

@@ -7,13 +7,6 @@ using Xunit;
 public class Levels065To083 : Fixture
 {
     // Presses the item (it flies to the first free cell), selects that cell and taps the target.
-    private void Use(string item, string target)
-    {
-        Tap(item, 1);
-        Host.Tap(GameObject.Find("/Interface/Inventory/Cell0"));
-        Tap(target);
-    }
-
     private static T Item<T>(string name, GameObject parent, float x, float y) where T : Component
     {
         return Add<T>(name, parent, x, y, 0.4f, 0.3f);
@@ -32,19 +25,6 @@ public class Levels065To083 : Fixture
     }
 
     // Presses at r units right of the object's centre and circles it by the given degrees.
-    private void Turn(string path, float degrees, float r = 0.4f)
-    {
-        Vector2 c = Host.ScreenPoint(Find(path));
-        Host.Press(c + new Vector2(r * 100, 0));
-        for (int i = 1; i <= 12; i++)
-        {
-            float a = degrees * i / 12 * Mathf.Deg2Rad;
-            Host.Move(c + new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * r * 100);
-        }
-        Host.Release();
-        Wait(0.7f);
-    }
-
     // One press over the objects in turn, released at the last.
     private void Stroke(params string[] path)
     {
@@ -52,11 +32,6 @@ public class Levels065To083 : Fixture
         foreach (string p in path) Host.Move(Host.ScreenPoint(Find(p)));
         Host.Release();
         Wait(0.2f);
-    }
-
-    private static void Type(string keys)
-    {
-        foreach (char c in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + c));
     }
 
     private static Level079Cell.Link Link(Level079Cell.Direction d, Level079Cell cell)

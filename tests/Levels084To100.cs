@@ -23,21 +23,7 @@ public class Levels084To100 : Fixture
         lk.onValidPasswordEnteredComponent = lockScript;
     }
 
-    private static void Type(string keys)
-    {
-        foreach (char k in keys) Host.Tap(GameObject.Find("/Interface/KeyboardWrapper/Keyboard/Panel/Key" + k));
-    }
-
     // A drag around the object's centre, 40 px out, turning by the given degrees in steps of 15.
-    private void Turn(string path, float degrees)
-    {
-        Vector2 c = Host.ScreenPoint(Find(path));
-        Host.Press(c + new Vector2(40, 0));
-        for (float a = 15; a <= degrees; a += 15) Host.Move(c + new Vector2(Mathf.Cos(a * Mathf.Deg2Rad), Mathf.Sin(a * Mathf.Deg2Rad)) * 40);
-        Host.Release();
-        Wait(0.5f);
-    }
-
     [Fact]
     public void Level084()
     {
