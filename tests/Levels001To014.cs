@@ -165,24 +165,19 @@ public class Levels001To014 : Fixture
         AssertOpened();
     }
 
-    // The ring script of level 010 is not in src: its rings get the shared drag-to-turn behaviour, made concrete here.
-    private class Ring : Extra.Behaviours.ExtraRotateBehaviour
-    {
-    }
-
-    // Turns the object by the given degrees with the pointer circling its centre (counter-clockwise when positive).
     [Fact]
     public void Level010()
     {
         GameObject root = NewLevel(10);
         Level010Box box = Add<Level010Box>("Box", root, -1.2f, -2.5f, 1, 0.8f);
         box.miniGame = Obj("Game", root, 0, 1).transform;
-        // A button of the mini game checks the rings (CheckPuzzle has no caller in src).
-        Add<UnityEngine.UI.Button>("Check", box.miniGame.gameObject, 0, 0, 0.3f, 0.3f).onClick.AddListener(box.CheckPuzzle);
         box.miniGame.localScale = Vector3.zero;
         box.miniGame.gameObject.SetActive(false);
-        box.ring03 = Add<Ring>("Ring03", box.miniGame.gameObject, -0.8f, 0, 1.2f, 1.2f).transform;
-        box.ring04 = Add<Ring>("Ring04", box.miniGame.gameObject, 0.8f, 0, 1.2f, 1.2f).transform;
+        Level010Ring ring03 = Add<Level010Ring>("Ring03", box.miniGame.gameObject, -0.8f, 0, 1.2f, 1.2f);
+        Level010Ring ring04 = Add<Level010Ring>("Ring04", box.miniGame.gameObject, 0.8f, 0, 1.2f, 1.2f);
+        ring03.box = ring04.box = box;
+        box.ring03 = ring03.transform;
+        box.ring04 = ring04.transform;
         box.ring03.localRotation = Quaternion.Euler(0, 0, 90);
         box.ring04.localRotation = Quaternion.Euler(0, 0, 200);
         box.openedBox = Obj("Opened", root, -1.2f, -2.5f);
@@ -190,11 +185,12 @@ public class Levels001To014 : Fixture
         Door(root, Key(box.openedBox, 0, 0));
         Load(10);
         Tap("Box", 0.6f);
-        Tap("Game/Check", 1.5f);
-        AssertClosed();
         Turn("Game/Ring03", -90);
-        Turn("Game/Ring04", 160);
-        Tap("Game/Check", 1.5f);
+        Turn("Game/Ring04", 100);
+        Wait(1.5f);
+        AssertClosed();
+        Turn("Game/Ring04", 60);
+        Wait(1.5f);
         Use("Opened/Key", "Exit");
         AssertOpened();
     }
