@@ -453,7 +453,7 @@ public class Levels065To083 : Fixture
         c.puzzleSteps = new[]
         {
             new Level080Controller.StepData { gems = new[] { Gem(c, 0, Level080Controller.PuzzleColor.Red), Gem(c, 1, Level080Controller.PuzzleColor.Blue) }, requirements = new[] { 1, 0, 1 } },
-            new Level080Controller.StepData { gems = new[] { Gem(c, 0, Level080Controller.PuzzleColor.Yellow) }, requirements = new[] { 0, 2, 0 } }
+            new Level080Controller.StepData { gems = new[] { Gem(c, 0, Level080Controller.PuzzleColor.Green) }, requirements = new[] { 0, 0, 0, 0, 1 } }
         };
         for (int i = 0; i < 3; i++)
         {
@@ -471,7 +471,13 @@ public class Levels065To083 : Fixture
         Tap("Stone0");
         Tap("Chain", 1.2f);
         AssertClosed();
-        foreach (string p in new[] { "Stone0", "Stone2", "Chain", "Stone1", "Stone1", "Chain" }) Tap(p);
+        foreach (string p in new[] { "Stone0", "Stone2", "Chain" }) Tap(p);
+        // Green: yellow held while a second finger presses and releases blue.
+        Host.Press(Host.ScreenPoint(Find("Stone1")));
+        Host.Press(Host.ScreenPoint(Find("Stone2")), 1);
+        Host.Release(1);
+        Host.Release();
+        Tap("Chain");
         AssertOpened();
     }
 

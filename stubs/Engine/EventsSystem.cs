@@ -1,4 +1,4 @@
-// Stand-in for Unity's EventSystem and its pointer input module: raycasts the host-fed pointer and sends pointer and drag events.
+// Stand-in for Unity's EventSystem and its pointer input module: raycasts the host-fed pointers and sends pointer and drag events.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -91,25 +91,32 @@ namespace UnityEngine.EventSystems
     {
         // EventSystem.pixelDragThreshold's default: a drag begins once the pointer is this far from the press.
         private const float DragThreshold = 10f;
-        private PointerEventData _pointer;
-        private bool _pressed;
+        private readonly Dictionary<int, PointerEventData> _pointers = new Dictionary<int, PointerEventData>();
+        private readonly HashSet<int> _pressed = new HashSet<int>();
 
-        // One pointer step per frame: a press, a move while pressed, or a release, fed by the host through Input.
+        // One step per pointer per frame, in id order: a press, a move while pressed, or a release (at the
+        // last position), fed by the host through Input.
         public override void Process()
         {
-            bool down = Input.PointerDown;
-            if (!down && !_pressed) return;
-            Vector2 pos = Input.PointerPosition;
-            if (_pointer == null) _pointer = new PointerEventData(GetComponent<EventSystem>());
-            PointerEventData e = _pointer;
-            e.delta = _pressed ? pos - e.position : Vector2.zero;
-            e.position = pos;
-            e.pointerCurrentRaycast = EventSystem.Raycast(pos);
-            bool wasPressed = _pressed;
-            _pressed = down;
-            if (!wasPressed) ProcessPress(e);
-            else if (!down) ProcessRelease(e);
-            else if (e.delta != Vector2.zero) ProcessDrag(e);
+            SortedSet<int> ids = new SortedSet<int>(Input.Pointers.Keys);
+            ids.UnionWith(_pressed);
+            foreach (int id in ids)
+            {
+                PointerEventData e;
+                if (!_pointers.TryGetValue(id, out e)) _pointers[id] = e = new PointerEventData(GetComponent<EventSystem>());
+                Vector2 pos;
+                bool down = Input.Pointers.TryGetValue(id, out pos);
+                if (!down) pos = e.position;
+                bool wasPressed = _pressed.Contains(id);
+                e.delta = wasPressed ? pos - e.position : Vector2.zero;
+                e.position = pos;
+                e.pointerCurrentRaycast = EventSystem.Raycast(pos);
+                if (down) _pressed.Add(id);
+                else _pressed.Remove(id);
+                if (!wasPressed) ProcessPress(e);
+                else if (!down) ProcessRelease(e);
+                else if (e.delta != Vector2.zero) ProcessDrag(e);
+            }
         }
 
         // Pointer down up the hierarchy from the hit; remembers the pressed and the drag handler objects.

@@ -3,22 +3,22 @@ namespace UnityEngine
 {
     public static partial class Host
     {
-        public static void Press(Vector2 screen)
+        // The pointer's id is a touch's: 0 for the first finger, 1 for a second one held with it.
+        public static void Press(Vector2 screen, int pointer = 0)
         {
-            Input.PointerPosition = screen;
-            Input.PointerDown = true;
+            Input.Pointers[pointer] = screen;
             Frame();
         }
 
-        public static void Move(Vector2 screen)
+        public static void Move(Vector2 screen, int pointer = 0)
         {
-            Input.PointerPosition = screen;
+            if (Input.Pointers.ContainsKey(pointer)) Input.Pointers[pointer] = screen;
             Frame();
         }
 
-        public static void Release()
+        public static void Release(int pointer = 0)
         {
-            Input.PointerDown = false;
+            Input.Pointers.Remove(pointer);
             Frame();
         }
 

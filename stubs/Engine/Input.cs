@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: keys, acceleration and the single pointer, all fed by the host (Host.Press, Host.KeyDown, Host.Tilt...).
+// Stand-in for Unity's Input: keys, acceleration and the pointers (touches by id), all fed by the host (Host.Press, Host.KeyDown, Host.Tilt...).
 using System;
 using System.Collections.Generic;
 
@@ -17,9 +17,8 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
-        // The fed pointer, read by StandaloneInputModule.Process.
-        internal static bool PointerDown;
-        internal static Vector2 PointerPosition;
+        // The held pointers by id and their positions, read by StandaloneInputModule.Process.
+        internal static readonly SortedDictionary<int, Vector2> Pointers = new SortedDictionary<int, Vector2>();
 
         public static Vector3 acceleration { get; internal set; }
 
@@ -64,8 +63,7 @@ namespace UnityEngine
         {
             held.Clear();
             EndFrame();
-            PointerDown = false;
-            PointerPosition = Vector2.zero;
+            Pointers.Clear();
             acceleration = Vector3.zero;
         }
     }
