@@ -75,31 +75,6 @@ public static class MainScene
         ui.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
         var u = ui.transform;
 
-        // The main menu (the paths GameManager.Awake finds), with the levels dialog inside it.
-        var menu = Img("MainMenu", u, 0, 0, 480, 800, new Color(0.2f, 0.2f, 0.3f)).transform;
-        var android = Ui("MenuAndroid", menu, 0, 0, 300, 300);
-        Btn("ContinueButton", android, 0, 100, 260, 70, "", gm.ContinueGame);
-        Btn("LevelsButton", android, 0, 0, 260, 70, "", () => LevelsDialog.SetActive(true), gm.UpdateLevelButtons);
-        Btn("QuitButton", android, 0, -100, 260, 70, "", Application.Quit);
-        Btn("OkButton", menu, -120, -320, 80, 80, "OK", gm.OpenOK);
-        Btn("VkButton", menu, 0, -320, 80, 80, "VK", gm.OpenVK);
-        Btn("FbButton", menu, 120, -320, 80, 80, "FB", gm.OpenFB);
-        LevelsDialog = Img("LevelsDialog", menu, 0, 0, 480, 800, new Color(0.2f, 0.2f, 0.3f)).gameObject;
-        gm.levelsDialogTitleText = Label("Title", LevelsDialog.transform, 0, 340, 400, 60, "@Levels");
-        Btn("CloseButton", LevelsDialog.transform, 0, -340, 200, 60, "@Close", () => LevelsDialog.SetActive(false));
-        for (int id = 1; id <= 100; id++)
-        {
-            var b = Img(string.Format("Level{0:D3}", id), LevelsDialog.transform, -198 + 44 * ((id - 1) % 10), 198 - 44 * ((id - 1) / 10), 40, 40, Color.white);
-            b.gameObject.tag = "LevelButton";
-            var lb = b.gameObject.AddComponent<LevelButton>();
-            lb.levelID = id;
-            lb.numberText = Label("Text", b.transform, 0, 0, 40, 40);
-            lb.closedView = Img("Closed", b.transform, 0, 0, 40, 40, new Color(0, 0, 0, 0.5f)).gameObject;
-            lb.completedView = Img("Completed", b.transform, 14, -14, 12, 12, Color.green).gameObject;
-            lb.closedView.GetComponent<Image>().raycastTarget = lb.completedView.GetComponent<Image>().raycastTarget = false;
-        }
-        LevelsDialog.SetActive(false);
-
         // The inventory bar: level name, pause and help buttons, the cells. A cell has scale 100, so that a picked
         // item (scaled by Entity to at most 1 x 1.09) fills its 100 x 109 pixels.
         var inventory = Ui("Inventory", u, 0, 0, 480, 800).gameObject;
@@ -159,6 +134,32 @@ public static class MainScene
             kb.character = keys[i].ToString();
             kb.controller = kc;
         }
+
+        // The main menu (the paths GameManager.Awake finds), with the levels dialog inside it: over the level's UI, which
+        // ShowMainMenu leaves as it is (a tutorial message, the balloon), under the black hover of its fade.
+        var menu = Img("MainMenu", u, 0, 0, 480, 800, new Color(0.2f, 0.2f, 0.3f)).transform;
+        var android = Ui("MenuAndroid", menu, 0, 0, 300, 300);
+        Btn("ContinueButton", android, 0, 100, 260, 70, "", gm.ContinueGame);
+        Btn("LevelsButton", android, 0, 0, 260, 70, "", () => LevelsDialog.SetActive(true), gm.UpdateLevelButtons);
+        Btn("QuitButton", android, 0, -100, 260, 70, "", Application.Quit);
+        Btn("OkButton", menu, -120, -320, 80, 80, "OK", gm.OpenOK);
+        Btn("VkButton", menu, 0, -320, 80, 80, "VK", gm.OpenVK);
+        Btn("FbButton", menu, 120, -320, 80, 80, "FB", gm.OpenFB);
+        LevelsDialog = Img("LevelsDialog", menu, 0, 0, 480, 800, new Color(0.2f, 0.2f, 0.3f)).gameObject;
+        gm.levelsDialogTitleText = Label("Title", LevelsDialog.transform, 0, 340, 400, 60, "@Levels");
+        Btn("CloseButton", LevelsDialog.transform, 0, -340, 200, 60, "@Close", () => LevelsDialog.SetActive(false));
+        for (int id = 1; id <= 100; id++)
+        {
+            var b = Img(string.Format("Level{0:D3}", id), LevelsDialog.transform, -198 + 44 * ((id - 1) % 10), 198 - 44 * ((id - 1) / 10), 40, 40, Color.white);
+            b.gameObject.tag = "LevelButton";
+            var lb = b.gameObject.AddComponent<LevelButton>();
+            lb.levelID = id;
+            lb.numberText = Label("Text", b.transform, 0, 0, 40, 40);
+            lb.closedView = Img("Closed", b.transform, 0, 0, 40, 40, new Color(0, 0, 0, 0.5f)).gameObject;
+            lb.completedView = Img("Completed", b.transform, 14, -14, 12, 12, Color.green).gameObject;
+            lb.closedView.GetComponent<Image>().raycastTarget = lb.completedView.GetComponent<Image>().raycastTarget = false;
+        }
+        LevelsDialog.SetActive(false);
 
         gm.blackHoverCanvasGroup = Hover("BlackHover", u);
 
@@ -298,6 +299,7 @@ public static class MainScene
     {
         var ps = Obj(name, parent, x, 0).AddComponent<ParticleSystem>();
         ps.loop = false;
+        ps.playOnAwake = false;
         return ps;
     }
 

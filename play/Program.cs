@@ -2,8 +2,8 @@
 // Commands: tap TARGET | drag TARGET TARGET | key NAME | tilt X Y Z | wait SECONDS | quit.
 // A target is an object path or name (/Interface/PauseDialog/MenuButton, Button) or a screen point X Y in pixels.
 // After tap, drag, key and tilt 1.5 seconds pass (a level load takes about 1.1), as a player looks; wait lets more time pass.
-// It prints the level loaded, dialogs shown and hidden, texts seen, music muted or on, sounds played (the engine prints
-// URLs opened).
+// It prints the level loaded, dialogs shown and hidden, texts seen, the level buttons' states while the levels dialog
+// shows, music muted or on, sounds played (the engine prints URLs opened).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,11 +19,13 @@ static class Program
     static LevelController level;
     static int sounds;
     static string music;
+    static string levels;
 
-    // The one argument, optional: a folder that keeps the PlayerPrefs between runs (else a fresh one each run).
+    // Two arguments, both optional: a folder that keeps the PlayerPrefs between runs (else, or when empty, a fresh one
+    // each run) and the privacy page's address (else the one in the code).
     static void Main(string[] args)
     {
-        MainScene.Start(args.Length > 0 ? args[0] : null);
+        MainScene.Start(args.Length > 0 && args[0] != "" ? args[0] : null, args.Length > 1 ? args[1] : null);
         Report();
         string line;
         while (Host.Running && (line = Console.ReadLine()) != null)
@@ -105,6 +107,11 @@ static class Program
         return go.transform.parent == null ? "/" + go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
     }
 
+    static string Ids(IEnumerable<LevelButton> buttons)
+    {
+        return buttons.Any() ? string.Join(" ", buttons.Select(b => b.levelID)) : "none";
+    }
+
     // A text is seen when it is active, on screen, not faded out and under no faded-out CanvasGroup.
     static bool Visible(Component c, Color color)
     {
@@ -167,6 +174,15 @@ static class Program
             }
         }
         Seen = now;
+        // The levels dialog's buttons: opened (no lock) and completed (the mark), when it shows or they change.
+        var buttons = MainScene.LevelsDialog.GetComponentsInChildren<LevelButton>();
+        var states = MainScene.LevelsDialog.activeInHierarchy ? "opened " + Ids(buttons.Where(b => !b.closedView.activeSelf))
+            + ", completed " + Ids(buttons.Where(b => b.completedView.activeSelf)) : null;
+        if (states != null && states != levels)
+        {
+            Console.WriteLine("  levels  " + states);
+        }
+        levels = states;
         var theme = AudioManager.Instance.environmentAudioSource;
         if (music != (music = theme.mute ? "muted" : "on"))
         {

@@ -193,6 +193,14 @@ public class MenuAndFlowTests : Fixture
         Assert.True(UI("MainMenu").activeSelf);
         Assert.False(UI("Inventory").activeSelf);
         Assert.Equal(0, Current);
+        // Menu while level 1's tutorial message is open: the message stays, under the menu, whose Exit answers.
+        Game.LoadLevel(1);
+        Host.Seconds(1.5f);
+        Click(Pause);
+        Click("PauseDialog/MenuButton", 1);
+        Assert.True(UI("Tutorial/Message").activeSelf);
+        Click("MainMenu/MenuAndroid/QuitButton");
+        Assert.False(Host.Running);
         Assert.Empty(Host.Errors);
     }
 
