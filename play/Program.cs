@@ -175,12 +175,15 @@ static class Program
         }
         Seen = now;
         // The levels dialog's buttons: opened (no lock) and completed (the mark), when it shows or they change.
-        var buttons = MainScene.LevelsDialog.GetComponentsInChildren<LevelButton>();
-        var states = MainScene.LevelsDialog.activeInHierarchy ? "opened " + Ids(buttons.Where(b => !b.closedView.activeSelf))
-            + ", completed " + Ids(buttons.Where(b => b.completedView.activeSelf)) : null;
-        if (states != null && states != levels)
+        string states = null;
+        if (MainScene.LevelsDialog.activeInHierarchy)
         {
-            Console.WriteLine("  levels  " + states);
+            var buttons = MainScene.LevelsDialog.GetComponentsInChildren<LevelButton>();
+            states = "opened " + Ids(buttons.Where(b => !b.closedView.activeSelf)) + ", completed " + Ids(buttons.Where(b => b.completedView.activeSelf));
+            if (states != levels)
+            {
+                Console.WriteLine("  levels  " + states);
+            }
         }
         levels = states;
         var theme = AudioManager.Instance.environmentAudioSource;

@@ -91,28 +91,30 @@ namespace UnityEngine.EventSystems
     {
         // EventSystem.pixelDragThreshold's default: a drag begins once the pointer is this far from the press.
         private const float DragThreshold = 10f;
-        private readonly Dictionary<int, PointerEventData> _pointers = new Dictionary<int, PointerEventData>();
-        private readonly HashSet<int> _pressed = new HashSet<int>();
+        // The pressed pointers by id, each with its event data from the press on.
+        private readonly Dictionary<int, PointerEventData> _pressed = new Dictionary<int, PointerEventData>();
 
         // One step per pointer per frame, in id order: a press, a move while pressed, or a release (at the
         // last position), fed by the host through Input.
         public override void Process()
         {
             SortedSet<int> ids = new SortedSet<int>(Input.Pointers.Keys);
-            ids.UnionWith(_pressed);
+            ids.UnionWith(_pressed.Keys);
             foreach (int id in ids)
             {
                 PointerEventData e;
-                if (!_pointers.TryGetValue(id, out e)) _pointers[id] = e = new PointerEventData(GetComponent<EventSystem>());
+                bool wasPressed = _pressed.TryGetValue(id, out e);
+                if (!wasPressed) _pressed[id] = e = new PointerEventData(GetComponent<EventSystem>());
                 Vector2 pos;
                 bool down = Input.Pointers.TryGetValue(id, out pos);
-                if (!down) pos = e.position;
-                bool wasPressed = _pressed.Contains(id);
+                if (!down)
+                {
+                    pos = e.position;
+                    _pressed.Remove(id);
+                }
                 e.delta = wasPressed ? pos - e.position : Vector2.zero;
                 e.position = pos;
                 e.pointerCurrentRaycast = EventSystem.Raycast(pos);
-                if (down) _pressed.Add(id);
-                else _pressed.Remove(id);
                 if (!wasPressed) ProcessPress(e);
                 else if (!down) ProcessRelease(e);
                 else if (e.delta != Vector2.zero) ProcessDrag(e);

@@ -18,7 +18,7 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
         // The held pointers by id and their positions, read by StandaloneInputModule.Process.
-        internal static readonly SortedDictionary<int, Vector2> Pointers = new SortedDictionary<int, Vector2>();
+        internal static readonly Dictionary<int, Vector2> Pointers = new Dictionary<int, Vector2>();
 
         public static Vector3 acceleration { get; internal set; }
 
