@@ -108,6 +108,8 @@ public class Entity : MonoBehaviour, IPointerDownHandler
     public void Push(float duration, bool switchHelpFrame)
     {
         AudioManager.Instance.PlaySound("PickItem");
+        // An item pushed while inactive has not started yet, so it is set up here first.
+        if (onPushCompleteAction == null) Start();
         // When the inventory is full no cell comes back and the whole push is skipped, sound
         // aside.
         freeCell = GameManager.Instance.GetInventoryController().GetFreeCell();
@@ -136,8 +138,8 @@ public class Entity : MonoBehaviour, IPointerDownHandler
 
             if (x > 100 || y > 109)
             {
-                // The longer side decides the scale, while each side keeps its own limit.
-                if (x > y) ratio = 1f / (x / 100f);
+                // The side furthest past its own limit decides the scale.
+                if (x / 100f > y / 109f) ratio = 1f / (x / 100f);
                 else ratio = 1f / (y / 109f);
             }
 

@@ -140,8 +140,8 @@ public class GameManager : MonoBehaviour
         // this call refresh the labels.
         languageManager.ChangeLanguage(PlayerPrefs.GetString("lang", GetDefaultLanguage()));
 
-        // The ad controller exists only after the user accepts, and every ad call below goes
-        // through it.
+        // The ad controller exists only after the user accepts; until then every ad call below
+        // is skipped.
         _privacyDialogController.RequestUserAgreement(() =>
         {
             _adController = AdController.Create<Belvero.Extensions.Ads.Impl.AppodealAdAdapter>();
@@ -298,13 +298,13 @@ public class GameManager : MonoBehaviour
         if (isLevelSkipped)
         {
             isLevelSkipped = false;
-            yield return _adController.ShowAndWaitForClose(AdType.RewardedVideo);
+            yield return _adController?.ShowAndWaitForClose(AdType.RewardedVideo);
         }
         // Interstitials start at level 7. Both ads are awaited before the fade-out, so the black
         // overlay keeps blocking input while they play.
         if (targetLevelID > 6)
         {
-            yield return _adController.ShowAndWaitForClose(AdType.Interstitial);    
+            yield return _adController?.ShowAndWaitForClose(AdType.Interstitial);    
         }
 
         // Input is unblocked and lastPlayedLevel set only once the overlay is fully clear.
@@ -343,7 +343,7 @@ public class GameManager : MonoBehaviour
         Resources.UnloadUnusedAssets();
         GC.Collect();
 
-        _adController.Show(AdType.Banner);
+        _adController?.Show(AdType.Banner);
     }
 
     /// <summary>
@@ -398,7 +398,7 @@ public class GameManager : MonoBehaviour
         
         EventsManager.Instance.ExecuteEvent("ShowMenu", null);
 
-        _adController.Show(AdType.Banner);
+        _adController?.Show(AdType.Banner);
     }
 
     public void CompleteLevel()
@@ -462,18 +462,19 @@ public class GameManager : MonoBehaviour
         inventoryController.Cleanup();
         blackHoverBetweenLevelsCanvasGroup.DOFade(1f, 0.5f).OnComplete(() => { OnHideComplete(id); });
 
-        _adController.Hide(AdType.Banner);
+        _adController?.Hide(AdType.Banner);
     }
 
     /// <summary>
-    /// Picks the highest index from 0 to TOTAL_LEVELS whose stored state is above 0.
+    /// Picks the highest index from 0 to TOTAL_LEVELS + 1 whose stored state is above 0; the one
+    /// past TOTAL_LEVELS, opened by completing the last level, shows the last-level dialog instead.
     /// </summary>
     public void ContinueGame()
     {
         AudioManager.Instance.PlaySound("Tap");
 
         int lastLevel = 0;
-        for (int i = 0; i <= TOTAL_LEVELS; ++i)
+        for (int i = 0; i <= TOTAL_LEVELS + 1; ++i)
         {
             if (PlayerPrefs.GetInt(
                     string.Format("LEVEL{0:D3}_STATE", i)) > 0)
@@ -509,7 +510,7 @@ public class GameManager : MonoBehaviour
     {
         if (currentLevelPrefab != null)
         {
-            _adController.Show(AdType.RewardedVideo);
+            _adController?.Show(AdType.RewardedVideo);
 
             _isLevelLoadingInHelpMode = true;
             LoadLevel(GetCurrentLevel().GetID());
@@ -552,7 +553,7 @@ public class GameManager : MonoBehaviour
 
     public void ShowMainMenu()
     {
-        _adController.Hide(AdType.Banner);
+        _adController?.Hide(AdType.Banner);
 
         blackHoverCanvasGroup.blocksRaycasts = true;
         inventoryController.Cleanup();
@@ -603,7 +604,7 @@ public class GameManager : MonoBehaviour
         
         if (GetCurrentLevel().helpController != null)
         {
-            if (_adController.CanShow(AdType.RewardedVideo))
+            if (_adController != null && _adController.CanShow(AdType.RewardedVideo))
             {
                 tabAds.gameObject.SetActive(true);
             }
@@ -656,7 +657,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void ShowRewardedConfirmDialog()
     {
-        if (_adController.CanShow(AdType.RewardedVideo))
+        if (_adController != null && _adController.CanShow(AdType.RewardedVideo))
         {
             rewardedDialog.gameObject.SetActive(true);
             blackHoverCanvasGroup.blocksRaycasts = true;

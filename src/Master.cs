@@ -38,6 +38,10 @@ public class Master : MonoBehaviour
 
     public void Show(string helpID)
     {
+        // Fades left running by Hide are stopped, so they neither dim nor deactivate this help.
+        balloonImage.DOKill();
+        viewImage.DOKill();
+        helpLabel.DOKill();
         balloonImage.color = defaultBallonColor;
         viewImage.color = defaultViewColor;
         helpLabel.color = defaultTextColor;

@@ -26,7 +26,7 @@ public class PrivacySync : MonoBehaviour{
     [SerializeField] string URL = "https://proteygames.github.io/";
     /// <summary>Defines the pattern of version search. MUST define a single group.
     /// This group has to consist of three numbers - day, month, year in dd.MM.yyyy</summary>
-    readonly string VERSION_PATTERN = @"<p>Last updated: (.+)</p>";
+    readonly string VERSION_PATTERN = @"<p>Last updated: (\d{2}\.\d{2}\.\d{4})</p>";
 
     /// <summary>Event subscribers that a handling response of the check.</summary>
     Action<ResponseCode> _onResponseHandler = (ResponseCode result) => {};
@@ -74,8 +74,7 @@ public class PrivacySync : MonoBehaviour{
             // Group 1 is the first capture group, since group 0 is the whole match.
             if (version.Success && version.Groups.Count >= 1) {
                 var dateString = version.Groups[1].ToString();
-                // ParseExact throws when the page text is not in dd.MM.yyyy format, which ends the
-                // coroutine without calling any handler.
+                // The pattern takes only dd.MM.yyyy, so a date in another format is VersionNotFound.
                 var date = StringToDate(dateString);
 
                 // The stored date only moves forward; an equal or older page date reports
@@ -93,6 +92,8 @@ public class PrivacySync : MonoBehaviour{
         } else {
             _onResponseHandler(ResponseCode.NetworkError);
         }
+
+        request.Dispose();
     }
 
     private string DateToString(DateTime date) {

@@ -37,13 +37,15 @@ public class TutorialController : MonoBehaviour
             return;
         }
 
+        // Completing running fades first stops an old fade-out from hiding the new message; it
+        // runs before the new callback is stored, so an old fade-out runs only the old callback.
+        contentGroup.DOKill(true);
+
         _onHideAction = onHideAction;
 
         message.text = LanguageManager.Instance.GetTextValue(translationKey);
         continueButton.text = LanguageManager.Instance.GetTextValue("Tutorial.Continue");
 
-        // Completing running fades first stops an old fade-out from hiding the new message.
-        contentGroup.DOKill(true);
         contentGroup.gameObject.SetActive(true);
         contentGroup.alpha = 0;
         contentGroup.DOFade(1, 0.3f);
@@ -54,8 +56,8 @@ public class TutorialController : MonoBehaviour
     }
 
     public void HideMessage(bool fast) {
-        // With complete set, an unfinished fade-out runs its OnComplete right away, so the
-        // callback may run again in fast mode.
+        // With complete set, an unfinished fade-out runs its OnComplete right away; the callback
+        // is cleared as it runs, so it runs once.
         contentGroup.DOKill(true);
 
         if (fast) {
@@ -76,8 +78,10 @@ public class TutorialController : MonoBehaviour
     private void OnHidden() {
         contentGroup.gameObject.SetActive(false);
 
-        if (_onHideAction != null) {
-            _onHideAction();
+        Action onHideAction = _onHideAction;
+        _onHideAction = null;
+        if (onHideAction != null) {
+            onHideAction();
         }
     }
 }

@@ -15,7 +15,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -58,6 +58,11 @@ namespace UnityEngine.Networking
                 op.isDone = true;
             });
             return op;
+        }
+
+        // Nothing native is held here to release.
+        public void Dispose()
+        {
         }
     }
 }

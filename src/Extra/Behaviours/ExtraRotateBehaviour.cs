@@ -98,9 +98,8 @@ namespace Extra.Behaviours
         {
             _startAngle = _transform.localRotation.eulerAngles.z;
             _pointerDownAngle = GetAngle(eventData.position);
-            // The first drag compares against a pointer angle while later drags compare against
-            // object angles, so these are different references.
-            _previousAngle = _pointerDownAngle;
+            // Drags compare object angles, so the first one starts from the rotation at the press.
+            _previousAngle = _startAngle;
             _lastTickAngle = _transform.localRotation.eulerAngles.z;
             OnPointerDownEvent();
         }
