@@ -11,6 +11,8 @@ public class Level028Controller : MonoBehaviour
     /// </summary>
     public void EnterKey(string key)
     {
+        // A key whose flip ends after the solve is ignored.
+        if (keyIndex >= validPassword.Length) return;
         if (validPassword.Substring(keyIndex, 1).Equals(key))
         {
             keyIndex++;

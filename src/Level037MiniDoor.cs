@@ -54,6 +54,8 @@ public class Level037MiniDoor : MonoBehaviour, IPointerClickHandler, IPointerDow
         // The press point and the starting position are captured here. OnDrag measures from them.
         this.tapPosition = Camera.main.ScreenToWorldPoint(eventData.position);
         this.defaultPosition = base.transform.localPosition;
+        // Each press starts unmoved, so only a release after a drag in this press counts.
+        _targetMoved = false;
     }
 
     public void OnBeginDrag(PointerEventData eventData)

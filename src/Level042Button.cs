@@ -44,7 +44,9 @@ public class Level042Button : MonoBehaviour, IPointerDownHandler, IPointerUpHand
                 return;
             }
         }
-        // Each removable part rises 5 units while the room opens, without waiting for the tween.
+        // The button is disabled once solved. Each removable part rises 5 units while the room
+        // opens, without waiting for the tween.
+        enabled = false;
         for (int i = 0; i < this.removable.Length; i++)
         {
             this.removable[i].DOLocalMoveY(this.removable[i].localPosition.y + 5f, 1f, false).SetEase(Ease.InOutExpo);

@@ -60,6 +60,7 @@ public class Level070Minigame : MonoBehaviour, IPointerDownHandler, IPointerUpHa
         // Releasing the pointer throws away the whole stroke, so the figure has to be traced in
         // one press.
         _dotsActivated = 0;
+        _currentDot = null;
         dynamicLine.localScale = Vector3.one;
         for (int i = 0; i < dots.Length; i++) {
             dots[i].Deactivate();
@@ -75,8 +76,8 @@ public class Level070Minigame : MonoBehaviour, IPointerDownHandler, IPointerUpHa
         var mousePos = _camera.ScreenToWorldPoint(eventData.position);
         for (int i = 0; i < dots.Length; i++) {
             if (dots[i].Overlap(mousePos)) {
-                // Until a dot has been pressed, _currentDot is null and that null is passed into
-                // GetLink.
+                // Until a dot has been pressed in this stroke, _currentDot is null and that null is
+                // passed into GetLink.
                 var link = GetLink(_currentDot, dots[i]);
                 if (link != null) {
                     // An already lit link cannot be crossed again; the pointer then falls through

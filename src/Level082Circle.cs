@@ -33,7 +33,8 @@ public class Level082Circle : MonoBehaviour, IPointerClickHandler
 					GetComponent<Collider2D>().enabled = false;
 				}
 
-				controller.Check();
+				// A ring disabled by a solve checks no more.
+				if (_active) controller.Check();
 			});
 		}
 	}

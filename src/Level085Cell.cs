@@ -51,7 +51,8 @@ public class Level085Cell : MonoBehaviour, IPointerDownHandler {
                 AudioManager.Instance.PlaySound("Flip");
                 
                 transform.DOScaleX(1f, 0.25f).OnComplete(() => {
-                    controller.Check();
+                    // A tile turned off by a solve checks no more.
+                    if (_active) controller.Check();
                 });
             });
         }

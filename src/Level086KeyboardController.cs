@@ -21,12 +21,12 @@ public class Level086KeyboardController : MonoBehaviour, IPointerClickHandler {
 
     private IEnumerator Open() {
         GetComponent<LevelKeyboardController>().HideKeyboard();
+        // The collider is disabled at once, so taps during the wait and the slide cannot reopen
+        // the keypad.
+        GetComponent<BoxCollider2D>().enabled = false;
         yield return new WaitForSeconds(1f);
         AudioManager.Instance.PlaySound("Wind");
         _tip.DOLocalMoveX(5f, 1.0f).SetEase(Ease.InBack).OnComplete(() => {
-            // The collider is disabled only after the slide, so taps during the slide can still
-            // reopen the keypad.
-            GetComponent<BoxCollider2D>().enabled = false;
             GameManager.Instance.GetCurrentLevel().OpenRoom();
         });
     }

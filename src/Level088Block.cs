@@ -19,14 +19,14 @@ public class Level088Block : CacheBehaviour, IPointerDownHandler {
 
     private void Move() {
         AudioManager.Instance.PlaySound("Pip");
-        // Completes pending tweens on this transform. The move tween runs on _element, so a tap
-        // mid-move can start a second tween on it.
-        DOTween.Complete(_transform);
+        // Completes the element's pending move, so a tap mid-move never starts a second tween on it.
+        DOTween.Complete(_element);
         // Cycles through four positions: 0→1→2→3→0.
         _index = Mathf.RoundToInt(Mathf.Repeat((_index += 1), 4));
         float newPos = _controller.GetPositionByIndex(_index);
         _element.DOLocalMoveY(newPos, 0.3f).OnComplete(() => {
-            _controller.Check();
+            // A block turned off by a solve checks no more.
+            if (_collider2D.enabled) _controller.Check();
         });
     }
 

@@ -53,6 +53,7 @@ public class Level091Element : MonoBehaviour, IPointerClickHandler
     public void Break()
     {
         _collider.enabled = false;
-        transform.DOKill();
+        // Stops a turn still running, so its callback does not check the solved field again.
+        _element.DOKill();
     }
 }

@@ -35,7 +35,8 @@ public class Level094Controller : MonoBehaviour
         // read.
         _initialSource.UpdateRay();
 
-        if (_receiversActivated >= 2)
+        // A running exit tween means the beam was solved already, so it is not run again.
+        if (_receiversActivated >= 2 && !DOTween.IsTweening(transform))
         {
             AudioManager.Instance.PlaySound("Spell");
 

@@ -132,7 +132,7 @@ public class Level095Minigame : MonoBehaviour {
 
   private int GetCellId(Level095Cell cell) {
     for (int i = 0; i < _cells.Count; i++) {
-      if (_cells[i].Equals(cell)) {
+      if (_cells[i] == cell) {
         return i;
       }
     }

@@ -37,7 +37,8 @@ public class Level096Element : MonoBehaviour, IPointerClickHandler {
       _rotation = Mathf.RoundToInt(Mathf.Repeat(_rotation + 1, 4));
 
       transform.DOLocalRotate(new Vector3(0, 0, _rotation * 90), .4f).SetEase(Ease.InOutBack).OnComplete(() => {
-        _controller.Check();
+        // A piece turned off by a solve checks no more.
+        if (_collider.enabled) _controller.Check();
         _locked = false;
       });
 

@@ -57,8 +57,8 @@ public class Level099Element : MonoBehaviour, IPointerClickHandler
                 .OnComplete(() =>
                 {
                     // Runs only after the turn ends, and clicks stay ignored until then, so Check
-                    // sees settled rotations.
-                    _controller.Check();
+                    // sees settled rotations; a piece turned off by a solve checks no more.
+                    if (_collider.enabled) _controller.Check();
                     _locked = false;
                 });
 
