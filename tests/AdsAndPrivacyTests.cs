@@ -210,6 +210,11 @@ public class AdsAndPrivacyTests : Fixture
             Assert.True(Shows(Dialog) && !Shows("AdBanner"));
             Host.Tap(GameObject.Find(Dialog + "/ReadButton"));
             Assert.Single(Application.OpenedUrls);
+            // A level started before the policy is accepted loads with no ads.
+            Room(7);
+            Game.LoadLevel(7);
+            Host.Seconds(1.5f);
+            Assert.True(Game.GetCurrentLevel().id == 7 && !Game.blackHoverBetweenLevelsCanvasGroup.blocksRaycasts);
             Host.Tap(GameObject.Find(Dialog + "/AcceptButton"));
             Assert.True(!Shows(Dialog) && Shows("AdBanner"));
             Game = MainScene.Start(prefs, "http://127.0.0.1:9/");

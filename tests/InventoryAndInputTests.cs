@@ -109,6 +109,8 @@ public class InventoryAndInputTests : Fixture
         ExtendedEntity u = Item<ExtendedEntity>("U", 0, 1);
         u.combineWithEntities = new Entity[0];
         u.usageResult = Item<Entity>("R", 0, 0, false);
+        // The result waits inactive, never started, until it is pushed.
+        u.usageResult.gameObject.SetActive(false);
         Add<Level002Door>("Lock", Prefab, -1, -1, 0.6f, 0.6f).targetEntity = u;
         Load(3);
         Tap("U", 1);
@@ -116,6 +118,7 @@ public class InventoryAndInputTests : Fixture
         Tap("Lock");
         Cell cell = Cell(0).GetComponent<Cell>();
         Assert.Equal("R", cell.GetEntity().name);
+        Assert.True(cell.GetEntity().gameObject.activeSelf && cell.GetEntity().GetComponent<SpriteRenderer>().enabled);
         AssertOpened();
         Load(3);
         Assert.True(cell.isEmpty());

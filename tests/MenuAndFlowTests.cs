@@ -331,6 +331,30 @@ public class MenuAndFlowTests : Fixture
         Assert.Empty(Host.Errors);
     }
 
+    // A double tap on Continue runs the hide callback once; a message shown while the last one fades out keeps its own.
+    [Fact]
+    public void TutorialCallbackRunsOnceForItsOwnMessage()
+    {
+        Start();
+        Room(3);
+        Load(3);
+        int first = 0, second = 0;
+        TutorialController.Instance.ShowMessage("Tutorial.Intro00", () => first++);
+        Wait(0.5f);
+        Host.Tap(UI("Tutorial/Message/ContinueButton"));
+        Wait(0.1f);
+        Click("Tutorial/Message/ContinueButton");
+        Assert.Equal(1, first);
+        TutorialController.Instance.ShowMessage("Tutorial.Intro00", () => first++);
+        TutorialController.Instance.HideMessage();
+        Wait(0.1f);
+        TutorialController.Instance.ShowMessage("Tutorial.Intro01", () => second++);
+        Wait(0.5f);
+        Assert.Equal(2, first);
+        Assert.Equal(0, second);
+        Assert.True(UI("Tutorial/Message").activeSelf);
+    }
+
     [Fact]
     public void MasterBalloonShowsHelpAndFadesOnClose()
     {
