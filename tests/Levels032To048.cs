@@ -169,7 +169,18 @@ public class Levels032To048 : Fixture
         Tap("Handle", 0.5f);
         Select(0);
         Tap("MiniDoor");
+        // In help mode a drag moves the hint on once; a press without a drag does not.
+        HelpController help = Host.Prefab("Help").AddComponent<HelpController>();
+        for (int i = 0; i < 3; i++)
+        {
+            HelpFrame f = Obj("F" + i, help.gameObject, 0, 0).AddComponent<HelpFrame>();
+            f.touchPoints = new[] { f.transform };
+            f.touchUpRadius = 100;
+        }
+        HelpManager.Instance.InitializeHelp(help);
         DragBy("MiniDoor", 0, 1.5f);
+        Tap("MiniDoor");
+        Assert.True(GameObject.Find("/Interface/HelpContainer").transform.GetChild(0).GetChild(1).gameObject.activeSelf);
         Tap("Tool", 0.5f);
         Select(0);
         for (int i = 0; i < 3; i++) Tap("P" + i, 0.7f);

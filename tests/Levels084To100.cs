@@ -165,10 +165,18 @@ public class Levels084To100 : Fixture
         Set(c, "_buttonCollider", button);
         Load(88);
         Tap("Button", 1);
-        foreach (int i in new[] { 0, 1, 1, 2, 2 }) Tap("Panel/B" + i, 0.4f);
+        // A second tap mid-move completes the first move at once.
+        Tap("Panel/B1", 0.1f);
+        Host.Press(Host.ScreenPoint(Find("Panel/B1")));
+        Assert.Equal(0.1f, Find("Panel/B1/E").transform.localPosition.y, 3);
+        Host.Release();
+        foreach (int i in new[] { 2, 2 }) Tap("Panel/B" + i, 0.4f);
         AssertClosed();
+        // B0's move solves the lock while B2's still runs: it opens once.
+        Tap("Panel/B0", 0.1f);
         Tap("Panel/B2", 3.5f);
         AssertOpened();
+        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
     }
 
     [Fact]
@@ -251,10 +259,13 @@ public class Levels084To100 : Fixture
         Tap("Paper/Button", 0.6f);
         Assert.False(Find("Paper").activeSelf);
         Tap("ShowField", 0.6f);
-        foreach (int i in new[] { 0, 1 }) Tap("Field/E" + i, 0.6f);
+        Tap("Field/E1", 0.6f);
         AssertClosed();
+        // E0's turn solves the field while E1's still runs: it completes once.
+        Tap("Field/E0", 0.1f);
         Tap("Field/E1", 0.6f);
         AssertOpened();
+        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
     }
 
     [Fact]
@@ -337,8 +348,11 @@ public class Levels084To100 : Fixture
         Set(c, "_sources", s);
         Set(c, "_initialSource", s[0]);
         Load(94);
-        DragBy("Panel/Mirror", 2, 1.5f, 2);
+        DragBy("Panel/Mirror", 2, 1.5f, 0.5f);
+        // Pressing the mirror again during the delayed exit runs no second exit.
+        Tap("Panel/Mirror", 1.5f);
         AssertOpened();
+        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
     }
 
     [Fact]
@@ -349,6 +363,8 @@ public class Levels084To100 : Fixture
         var cells = new List<Level095Cell>();
         for (int i = 0; i < 6; i++)
         {
+            // An empty grid position: a null slot before the swiped cells.
+            if (i == 3) { cells.Add(null); continue; }
             Level095Cell cell = Add<Level095Cell>("C" + i, g.gameObject, i % 3 * 0.8f - 0.8f, i / 3 * 0.8f, 0.8f, 0.8f);
             Set(cell.gameObject.AddComponent<Level095SwipeHandler>(), "_direction", Level095Minigame.QuattuorDirection.Any);
             cells.Add(cell);
@@ -463,10 +479,13 @@ public class Levels084To100 : Fixture
         }
         Set(g, "_elements", e);
         Load(99);
-        foreach (int i in new[] { 0, 1, 1 }) Tap("Panel/E" + i, 0.5f);
+        foreach (int i in new[] { 1, 1 }) Tap("Panel/E" + i, 0.5f);
         AssertClosed();
+        // Both last turns overlap and end valid: the success path runs once.
+        Tap("Panel/E0", 0.1f);
         Tap("Panel/E1", 2);
         AssertOpened();
+        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
     }
 
     [Fact]
