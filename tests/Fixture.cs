@@ -128,6 +128,9 @@ public abstract class Fixture
 
     protected static void Wait(float seconds) { Host.Seconds(seconds); }
 
+    // How often the clip has played.
+    protected static int Played(string clip) { return AudioSource.PlayedClips.FindAll(c => c == clip).Count; }
+
     // Picks the item up, selects it in the first cell and taps the target with it.
     protected void Use(string item, string target)
     {

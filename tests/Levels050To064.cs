@@ -5,8 +5,6 @@ using Xunit;
 
 public class Levels050To064 : Fixture
 {
-    static int Played(string clip) { return AudioSource.PlayedClips.Count(c => c == clip); }
-
     [Fact]
     public void Level050()
     {

@@ -176,7 +176,7 @@ public class Levels084To100 : Fixture
         Tap("Panel/B0", 0.1f);
         Tap("Panel/B2", 3.5f);
         AssertOpened();
-        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
+        Assert.Equal(1, Played("Success"));
     }
 
     [Fact]
@@ -265,7 +265,7 @@ public class Levels084To100 : Fixture
         Tap("Field/E0", 0.1f);
         Tap("Field/E1", 0.6f);
         AssertOpened();
-        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
+        Assert.Equal(1, Played("Success"));
     }
 
     [Fact]
@@ -352,7 +352,7 @@ public class Levels084To100 : Fixture
         // Pressing the mirror again during the delayed exit runs no second exit.
         Tap("Panel/Mirror", 1.5f);
         AssertOpened();
-        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
+        Assert.Equal(1, Played("Success"));
     }
 
     [Fact]
@@ -485,7 +485,7 @@ public class Levels084To100 : Fixture
         Tap("Panel/E0", 0.1f);
         Tap("Panel/E1", 2);
         AssertOpened();
-        Assert.Single(AudioSource.PlayedClips.FindAll(n => n == "Success"));
+        Assert.Equal(1, Played("Success"));
     }
 
     [Fact]
