@@ -33,7 +33,7 @@ public class AudioManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// GetSound and PlaySound(string) need this cache, so call them only after Start has run.
-		soundsCache = Resources.LoadAll("Sounds", typeof(AudioClip)) as object[];
+		soundsCache = Resources.LoadAll("Sounds", typeof(AudioClip));
 		EventsManager.Instance.RegisterEventHandler ("ShowMenu", new EventsManager.Method(OnShowMenu));
 		EventsManager.Instance.RegisterEventHandler ("ShowGame", new EventsManager.Method(OnShowGame));
 	}

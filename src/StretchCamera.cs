@@ -32,7 +32,7 @@ public class StretchCamera : MonoBehaviour
     private void Awake()
     {
         var idealRatio = _height / _width;
-        var currentRatio = (float)Screen.height / (float)Screen.width;
+        var currentRatio = (float)Screen.height / Screen.width;
         // Negative when the screen is taller than 800/480, for example 2.0 gives 1.667 - 2.0 =
         // -0.333.
         var ratioDiff = idealRatio - currentRatio;
