@@ -466,7 +466,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the highest index from 0 to TOTAL_LEVELS + 1 whose stored state is above 0; the one
+    /// Picks the highest index from 0 to TOTAL_LEVELS + 1 whose stored state is above closed; the one
     /// past TOTAL_LEVELS, opened by completing the last level, shows the last-level dialog instead.
     /// </summary>
     public void ContinueGame()
@@ -477,7 +477,7 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i <= TOTAL_LEVELS + 1; ++i)
         {
             if (PlayerPrefs.GetInt(
-                    string.Format("LEVEL{0:D3}_STATE", i)) > 0)
+                    string.Format("LEVEL{0:D3}_STATE", i)) > LevelButton.STATE_CLOSED)
             {
                 lastLevel = i;
             }
