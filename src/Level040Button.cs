@@ -16,7 +16,7 @@ public class Level040Button : MonoBehaviour, IPointerClickHandler
     private void Start()
     {
         // The starting position is derived from the serialized index.
-        base.transform.localPosition = new Vector3(base.transform.localPosition.x, this.zeroY - 0.6f * (float)this.index, base.transform.localPosition.z);
+        base.transform.localPosition = new Vector3(base.transform.localPosition.x, this.zeroY - 0.6f * this.index, base.transform.localPosition.z);
     }
 
     public void OnPointerClick(PointerEventData eventData)
@@ -31,7 +31,7 @@ public class Level040Button : MonoBehaviour, IPointerClickHandler
             {
                 this.index = 0;
             }
-            base.transform.DOLocalMoveY(this.zeroY - 0.6f * (float)this.index, 0.4f, false).OnComplete(delegate
+            base.transform.DOLocalMoveY(this.zeroY - 0.6f * this.index, 0.4f, false).OnComplete(delegate
             {
                 this.busy = false;
                 // The controller checks only after the slider has settled.

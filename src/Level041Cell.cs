@@ -82,7 +82,7 @@ public class Level041Cell : MonoBehaviour, IPointerClickHandler
         {
             this.rotation = 1;
         }
-        this.rotationVector.Set(0f, 0f, (float)this.rotation * 90f);
+        this.rotationVector.Set(0f, 0f, this.rotation * 90f);
         // Shift left by one: each side takes its clockwise neighbour, matching a 90 degree z
         // rotation. Only top open becomes only left open.
         bool top = this.sides[0];
