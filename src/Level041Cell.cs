@@ -38,28 +38,28 @@ public class Level041Cell : MonoBehaviour, IPointerClickHandler
         {
             // The Key tile is fixed, with only its bottom and left sides open.
             this.canRotate = false;
-            this.sides[2] = true;
-            this.sides[3] = true;
+            this.sides[BOTTOM] = true;
+            this.sides[LEFT] = true;
         }
         else if (name.Equals("Element01"))
         {
-            this.sides[0] = true;
-            this.sides[1] = true;
-            this.sides[2] = true;
+            this.sides[TOP] = true;
+            this.sides[RIGHT] = true;
+            this.sides[BOTTOM] = true;
         }
         else if (name.Equals("Element02"))
         {
-            this.sides[3] = true;
-            this.sides[1] = true;
+            this.sides[LEFT] = true;
+            this.sides[RIGHT] = true;
         }
         else if (name.Equals("Element03"))
         {
-            this.sides[0] = true;
-            this.sides[3] = true;
+            this.sides[TOP] = true;
+            this.sides[LEFT] = true;
         }
         else if (name.Equals("Lock"))
         {
-            this.sides[0] = true;
+            this.sides[TOP] = true;
         }
         this.sidesUsage = new bool[4];
         this.Reset();
@@ -85,11 +85,11 @@ public class Level041Cell : MonoBehaviour, IPointerClickHandler
         this.rotationVector.Set(0f, 0f, this.rotation * 90f);
         // Shift left by one: each side takes its clockwise neighbour, matching a 90 degree z
         // rotation. Only top open becomes only left open.
-        bool top = this.sides[0];
-        this.sides[0] = this.sides[1];
-        this.sides[1] = this.sides[2];
-        this.sides[2] = this.sides[3];
-        this.sides[3] = top;
+        bool top = this.sides[TOP];
+        this.sides[TOP] = this.sides[RIGHT];
+        this.sides[RIGHT] = this.sides[BOTTOM];
+        this.sides[BOTTOM] = this.sides[LEFT];
+        this.sides[LEFT] = top;
         // FastBeyond360 lets the 270 to 360 step turn forward instead of spinning back.
         this.renderer2d.gameObject.transform.DOLocalRotate(this.rotationVector, 0.3f, RotateMode.FastBeyond360).OnComplete(delegate
         {

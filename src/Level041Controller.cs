@@ -36,8 +36,8 @@ public class Level041Controller : MonoBehaviour
             this.contacts[i].SetActive(false);
         }
         // Starts from the RIGHT side of cell (0,2), then from the TOP side of cell (1,3).
-        this.CheckCellByDirection(0, 2, 1);
-        this.CheckCellByDirection(1, 3, 0);
+        this.CheckCellByDirection(0, 2, Level041Cell.RIGHT);
+        this.CheckCellByDirection(1, 3, Level041Cell.TOP);
         for (int i = 0; i < this.contacts.Length; i++)
         {
             if (!this.contacts[i].activeSelf)
@@ -71,41 +71,41 @@ public class Level041Controller : MonoBehaviour
     {
         if (row >= 0)
         {
-            if (row < 6)
+            if (row < ROWS)
             {
                 if (column >= 0)
                 {
-                    if (column < 4)
+                    if (column < COLUMNS)
                     {
                         // Index 24 and above is prevented by the bounds checks above.
-                        if (this.cells[row * 4 + column].sides[direction])
+                        if (this.cells[row * COLUMNS + column].sides[direction])
                         {
                             // Marking the side as used stops the trace looping through cycles.
-                            if (!this.cells[row * 4 + column].sidesUsage[direction])
+                            if (!this.cells[row * COLUMNS + column].sidesUsage[direction])
                             {
-                                this.cells[row * 4 + column].sidesUsage[direction] = true;
+                                this.cells[row * COLUMNS + column].sidesUsage[direction] = true;
                                 // A cell's contact lights only if the cell's top side is open.
-                                if (this.cells[row * 4 + column].contact != null && this.cells[row * 4 + column].sides[0])
+                                if (this.cells[row * COLUMNS + column].contact != null && this.cells[row * COLUMNS + column].sides[Level041Cell.TOP])
                                 {
-                                    this.cells[row * 4 + column].contact.SetActive(true);
+                                    this.cells[row * COLUMNS + column].contact.SetActive(true);
                                 }
-                                if (direction != 0 && this.cells[row * 4 + column].sides[0])
+                                if (direction != Level041Cell.TOP && this.cells[row * COLUMNS + column].sides[Level041Cell.TOP])
                                 {
                                     // Each neighbour is entered through the side facing back
                                     // toward this cell. Going up enters through BOTTOM.
-                                    this.CheckCellByDirection(row - 1, column, 2);
+                                    this.CheckCellByDirection(row - 1, column, Level041Cell.BOTTOM);
                                 }
-                                if (direction != 1 && this.cells[row * 4 + column].sides[1])
+                                if (direction != Level041Cell.RIGHT && this.cells[row * COLUMNS + column].sides[Level041Cell.RIGHT])
                                 {
-                                    this.CheckCellByDirection(row, column + 1, 3);
+                                    this.CheckCellByDirection(row, column + 1, Level041Cell.LEFT);
                                 }
-                                if (direction != 2 && this.cells[row * 4 + column].sides[2])
+                                if (direction != Level041Cell.BOTTOM && this.cells[row * COLUMNS + column].sides[Level041Cell.BOTTOM])
                                 {
-                                    this.CheckCellByDirection(row + 1, column, 0);
+                                    this.CheckCellByDirection(row + 1, column, Level041Cell.TOP);
                                 }
-                                if (direction != 3 && this.cells[row * 4 + column].sides[3])
+                                if (direction != Level041Cell.LEFT && this.cells[row * COLUMNS + column].sides[Level041Cell.LEFT])
                                 {
-                                    this.CheckCellByDirection(row, column - 1, 1);
+                                    this.CheckCellByDirection(row, column - 1, Level041Cell.RIGHT);
                                 }
                             }
                         }
