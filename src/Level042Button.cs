@@ -27,10 +27,10 @@ public class Level042Button : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         base.GetComponent<SpriteRenderer>().sprite = this.spriteNormal;
         // Multiplication binds first: with 3, 4, 2 and 5 the value is 3 + 4 - 10 = -3. Needs at
         // least 4 planks.
-        int num = this.planks[0].GetValue() + this.planks[1].GetValue() - this.planks[2].GetValue() * this.planks[3].GetValue();
+        int value = this.planks[0].GetValue() + this.planks[1].GetValue() - this.planks[2].GetValue() * this.planks[3].GetValue();
         for (int i = 0; i < this.results.Length; i++)
         {
-            if (this.results[i].requiredValue.Equals(num))
+            if (this.results[i].requiredValue.Equals(value))
             {
                 this.results[i].Activate();
             }
