@@ -16,7 +16,7 @@ public class Level092Rope : MonoBehaviour, IDragHandler, IPointerDownHandler, IB
 
     public void OnDrag(PointerEventData eventData)
     {
-        Vector3 dragPosition = Camera.main.ScreenToWorldPoint((Vector3)eventData.position);
+        Vector3 dragPosition = Camera.main.ScreenToWorldPoint(eventData.position);
 
         // Follows the pointer's vertical movement from the tap, clamped between 2.5 and the rest
         // height 3.727069.
@@ -37,7 +37,7 @@ public class Level092Rope : MonoBehaviour, IDragHandler, IPointerDownHandler, IB
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        tapPosition = Camera.main.ScreenToWorldPoint((Vector3)eventData.position);
+        tapPosition = Camera.main.ScreenToWorldPoint(eventData.position);
         initialPosition = transform.localPosition;
         initialMirrorPosition = mirror.localPosition;
         // Stops a running spring back so the drag starts from the current position.

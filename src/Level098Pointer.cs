@@ -26,7 +26,7 @@ public class Level098Pointer : MonoBehaviour, IPointerDownHandler, IDragHandler,
 
     private void Awake()
     {
-        _multiplier = (float)Screen.height / (float)Screen.width;
+        _multiplier = (float)Screen.height / Screen.width;
     }
 
     public void OnDrag(PointerEventData eventData)
