@@ -109,9 +109,9 @@ public class Level084Node : MonoBehaviour {
                             if (length >= links[i].distance) {
                                 _line.SetLength(links[i].distance + 0.045f);
                                 controller.ActivateNode(links[i].node);
-                                Link nl = links[i];
-                                nl.used = true;
-                                links[i] = nl;
+                                Link link = links[i];
+                                link.used = true;
+                                links[i] = link;
                                 
                                 links[i].node.MarkBackLinkAsUsed(this);
                                 controller.OnLinked(this, links[i].node);

@@ -85,8 +85,8 @@ public class Level100Controller : MonoBehaviour
                 point = _linksCache[i].pointRight;
             }
 
-            var vector = (Vector2)(point.position - _currentBallPoint.position);
-            var otherLinkAngle = Mathf.Atan2(vector.y, vector.x) * Mathf.Rad2Deg;
+            var direction = (Vector2)(point.position - _currentBallPoint.position);
+            var otherLinkAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             if (CompareAngles(angle, otherLinkAngle))
             {
                 // Travel time is half the distance, so a link 4 units long takes 2 seconds.
