@@ -146,14 +146,11 @@ public class Level097Lens : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     // Points from the pointer to the lens centre, so the result is offset 180 degrees from the
     // pointer direction; only its changes are used.
     Vector2 original = this.transform.position - Camera.main.ScreenToWorldPoint(eventScreenPosition);
-    float angleOffset = Mathf.Atan2(original.y, original.x) * Mathf.Rad2Deg;
-    return angleOffset;
+    return Mathf.Atan2(original.y, original.x) * Mathf.Rad2Deg;
   }
 
   public float GetNormalizedAngle() {
-    float angle = NormalizeAngle(transform.eulerAngles.z);
-
-    return angle;
+    return NormalizeAngle(transform.eulerAngles.z);
   }
 
   public void OnRotate(Action<Level097Lens> handler) {
