@@ -15,7 +15,7 @@ public class Level095Cell : MonoBehaviour {
   /// <summary>
   /// An empty cell reports all four ports closed, so it never carries a connection.
   /// </summary>
-  private byte[] _emptyPorts = new byte[4];
+  private byte[] _emptyPorts = new byte[SIDES];
   private Level095Minigame _controller;
 
   private void Awake() {
